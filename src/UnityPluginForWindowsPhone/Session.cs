@@ -1,0 +1,978 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace UnityPluginForWindowsPhone
+{
+    public class Session : ackListener
+    {
+        private const int MAX_BUFFER_SIZE_UDP = 8192;
+        private const int MAX_BUFFER_SIZE = 8192;
+
+        public List<int> lidtimeout;
+
+        private int numcountudpthread;
+        private int numcounttcpthread;
+        private int numcountRefreshTCP;
+
+        public bool iscallruntimer;
+
+        public int ID;    //id ban tin gui di
+		public List<int> lid;
+		public Dictionary<int, Ack> lack;
+		public Dictionary<int, int> lbytone;
+
+        private int port;
+        private string host;
+
+		private Socket _streamSocket;
+		private Socket _udpSocket;
+
+		public Messenger itsMessenger;
+
+		public IPEndPoint tcpremoteEndPoint;
+
+		private bool isrefreshingudp;
+		private bool iscallsetnulludp;
+
+		private bool isrefreshingtcp;
+		private bool iscallsetnulltcp;
+
+        private List<byte[]> queuesendwaittcp;
+        private List<byte[]> queuesendwaitudp;
+
+        private Timer timersession;
+
+        int count105;
+        int countRefreshUDP;
+
+        int retryConTCPCount;
+        bool needRetryConTCP;
+
+        public Session(String hostName, int portNumber)
+        {
+            lock (ShareNetWork._lockerrevicemessage)
+            {
+                ShareNetWork.vByteMessage = null;
+            }
+            retryConTCPCount = 0;
+            needRetryConTCP = false;
+
+            TCPSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            UDPSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+
+            iscallruntimer = true;
+            isrefreshingtcp = false;
+            isrefreshingudp = false;
+            iscallsetnulludp = iscallsetnulltcp = false;
+            queuesendwaittcp = new List<byte[]>();
+            queuesendwaitudp = new List<byte[]>();
+
+            ID = 0;     //bat dau ban tin dau tien co ID la 0
+            lid = new List<int>();
+            lack = new Dictionary<int, Ack>();
+
+            lbytone = new Dictionary<int, int>();
+
+            port = portNumber;
+            host = hostName;
+
+            tcpremoteEndPoint = new IPEndPoint(IPAddress.Parse(this.host), portNumber);
+
+            itsMessenger = new Messenger();
+
+            lidtimeout = new List<int>();
+
+            numcountudpthread = numcounttcpthread = 0;
+
+            itsMessenger.setAckListener(this);
+
+            StartTimer();
+        }
+
+        ~Session()
+        {
+            DisableTimer();
+        }
+
+        private void retryConTCP()
+        {
+            if (retryConTCPCount < 3 && needRetryConTCP && !isrefreshingtcp)
+            {
+                retryConTCPCount++;
+
+                RefreshCloseTCP();
+                RefreshConnectTCP();
+            }
+        }
+
+        private void DisableTimer()
+        {
+            if (timersession != null)
+            {
+                timersession.Dispose();
+                timersession = null;
+            }
+        }
+
+        private void StartTimer()
+        {
+            if (timersession == null)
+            {
+                timersession = new Timer(threadtimersession, null, 200, 200);
+            }
+        }
+
+        void removequeuemessageTCP()
+        {
+            while (queuesendwaittcp.Count > 0 && isrefreshingtcp == false && ShareNetWork.disconnect == false)
+            {
+                byte[] k = queuesendwaittcp[0];
+                queuesendwaittcp.RemoveAt(0);
+                if (TCPSocket != null)
+                {
+                    sendMessageTCPByte(k);
+                }
+            }
+        }
+
+        void removequeuemessageUDP()
+        {
+            while (queuesendwaitudp.Count > 0 && isrefreshingudp == false && ShareNetWork.disconnectudp == false)
+            {
+                byte[] k = queuesendwaitudp[0];
+                queuesendwaitudp.RemoveAt(0);
+                if (UDPSocket != null)
+                {
+                    sendMessageUDPByte(k);
+                }
+            }
+        }
+
+        private void threadtimersession(object source)
+        {
+            numcountudpthread += 200;
+            numcounttcpthread += 200;
+
+            numcountRefreshTCP += 200;
+
+            if (numcountudpthread >= 2000)
+            {
+                numcountudpthread = 0;
+                threadpackage105UDP();
+            }
+
+            if (numcounttcpthread >= 5000)
+            {
+                numcounttcpthread = 0;
+                threadpackage105TCP();
+            }
+
+            if (numcountRefreshTCP >= 1000)
+            {
+                numcountRefreshTCP = 0;
+                retryConTCP();
+            }
+
+            Dictionary<int, Ack>.ValueCollection valueColl = ShareNetWork.session.lack.Values;
+            foreach (Ack c in valueColl)
+            {
+                System.TimeSpan td = (System.DateTime.Now - c.time);
+                if (td.TotalSeconds > 1)
+                {
+                    c.time = System.DateTime.Now;
+
+                    TimeSpan td1 = (System.DateTime.Now - c.timemain);
+
+                    if (td1.TotalSeconds < 16)
+                    {
+                        ShareNetWork.session.sendMessageUDP(c.message, 2);
+                    }
+                    else
+                    {
+                        lidtimeout.Add(c.ID);
+                    }
+                }
+            }
+
+            do
+            {
+                if (lidtimeout.Count > 0)
+                {
+                    int d = lidtimeout[0];
+                    lidtimeout.RemoveAt(0);
+                    ShareNetWork.session.lack.Remove(d);
+                }
+                else break;
+            } while (true);
+        }
+
+        void threadpackage105UDP()
+        {
+            //57Client;;57Runtimer;; send goi tin xac nhan ket noi den server
+
+            try
+            {
+                count105++;
+                if (ShareNetWork.gui105 - ShareNetWork.nhan105 == 2 || 
+                    ShareNetWork.gui105 - ShareNetWork.nhan105 == 4 || 
+                    ShareNetWork.gui105 - ShareNetWork.nhan105 == 6)
+                {
+                    if (!isrefreshingudp)
+                    {
+                        RefreshCloseUDP();
+                        RefreshConnectUDP();
+                    }
+                }
+                else
+                
+                if (ShareNetWork.gui105 - ShareNetWork.nhan105 > 15)
+                {
+                    setnullUDP();
+                }
+
+                if (this.iscallruntimer && ShareNetWork.player != null)
+                {
+                    ShareNetWork.gui105 += 1;
+                    if (!ShareNetWork.disconnectudp && !isrefreshingudp)
+                    {
+                        Message message = new Message(105);
+                        myIO.writeInt(ShareNetWork.player.userid, message);  //gui userid di
+                        myIO.writeByte(1, message);
+                        ShareNetWork.session.sendMessageUDP(message, 0);
+                    }
+                }
+            }
+            catch (System.Exception e) { }
+        }
+
+        void threadpackage105TCP()
+        {
+            //57Client;;57Runtimer;; send goi tin xac nhan ket noi den server
+
+            if (ShareNetWork.session != null && ShareNetWork.disconnect == false && isrefreshingtcp == false)
+            {
+                try
+                {
+                    if (this.iscallruntimer)
+                    {
+                        Message message = new Message(105);
+                        myIO.writeByte(1, message);
+                        ShareNetWork.session.sendMessageTCP(message);
+                    }
+                }
+                catch (System.Exception e) { }
+            }
+        }
+
+        public Socket TCPSocket
+        {
+            get
+            {
+                Socket cs;
+                lock (ShareNetWork._lockertcp)
+                {
+                    cs = this._streamSocket;
+                }
+                return cs;
+            }
+
+            set 
+            {
+                lock (ShareNetWork._lockertcp)
+                {
+                    this._streamSocket = value;
+                }
+            }
+        }
+
+        public Socket UDPSocket
+        {
+            get
+            {
+                Socket cs;
+                lock (ShareNetWork._lockerudp)
+                {
+                    cs = this._udpSocket;
+                }
+                return cs;
+            }
+
+            set 
+            {
+                lock (ShareNetWork._lockerudp)
+                {
+                    this._udpSocket = value;
+                }
+            }
+        }
+
+		public void ConnectTCP(bool replay)
+		{
+			try
+			{
+				if (this.isrefreshingtcp)
+				{
+					this.iscallsetnulltcp = false;
+					return;
+				}
+
+                if (!TCPSocket.Connected)
+                {
+                    TCPSocket.Close();
+                    TCPSocket = null;
+
+                    TCPSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                }
+
+				if (TCPSocket != null)
+				{
+					if (TCPSocket.Connected)
+					{
+                        this.iscallsetnulltcp = false;
+						this.isrefreshingtcp = false;
+						ShareNetWork.isConnect = true;
+						ShareNetWork.disconnect = false;
+						removequeuemessageTCP();
+					}
+					else
+					{
+						SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+						args.RemoteEndPoint = tcpremoteEndPoint;
+						args.Completed += (s, e) =>
+						                    	{
+						                    		if (e.SocketError == SocketError.Success || (int) e.SocketError == 10056)
+						                    		{
+                                                        this.iscallsetnulltcp = false;
+						                    			this.isrefreshingtcp = false;
+						                    			ShareNetWork.isConnect = true;
+						                    			ShareNetWork.disconnect = false;
+
+                                                        retryConTCPCount = 0;
+                                                        needRetryConTCP = false;
+
+						                    			removequeuemessageTCP();
+
+						                    			ReceiveTCP();
+						                    		}
+						                    		else
+						                    		{
+						                                this.iscallsetnulltcp = false;
+                                                        ShareNetWork.isConnect = false;
+                                                        ShareNetWork.disconnect = true;
+						                    		}
+						                    	};
+
+						TCPSocket.ConnectAsync(args);
+					}
+				}
+			}
+			catch (System.Exception ce)
+			{
+                this.iscallsetnulltcp = false;
+				ShareNetWork.isConnect = false;
+				ShareNetWork.disconnect = true;
+			}
+		}
+
+		private void ReceiveTCP()
+		{
+			try
+			{
+				lock (ShareNetWork._lockertcp)
+				{
+					if (TCPSocket != null)
+					{
+						var args = new SocketAsyncEventArgs();
+						args.RemoteEndPoint = TCPSocket.RemoteEndPoint;
+						args.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
+						args.Completed += (s, e) =>
+							                  {
+                                                    if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+                                                    {
+							                              if (e.BytesTransferred > 0)
+							                              {
+							                                  initmessage(e.Buffer, e.BytesTransferred);
+							                              }
+							                              ReceiveTCP();
+							                          } else
+                                                    {
+                                                        needRetryConTCP = true;
+                                                    }
+                                                };
+
+						TCPSocket.ReceiveAsync(args);
+					}
+				}
+			}
+			catch (System.Exception e)
+			{
+			}
+		}
+
+		public void sendMessageTCP(Message message1)
+		{
+			message1.setIDAck(-2);
+
+			/*represents the kind of message (non confirmation ack message? or confirmation ack or non ack message?)
+			  represents whether this message is compressed using quicklz or not.
+			  represents the ID of the message used in the messaging based confirmation ack, -2 = a non-ack message is received by the server, -1 = the compressed ack every 7 messages is received by the server, >=0 = messaging base (message) ack received by the server
+			  represents the length of the full message, this is used to avoid TCP fragmention or to ensure that the full message is received while use receiving the message
+			  array of the message content*/
+
+			byte[] abyte;
+			try
+			{
+				abyte = QuickLZ.compress( message1.getBuffer().getData(), 3 );
+			} catch (System.Exception e1)
+			{
+				abyte = null;
+			}
+
+			if (abyte != null && abyte.Length > message1.getBuffer().getData().Length)
+			{
+				abyte = message1.getBuffer().getData();
+			} else {
+				message1.quicklz = 1;
+			}
+
+			byte[] cmdarray = new byte[1];
+			cmdarray[0] = message1.getCmd();
+
+			byte[] idack = message1.getIDAack();
+
+			int sendbyte = 0;
+
+			if (abyte.Length > 0)
+			{
+				int len = abyte.Length;
+
+				byte[] sendarraybyte = new byte[10 + len];
+
+				sendarraybyte[sendbyte] = cmdarray[0];
+				sendbyte++;
+
+				sendarraybyte[sendbyte] = message1.quicklz;
+				sendbyte++;
+
+				for (int i = 0; i < 4; i++)
+				{
+					sendarraybyte[sendbyte] = idack[i];
+					sendbyte++;
+				}
+
+				byte[] lenbyte = myIO.int2Bytes(len);
+				for (int i = 0; i < 4; i++)
+				{
+					sendarraybyte[sendbyte] = lenbyte[i];
+					sendbyte++;
+				}
+
+				for (int i = 0; i < len; i++)
+				{
+					sendarraybyte[sendbyte] = abyte[i];
+					sendbyte++;
+				}
+
+				if (TCPSocket != null)
+				{
+					try
+					{
+						lock (ShareNetWork._lockertcp)
+						{
+							SocketAsyncEventArgs asyncArgs = new SocketAsyncEventArgs();
+							asyncArgs.RemoteEndPoint = TCPSocket.RemoteEndPoint;
+							asyncArgs.UserToken = null;
+							asyncArgs.SetBuffer(sendarraybyte, 0, sendarraybyte.Length);
+
+						    if (TCPSocket.Connected && !isrefreshingtcp)
+						    {
+						        TCPSocket.SendAsync(asyncArgs);
+						    }
+						    else if (message1.getCmd() != 105)		//hang doi tin nhan
+						    {
+						        if (queuesendwaittcp.Count > 5)
+						        {
+						            queuesendwaittcp.RemoveAt(0);
+						        }
+						        queuesendwaittcp.Add(sendarraybyte);
+						    }
+						}
+					}
+					catch (System.Exception e)
+					{
+                        needRetryConTCP = true;
+                    }
+				}
+			}
+		}
+
+        public void sendMessageTCPByte(byte[] sendarraybyte)
+        {
+            if (TCPSocket != null)
+            {
+                try
+                {
+                    lock (ShareNetWork._lockertcp)
+                    {
+                        SocketAsyncEventArgs asyncArgs = new SocketAsyncEventArgs();
+                        asyncArgs.RemoteEndPoint = TCPSocket.RemoteEndPoint;
+                        asyncArgs.UserToken = null;
+                        asyncArgs.SetBuffer(sendarraybyte, 0, sendarraybyte.Length);
+
+                        TCPSocket.SendAsync(asyncArgs);
+                    }
+                }
+                catch (System.Exception e) { }
+            }
+        }
+
+        public void CloseTCP()
+        {
+            lock (ShareNetWork._lockertcp)
+            {
+                ShareNetWork.isConnect = false;
+                ShareNetWork.disconnect = true;
+            }
+        }
+
+		public void initmessage(Byte [] b, int len)
+		{
+			lock (ShareNetWork._lockerrevicemessage)
+			{
+				byte[] data_input = new byte[len];
+
+				for (int i = 0; i < len; i++)
+				{
+					data_input[i] = b[i];
+				}
+
+				ShareNetWork.dulieuthotcpqueue.Add(new Dulieutho(data_input));
+			}
+
+			ShareNetWork.protcpmes();
+		}
+
+		public void setnullTCP()
+		{
+            this.iscallsetnulltcp = true;
+			CloseTCP();
+            ShareNetWork.resetpck();
+		}
+
+		public void initmessageUDP(Byte [] b, int len)
+		{
+			lock (ShareNetWork._lockerrevicemessageudp)
+			{
+				byte[] data_input = new byte[len];
+
+				for (int i = 0; i < len; i++)
+				{
+					data_input[i] = b[i];
+				}
+
+				ShareNetWork.dulieuthoqueue.Add(new Dulieutho(data_input));
+			}
+
+			ShareNetWork.proudpmes();
+		}
+
+		public void setnullUDP()
+		{
+			this.iscallsetnulludp = true; 
+			CloseUDP();
+			setnullTCP();
+		}
+
+		public void CloseUDP()
+		{
+			ShareNetWork.isConnect = false;
+			ShareNetWork.disconnectudp = true;
+		}
+
+		public void ConnectUDP()
+		{
+			if (this.isrefreshingudp)
+			{
+				this.iscallsetnulludp = false;
+				return;
+			}
+
+			this.iscallsetnulludp = true;
+
+            if (!UDPSocket.Connected)
+            {
+                UDPSocket.Close();
+                UDPSocket = null;
+
+                UDPSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            }
+
+			if (UDPSocket != null)
+			{
+				try
+				{
+					SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+					args.RemoteEndPoint = new IPEndPoint(IPAddress.Parse(this.host), port);
+					args.Completed += (s, e) =>
+					                    	{
+							this.isrefreshingudp = false;
+
+							if (e.SocketError == SocketError.Success || (int) e.SocketError == 10056)
+							{
+								this.iscallsetnulludp = false;
+
+								ShareNetWork.disconnectudp = false;
+								removequeuemessageUDP();
+								ReceiveUDP(this.port);
+							}
+							else
+							{
+							}
+					};
+
+					UDPSocket.ConnectAsync(args);
+				}
+				catch (System.Exception ce)
+				{
+					this.isrefreshingudp = false;
+					this.iscallsetnulludp = false;
+					ShareNetWork.disconnectudp = true;
+				}
+			}
+		}
+
+		public void RefreshCloseUDP()
+		{
+			if (iscallsetnulludp)
+			{
+				return;
+			}
+
+			this.isrefreshingudp = true;
+		}
+
+		public void RefreshCloseTCP()
+		{
+			if (iscallsetnulltcp)
+			{
+				return;
+			}
+
+			this.isrefreshingtcp = true;
+		}
+
+		public void RefreshConnectTCP()
+		{
+            if (iscallsetnulltcp)
+            {
+                this.isrefreshingtcp = false;
+                return;
+            }
+
+            if (!TCPSocket.Connected)
+            {
+                TCPSocket.Close();
+                TCPSocket = null;
+
+                TCPSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            }
+
+			if (TCPSocket != null)
+			{
+				try
+				{
+
+					SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+                    args.RemoteEndPoint = tcpremoteEndPoint;
+					args.Completed += (s, e) =>
+					                    	{
+                                                isrefreshingtcp = false;
+                                                if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+						                    		{
+                                                        retryConTCPCount = 0;
+                                                        needRetryConTCP = false;
+            
+                                                        ShareNetWork.isConnect = true;
+						                    			ShareNetWork.disconnect = false;
+
+						                    			removequeuemessageTCP();
+
+						                    			ReceiveTCP();
+                                                    } else
+                                                    {
+                                                        setnullTCP();
+                                                    }
+                                                };
+
+					TCPSocket.ConnectAsync(args);
+				}
+                catch (System.Exception ce)
+				{
+                    isrefreshingtcp = false;
+                    setnullTCP();
+				}
+			}
+		}
+
+		public void RefreshConnectUDP()
+		{
+            if (iscallsetnulludp)
+            {
+                this.isrefreshingudp = false;
+                return;
+            }
+
+            if (!UDPSocket.Connected)
+            {
+                UDPSocket.Close();
+                UDPSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            }
+
+            if (UDPSocket != null)
+            {
+                try
+                {
+                    if (ShareNetWork.session != null && ShareNetWork.session.lack != null)
+                    {
+                        ShareNetWork.session.lack.Clear();
+                    }
+                    if (ShareNetWork.session != null && ShareNetWork.session.lid != null)
+                    {
+                        ShareNetWork.session.lid.Clear();
+                    }
+                    if (ShareNetWork.dulieuthoqueue != null)
+                    {
+                        ShareNetWork.dulieuthoqueue.Clear();
+                    }
+                    ShareNetWork.vByteMessageUDP = null;
+
+                    SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+                    args.RemoteEndPoint = new IPEndPoint(IPAddress.Parse(this.host), port);
+                    args.Completed += (s, e) =>
+                                        {
+                                            this.isrefreshingudp = false;
+
+                                            if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+                                            {
+                                                ShareNetWork.disconnectudp = false;
+                                                removequeuemessageUDP();
+                                                countRefreshUDP++;
+
+                                                ReceiveUDP(this.port);
+                                            }
+                                            else
+                                            {
+                                            }
+                                        };
+
+                    UDPSocket.ConnectAsync(args);
+                }
+                catch (System.Exception ce)
+                {
+                    this.isrefreshingudp = false;
+                }
+            }
+		}
+
+		private void ReceiveUDP(int port)
+		{
+			try
+			{
+                try
+                {
+			        SocketAsyncEventArgs ableSocket = new SocketAsyncEventArgs();
+				    ableSocket.RemoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
+				    ableSocket.SetBuffer(new byte[MAX_BUFFER_SIZE_UDP], 0, MAX_BUFFER_SIZE_UDP);
+
+				    ableSocket.Completed += (s, e) =>
+					                            {
+                                                try
+                                                {
+						                            if (e.SocketError == SocketError.Success || (int) e.SocketError == 10056)
+						                            {
+						                                if (UDPSocket != null && UDPSocket.Connected)
+						                                {
+						                                    if (!this.isrefreshingudp)
+						                                    {
+						                                        initmessageUDP(e.Buffer, e.BytesTransferred);
+                                                                UDPSocket.ReceiveFromAsync(ableSocket);
+						                                    }
+						                                }
+						                            }
+						                            else if ((int) e.SocketError == 11002 || (int) e.SocketError == 997)
+						                            {
+						                                if (UDPSocket != null && UDPSocket.Connected)
+						                                {
+						                                    if (!this.isrefreshingudp)
+						                                    {
+						                                        UDPSocket.ReceiveFromAsync(ableSocket);
+						                                    }
+						                                }
+						                            }
+						                            else
+						                            {
+						                            }
+                                                } catch (System.Exception exe)
+                                                {
+                                                }
+					                            };
+
+					UDPSocket.ReceiveFromAsync(ableSocket);
+                }
+                catch (System.Exception e)
+                {
+                }
+			}
+			catch (System.Exception ce)
+			{
+			}
+		}
+
+		public void sendMessageUDPByte(byte[] sendarraybyte)
+		{
+			if (UDPSocket != null)
+			{
+				if (UDPSocket.Connected && !isrefreshingudp)
+				{
+					try
+					{
+						SocketAsyncEventArgs asyncArgs = new SocketAsyncEventArgs();
+                        asyncArgs.RemoteEndPoint = UDPSocket.RemoteEndPoint;
+
+						asyncArgs.Completed += (s, e) =>
+                                            {
+	
+					                            };
+
+                        asyncArgs.SetBuffer(sendarraybyte, 0, sendarraybyte.Length);
+
+                        bool completedAsync = UDPSocket.SendToAsync(asyncArgs);
+                    }
+                    catch (System.Exception e) { }
+				}
+			}
+		}
+
+		public void sendMessageUDP(Message message1, int ack)
+		{
+			if (ack == 1)
+			{
+				message1.setIDAck(ID++);
+			}
+			else if (ack == 0)
+			{
+				message1.setIDAck(-1);
+			}
+
+			if (!lack.ContainsKey(message1.ID) && message1.ID >= 0)   //ID = -1: ko phai ban tin ack, ID < -1: Cheat ban tin nen ko them vao ack de check
+			{
+				lack.Add(message1.ID, new Ack(message1, System.DateTime.Now, message1.ID));
+			}
+
+			byte[] abyte;
+			try
+			{
+				abyte = QuickLZ.compress( message1.getBuffer().getData(), 3 );
+			} catch (System.Exception e1)
+			{
+				abyte = null;
+			}
+
+			if (abyte != null && abyte.Length > message1.getBuffer().getData().Length)
+			{
+				abyte = message1.getBuffer().getData();
+			} else {
+				message1.quicklz = 1;
+			}
+
+			byte[] cmdarray = new byte[1];
+			cmdarray[0] = message1.getCmd();
+
+			byte[] idack = message1.getIDAack();
+
+			int sendbyte = 0;
+
+			if (abyte.Length > 0)
+			{
+				int len = abyte.Length;
+
+				byte[] sendarraybyte = new byte[10 + len];
+
+				sendarraybyte[sendbyte] = cmdarray[0];
+				sendbyte++;
+
+				sendarraybyte[sendbyte] = message1.quicklz;
+				sendbyte++;
+
+				for (int i = 0; i < 4; i++)
+				{
+					sendarraybyte[sendbyte] = idack[i];
+					sendbyte++;
+				}
+
+				byte[] lenbyte = myIO.int2Bytes(len);
+				for (int i = 0; i < 4; i++)
+				{
+					sendarraybyte[sendbyte] = lenbyte[i];
+					sendbyte++;
+				}
+
+				for (int i = 0; i < len; i++)
+				{
+					sendarraybyte[sendbyte] = abyte[i];
+					sendbyte++;
+				}
+
+				if (UDPSocket != null)
+				{
+					if (UDPSocket.Connected && !isrefreshingudp)
+					{
+						try
+						{
+							SocketAsyncEventArgs asyncArgs = new SocketAsyncEventArgs();
+							asyncArgs.RemoteEndPoint = UDPSocket.RemoteEndPoint;
+
+							asyncArgs.Completed += (s, e) =>
+                                {
+                                };
+
+                            asyncArgs.SetBuffer(sendarraybyte, 0, sendarraybyte.Length);
+
+						    if (UDPSocket.Connected && !isrefreshingudp)
+						    {
+							    bool completedAsync = UDPSocket.SendAsync(asyncArgs);
+						    }
+						    else if (message1.getCmd() != 105)		//hang doi tin nhan
+						    {
+							    if (queuesendwaitudp.Count > 5)
+							    {
+								    queuesendwaitudp.RemoveAt(0);
+							    }
+							    queuesendwaitudp.Add(sendarraybyte);
+						    }
+						}
+						catch (System.Exception e10000)
+						{
+				
+						}
+					}
+				}
+			}
+		}
+
+        public virtual void doneack(int id)
+        {
+            ShareNetWork.session.lid.Add(id);
+
+            while (ShareNetWork.session.lid.Count > 0)
+            {
+                int k_1 = ShareNetWork.session.lid[0];
+                ShareNetWork.session.lid.RemoveAt(0);
+                ShareNetWork.session.lack.Remove(k_1);
+            }
+        }
+	}
+}
