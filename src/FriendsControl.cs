@@ -216,7 +216,7 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
                 int userid = int.Parse(jsonMaps["userId"].ToString());
                 // A name that is missing or is the literal text "null" falls back to VN.khach plus
                 // the ID. For example, ID 1234 becomes VN.khach + " 1234".
-                string nameuser = ((jsonMaps["name"].ToString()) != null) ? jsonMaps["name"].ToString() : VN.khach + " " + userid;
+                string nameuser = (jsonMaps["name"] != null) ? jsonMaps["name"].ToString() : VN.khach + " " + userid;
                 if (nameuser.Equals("null"))
                 {
                     nameuser = VN.khach + " " + userid;
@@ -226,7 +226,7 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
                 scoketquaseach.SetActive(true);
                 if (objectfriendseach.ilogin == 1)
                 {
-                    LoadAvatarFriend(objectfriendseach.nick, scoketquaseach);
+                    StartCoroutine(LoadAvatarFriend(objectfriendseach.nick, scoketquaseach));
                 }
 
                 tvnameseach.text = objectfriendseach.name;

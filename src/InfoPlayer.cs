@@ -269,9 +269,8 @@ public class InfoPlayer : MonoBehaviour
 
 				int userid = int.Parse (jsonMaps [i] ["userId"].ToString ());
 				
-				// A JSON null reads back as the text "null", which the next check replaces with
-				// the guest label plus the user id.
-				string nameuser = (jsonMaps [i] ["name"].ToString () != null)?jsonMaps [i] ["name"].ToString ():VN.khach + " " + userid;
+				// A JSON null, or the text "null", gives the guest label plus the user id.
+				string nameuser = (jsonMaps [i] ["name"] != null)?jsonMaps [i] ["name"].ToString ():VN.khach + " " + userid;
 
 				if (nameuser.Equals ("null")) {
 					nameuser = VN.khach + " " + userid;

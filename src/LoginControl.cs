@@ -233,7 +233,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
         }
         catch (Exception){ }
 
-        if (PlayerPrefs.GetInt("stylelogin") > 0 && !ShareNetWork.isBackLogin && ShareNetWork.session!=null)
+        if (PlayerPrefs.GetInt("stylelogin") > 0 && !ShareNetWork.isBackLogin)
         {
             issansanglogin = true;
             PanelLoading.SetActive(true);

@@ -333,7 +333,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 			spriteava.sprite2D = Sprite.Create (ShareNative.textFb2
 			                                    ,spriteava.sprite2D.rect,new Vector2(0.5f, 0.5f));
 		}catch(System.Exception){
-			LoadAvatar(UnityPluginForWindowsPhone.ShareNetWork.player.nick);
+			StartCoroutine(LoadAvatar(UnityPluginForWindowsPhone.ShareNetWork.player.nick));
 		}
 		
 	}
@@ -533,7 +533,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 				// oldthongtin is a colon-separated list of seen ids. For example, "3:7" marks ids
 				// 3 and 7 as seen. A null or "0" value means nothing is recorded, and every item
 				// counts.
-				for (int i = 1; i < UnityPluginForWindowsPhone.ShareNetWork.player.vThongtin.Count; i++) {
+				for (int i = 0; i < UnityPluginForWindowsPhone.ShareNetWork.player.vThongtin.Count; i++) {
 					bool isexit = false;
 					for (int a=0; a<UnityPluginForWindowsPhone.ShareNetWork.oldthongtin.Split (':').Length; a++) {
 						if (UnityPluginForWindowsPhone.ShareNetWork.oldthongtin.Split (':') [a].Equals ("" + UnityPluginForWindowsPhone.ShareNetWork.player.vThongtin [i].id)) {
@@ -565,7 +565,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 			if (UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai != null && 
 			    !UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai.Equals ("0")) {
 				// Promotions are matched only against the seen list, not the deleted list.
-				for (int i = 1; i < UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count; i++) {
+				for (int i = 0; i < UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count; i++) {
 					bool isexit = false;
 					for (int a=0; a<UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai.Split (':').Length; a++) {
 						if (UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai.Split (':') [a].Equals ("" + UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai [i].id)) {

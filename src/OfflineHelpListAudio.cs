@@ -19,9 +19,9 @@ public class OfflineHelpListAudio : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		numsound=-1;
-		// Static fields survive scene reloads, so they are cleared here to keep a stale request
-		// from playing on load.
-		volume=0.0f;
+		// Static fields survive scene reloads, so the request is cleared here to keep a stale one
+		// from playing on load; the volume follows the music setting.
+		volume=UnityPluginForWindowsPhone.ShareNetWork.isMusic ? 1.0f : 0.0f;
 	}
 
 	void FixedUpdate()

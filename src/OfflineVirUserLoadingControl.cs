@@ -340,9 +340,9 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         {
             uidother = ShareNetWork.player.table.Listlayer[0].nick; uidyou = ShareNetWork.player.table.Listlayer[1].nick; yands = 0; yands2 = 1;
         }
-        // Avatars load only for entries whose login is 0. A texture already cached in ShareNative
+        // Avatars load only for entries whose ilogin is 0. A texture already cached in ShareNative
         // is reused, so no new download happens.
-        if (ShareNetWork.player.table.Listlayer[yands2].login == 0)
+        if (ShareNetWork.player.table.Listlayer[yands2].ilogin == 0)
         {
             if (ShareNative.textFb2 != null)
             {
@@ -353,7 +353,7 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
                 StartCoroutine(GetTextureYou(ShareNetWork.player.table.Listlayer[yands2].nick, savataryou));
             }
         }
-        if (ShareNetWork.player.table.Listlayer[yands].login == 0)
+        if (ShareNetWork.player.table.Listlayer[yands].ilogin == 0)
         {
             if (ShareNative.textFbOther != null)
             {

@@ -469,6 +469,7 @@ public class OfflineVirUserStick : MonoBehaviour
 		cuey = var8;
 		alphareceived = var9;
 		OfflineVirUserEightBallClientGamePlay.turnnum++;
+		isrecv = true;
 		dichuyengiataogay();
 	}
 	public static void dichuyengiataogay()

@@ -339,7 +339,7 @@ namespace UnityPluginForWindowsPhone
 					}
 					else
 					{
-						SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+						SuKienSocket args = new SuKienSocket();
 						args.RemoteEndPoint = tcpremoteEndPoint;
 						args.Completed += (s, e) =>
 						                    	{
@@ -365,7 +365,7 @@ namespace UnityPluginForWindowsPhone
 						                    		}
 						                    	};
 
-						TCPSocket.ConnectAsync(args);
+						if (!TCPSocket.ConnectAsync(args)) args.xong();
 					}
 				}
 			}
@@ -385,7 +385,7 @@ namespace UnityPluginForWindowsPhone
 				{
 					if (TCPSocket != null)
 					{
-						var args = new SocketAsyncEventArgs();
+						var args = new SuKienSocket();
 						args.RemoteEndPoint = TCPSocket.RemoteEndPoint;
 						args.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
 						args.Completed += (s, e) =>
@@ -403,7 +403,7 @@ namespace UnityPluginForWindowsPhone
                                                     }
                                                 };
 
-						TCPSocket.ReceiveAsync(args);
+						if (!TCPSocket.ReceiveAsync(args)) args.xong();
 					}
 				}
 			}
@@ -614,7 +614,7 @@ namespace UnityPluginForWindowsPhone
 			{
 				try
 				{
-					SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+					SuKienSocket args = new SuKienSocket();
 					args.RemoteEndPoint = new IPEndPoint(IPAddress.Parse(this.host), port);
 					args.Completed += (s, e) =>
 					                    	{
@@ -633,7 +633,7 @@ namespace UnityPluginForWindowsPhone
 							}
 					};
 
-					UDPSocket.ConnectAsync(args);
+					if (!UDPSocket.ConnectAsync(args)) args.xong();
 				}
 				catch (System.Exception ce)
 				{
@@ -685,7 +685,7 @@ namespace UnityPluginForWindowsPhone
 				try
 				{
 
-					SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+					SuKienSocket args = new SuKienSocket();
                     args.RemoteEndPoint = tcpremoteEndPoint;
 					args.Completed += (s, e) =>
 					                    	{
@@ -707,7 +707,7 @@ namespace UnityPluginForWindowsPhone
                                                     }
                                                 };
 
-					TCPSocket.ConnectAsync(args);
+					if (!TCPSocket.ConnectAsync(args)) args.xong();
 				}
                 catch (System.Exception ce)
 				{
@@ -749,7 +749,7 @@ namespace UnityPluginForWindowsPhone
                     }
                     ShareNetWork.vByteMessageUDP = null;
 
-                    SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+                    SuKienSocket args = new SuKienSocket();
                     args.RemoteEndPoint = new IPEndPoint(IPAddress.Parse(this.host), port);
                     args.Completed += (s, e) =>
                                         {
@@ -768,7 +768,7 @@ namespace UnityPluginForWindowsPhone
                                             }
                                         };
 
-                    UDPSocket.ConnectAsync(args);
+                    if (!UDPSocket.ConnectAsync(args)) args.xong();
                 }
                 catch (System.Exception ce)
                 {
@@ -783,7 +783,7 @@ namespace UnityPluginForWindowsPhone
 			{
                 try
                 {
-			        SocketAsyncEventArgs ableSocket = new SocketAsyncEventArgs();
+			        SuKienSocket ableSocket = new SuKienSocket();
 				    ableSocket.RemoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
 				    ableSocket.SetBuffer(new byte[MAX_BUFFER_SIZE_UDP], 0, MAX_BUFFER_SIZE_UDP);
 
@@ -798,7 +798,7 @@ namespace UnityPluginForWindowsPhone
 						                                    if (!this.isrefreshingudp)
 						                                    {
 						                                        initmessageUDP(e.Buffer, e.BytesTransferred);
-                                                                UDPSocket.ReceiveFromAsync(ableSocket);
+                                                                if (!UDPSocket.ReceiveFromAsync(ableSocket)) ableSocket.xong();
 						                                    }
 						                                }
 						                            }
@@ -808,7 +808,7 @@ namespace UnityPluginForWindowsPhone
 						                                {
 						                                    if (!this.isrefreshingudp)
 						                                    {
-						                                        UDPSocket.ReceiveFromAsync(ableSocket);
+						                                        if (!UDPSocket.ReceiveFromAsync(ableSocket)) ableSocket.xong();
 						                                    }
 						                                }
 						                            }
@@ -820,7 +820,7 @@ namespace UnityPluginForWindowsPhone
                                                 }
 					                            };
 
-					UDPSocket.ReceiveFromAsync(ableSocket);
+					if (!UDPSocket.ReceiveFromAsync(ableSocket)) ableSocket.xong();
                 }
                 catch (System.Exception e)
                 {

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 
 using UnityEngine;
 
-using LitJSON;
+using LitJson;
 
 namespace UnityPluginForWindowsPhone
 {
@@ -158,7 +158,7 @@ namespace UnityPluginForWindowsPhone
 		public static bool disconnectudp = true;
 		//kiem soat resize camera trường hợp resume game
 		public static bool resizeroot = true;
-		public static float resizecameramain = 0f;
+		public static float resizecameramain = 8f;	// the match scenes were laid out for 8
 		public static bool isBackLogin = false;
 		public static bool isreconnecttimeout = false;
 		public static bool isplaywithvirtual = false;

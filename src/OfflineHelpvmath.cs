@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+namespace OfflineHelpAssemblyCSharp
+{
+	/// <summary>
+	/// Geometry of the practice scene: screen points to the stick camera's world, and the aim.
+	/// </summary>
+	public class vmath
+	{
+		public const double M_PI = Math.PI;
+
+		/// <summary>
+		/// A screen point in the stick camera's world, where the stick's limits are.
+		/// </summary>
+		public static Vector3 get3Dposfrom2D(Vector3 pos)
+		{
+			GameObject cam = OfflineHelpStick.stickcamera;
+			if (cam == null)
+				cam = GameObject.Find("/OnlyStick/StickCamera");
+			return cam.GetComponent<Camera>().ScreenToWorldPoint(pos);
+		}
+
+		/// <summary>
+		/// Unit vector from the cue ball towards the cue for the aim alpha: (sin, -cos). The cue sits
+		/// that way from the ball and the shot goes the other way.
+		/// </summary>
+		public static Vector3 dirShot()
+		{
+			double a = OfflineHelpClientClickManager.alpha;
+			return new Vector3((float)Math.Sin(a), -(float)Math.Cos(a), 0f);
+		}
+	}
+}

@@ -1,0 +1,316 @@
+// The match scenes as the host builds them, driven by the mouse on the power stick. The stick's
+// area is at screen x 589..649 (559..649 against the computer), y 90..360 (see MatchScenes.cs).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using AssemblyCSharp;
+using UnityEngine;
+using UnityPluginForWindowsPhone;
+using Xunit;
+
+public class MatchTests : IDisposable
+{
+	readonly List<Exception> loi = new List<Exception>();
+
+	public MatchTests()
+	{
+		PlayerPrefs.FilePath = Path.GetTempFileName();
+		UnityHost.OnLoadLevel = Scenes.Load;
+		UnityHost.OnException = e => loi.Add(e);
+		ShareNetWork.player = null;
+	}
+
+	public void Dispose()
+	{
+		UnityHost.UnloadScene();
+		UnityHost.OnException = e => Console.Error.WriteLine(e);
+		ShareNetWork.player = null;
+	}
+
+	// the scene; its physics steps every millisecond so a shot takes frames, not seconds
+	static void Load(string scene)
+	{
+		UnityHost.UnloadScene();
+		Scenes.Load(scene);
+		UnityHost.Frame();
+		Time.fixedDeltaTime = 0.001f;
+	}
+
+	static bool Until(Func<bool> ok, int frames = 5000)
+	{
+		for (int i = 0; i < frames && !ok(); i++)
+		{
+			UnityHost.Frame();
+			Thread.Sleep(1);
+		}
+		return ok();
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityHost.Frame();
+		}
+	}
+
+	// a press at (x, y0), 20 frames down to y1, a release
+	static void Drag(float x, float y0, float y1)
+	{
+		Input.SetMouse(new Vector3(x, y0, 0f), true);
+		UnityHost.Frame();
+		for (int i = 1; i <= 20; i++)
+		{
+			Input.SetMouse(new Vector3(x, y0 + (y1 - y0) * i / 20f, 0f), true);
+			UnityHost.Frame();
+		}
+		Input.SetMouse(new Vector3(x, y1, 0f), false);
+		UnityHost.Frame();
+	}
+
+	// the cue ball at (3, 1.85) and the ball in front of it, towards the top right pocket
+	static void TruocLo(int bi)
+	{
+		myProgram.balls.ball[0].r = new myProgram.vec(3.0, 1.85);
+		myProgram.balls.ball[bi].r = new myProgram.vec(3.3, 1.85);
+	}
+
+	static GameObject Find(string name)
+	{
+		return Program.Find(name);
+	}
+
+	[Fact]
+	public void PracticeDragShootsTheBallsMoveAndRestThenAnotherShot()
+	{
+		Load("GamePlayHelpScene");
+		GameObject cue = Find("ball0"), apex = Find("ball1");
+		Assert.Equal(new Vector3(-7f, 0f, 0f), cue.transform.position);
+		Vector3 rack = apex.transform.position;
+		// the cue stands 7.2 behind the cue ball, aimed at the rack
+		Assert.Equal(new Vector3(-14.2f, 0f, -1f), Find("cue").transform.position);
+
+		Drag(620, 340, 170);
+		Assert.True(Until(() => OfflineHelpClientMoveBall.shoted));
+		Assert.True(PhysicCore.runflag);
+		Assert.True(Until(() => cue.transform.position.x > -6f));
+		Assert.True(Until(() => OfflineHelpEightBallClientGamePlay.isnewshot));
+		Assert.False(PhysicCore.runflag);
+		Assert.NotEqual(rack, apex.transform.position);
+		Vector3 rest = cue.transform.position;
+		Assert.Equal(OfflineHelpClientMoveBall.vitri(OfflineHelpEightBallClientGamePlay.cueballpos.x, OfflineHelpEightBallClientGamePlay.cueballpos.y), rest);
+		Assert.True(Until(() => OfflineHelpStick.isinup));
+
+		Drag(620, 340, 250);
+		Assert.True(Until(() => OfflineHelpClientMoveBall.shoted));
+		Assert.True(Until(() => OfflineHelpEightBallClientGamePlay.isnewshot));
+		Assert.NotEqual(rest, cue.transform.position);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void TheGameEndsWhenTheEightIsPotted()
+	{
+		Load("GamePlayHelpScene");
+		TruocLo(8);
+		OfflineHelpEightBallClientGamePlay.cueballpos = new Vector3(3f, 1.85f, 0f);
+		Drag(620, 340, 280);
+		Assert.True(Until(() => OfflineHelpEightBallClientGamePlay.isfinished));
+		Assert.False(Find("ball8").activeSelf);
+
+		Drag(620, 340, 170);
+		Frames(30);
+		Assert.False(OfflineHelpClientMoveBall.shoted);
+		Assert.False(OfflineHelpStick.isrecv);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void ADragTooShortOrOutsideTheStickShootsNothing()
+	{
+		Load("GamePlayLowAIComputerScene");
+		Vector3 stick = Find("StickMove").transform.position;
+		Drag(620, 340, 320);	// a pull of 0.67: the dead zone
+		Drag(300, 340, 170);	// on the table
+		Drag(620, 420, 250);	// above the stick
+		Frames(30);
+		Assert.False(OfflineLowAIClientMoveBall.shoted);
+		Assert.False(OfflineLowAIStick.isrecv);
+		Assert.True(OfflineLowAIEightBallClientGamePlay.isnewshot);
+		Assert.Equal(stick, Find("StickMove").transform.position);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void PowerFollowsTheCuesStrength()
+	{
+		List<OStick> cu = ShareNetWork.arrStick;
+		float[] luc = new float[2];
+		try
+		{
+			for (int k = 0; k < 2; k++)
+			{
+				ShareNetWork.player = new Player(1, "an", "An", 0L, 1, 7, 0L);
+				ShareNetWork.arrStick = new List<OStick> { new OStick(7, "gay", 0L, 0L, "", k * 8, 0, 0, 0) };
+				Load("GamePlayLowAIComputerScene");
+				Drag(620, 340, 170);
+				Assert.True(Until(() => OfflineLowAIClientMoveBall.shoted));
+				luc[k] = OfflineLowAIClientMoveBall.pw;
+			}
+		}
+		finally
+		{
+			ShareNetWork.arrStick = cu;
+		}
+		// a pull of 5.67 of 6: (5.67 - 0.7) / 5.3 of the cue's most, 0.8 (strength 0) or 1.2 (8)
+		Assert.InRange(luc[0], 0.74f, 0.76f);
+		Assert.InRange(luc[1] / luc[0], 1.49f, 1.51f);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void ATapOnTheStickShowsAndHidesTheGuideLine()
+	{
+		Load("GamePlayLowAIComputerScene");
+		GameObject line = Find("guideline");
+		Assert.False(line.activeSelf);
+		for (int k = 0; k < 2; k++)
+		{
+			Input.SetMouse(new Vector3(620, 300, 0f), true);
+			UnityHost.Frame();
+			Input.SetMouse(new Vector3(620, 300, 0f), false);
+			Frames(2);
+			Assert.Equal(k == 0, line.activeSelf);
+		}
+		// the line runs from the cue ball along the aim, at the rack
+		Assert.Equal(new Vector3(-5f, 0f, 0f), line.transform.position);
+		Assert.False(OfflineLowAIStick.isrecv);
+		Assert.False(OfflineLowAIClientMoveBall.shoted);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void PottedBallsAppearOnTheMarkers()
+	{
+		Load("GamePlayLowAIComputerScene");
+		GameObject marker = Find("ballmes3"), slot = Find("ballmenumes1");
+		Assert.False(marker.activeSelf);
+		TruocLo(3);
+		OfflineLowAIEightBallClientGamePlay.cueballpos = new Vector3(3f, 1.85f, 0f);
+		Drag(620, 340, 280);
+		Assert.True(Until(() => OfflineLowAIEightBallClientGamePlay.player2));
+		Assert.False(Find("ball3").activeSelf);
+		Assert.True(marker.activeSelf);
+		Assert.True(slot.activeSelf);
+		Assert.Equal(slot.transform.position, marker.transform.position);
+		Assert.False(Find("ballmenumes2").activeSelf);
+		// then the computer shoots, and the turn comes back
+		Assert.True(Until(() => OfflineLowAIClientMoveBall.shoted));
+		Assert.True(Until(() => OfflineLowAIEightBallClientGamePlay.player1));
+		Assert.Empty(loi);
+	}
+
+	static void NguoiChoi(int tourid)
+	{
+		Player p = new Player(1, "an", "An", 0L, 1, 1, 0L);
+		p.tourId = tourid;
+		p.table = new Table();
+		p.table.you = p;
+		p.table.sale = new Player(2, "may", "May", 0L, 1, 1, 0L);
+		p.table.Listlayer.Add(p);
+		p.table.Listlayer.Add(p.table.sale);
+		ShareNetWork.player = p;
+		OfflineVirUserLoadingControl.vaoscene = true;
+		OfflineVirUserLoadingControl.vaosceneluon = true;
+	}
+
+	[Fact]
+	public void TheVirtualUsersTurnPlaysItsShot()
+	{
+		NguoiChoi(-1);
+		Load("GamePlayVirUserComputerScene");
+		Assert.True(Until(() => OfflineVirUserEightBallClientGamePlay.initflag));
+		Drag(620, 340, 250);
+		Assert.True(Until(() => OfflineVirUserClientMoveBall.shoted));
+		Assert.True(Until(() => OfflineVirUserEightBallClientGamePlay.player2));
+		// its shot is left for the stick, at the ball nearest the cue ball
+		Assert.Equal(1, OfflineVirUserEightBallClientGamePlay.isshooting);
+		Assert.Equal("0.5", PlayerPrefs.GetString("pww"));
+		Vector3 cue = Find("ball0").transform.position;
+		Assert.True(Until(() => OfflineVirUserClientMoveBall.shoted));
+		Assert.True(OfflineVirUserTotalTimer.canceltime);
+		Assert.True(Until(() => OfflineVirUserEightBallClientGamePlay.player1 && OfflineVirUserEightBallClientGamePlay.isnewshot));
+		Assert.NotEqual(cue, Find("ball0").transform.position);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void TheLeaveControlGoesToTheMenuOrToTheTournament()
+	{
+		bool udp = ShareNetWork.disconnectudp;
+		try
+		{
+			NguoiChoi(-1);
+			Load("GamePlayVirUserComputerScene");
+			Assert.True(UnityHost.Click(Find("sRoiBan")));
+			Assert.True(Until(() => Application.loadedLevelName == "Game" && !AutoFade.Fading));
+
+			NguoiChoi(3);
+			ShareNetWork.disconnectudp = false;
+			ShareNetWork.steptournament = 0;
+			Load("GamePlayVirUserComputerScene");
+			Assert.True(UnityHost.Click(Find("sRoiBan")));
+			Assert.True(Until(() => Application.loadedLevelName == "Tournament" && !AutoFade.Fading));
+			Assert.Equal(1, ShareNetWork.steptournament);
+		}
+		finally
+		{
+			ShareNetWork.disconnectudp = udp;
+		}
+	}
+
+	static int Cong()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int p = ((IPEndPoint) l.LocalEndpoint).Port;
+		l.Stop();
+		return p;
+	}
+
+	[Fact]
+	public void LeavingOnPauseBringsTheOutHomeNotice()
+	{
+		GameServer s = new GameServer(Cong(), Cong());
+		s.Start();
+		string ip = ShareNetWork.defIP;
+		int port = ShareNetWork.port;
+		try
+		{
+			ShareNetWork.defIP = "127.0.0.1";
+			ShareNetWork.port = s.port;
+			// a new session at once: the old one's timer reads ShareNetWork.session
+			ShareNetWork.session = new Session("127.0.0.1", s.port);
+			ShareNetWork.disconnect = ShareNetWork.disconnectudp = true;
+			ShareNetWork.connectServer();
+			Assert.True(Until(() => !ShareNetWork.disconnect));
+			Load("GamePlayScene");
+			Assert.StartsWith("Loading", Find("tvname").GetComponent<UILabel>().text);
+			OfflineDisConnectManager.outhome = false;
+			UnityHost.Pause(true);
+			Assert.True(Until(() => OfflineDisConnectManager.outhome));
+			UnityHost.Frame();
+			Assert.False(OfflineDisConnectManager.outhome);
+		}
+		finally
+		{
+			UnityHost.UnloadScene();
+			ShareNetWork.defIP = ip;
+			ShareNetWork.port = port;
+			s.Stop();
+		}
+	}
+}
