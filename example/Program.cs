@@ -22,6 +22,8 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		UnityHost.OnLoadLevel = Scenes.Load;
+		// The server's address before readContent2 gives it: a setting, this machine by default.
+		UnityPluginForWindowsPhone.ShareNetWork.defIP = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "127.0.0.1";
 		Scenes.Load("Login");
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		new Thread(() =>

@@ -6,7 +6,7 @@ public static class ShopScenes
 {
 	/// <summary>
 	/// "Shop": RootShop wakes uigame, whose FrameShop (ShopControl, the hub) opens the gold, jewel
-	/// and cue panels; ShopPublic switches between them.
+	/// and cue panels; ShopPublic (their tabs, the reconnect panel) switches between them.
 	/// </summary>
 	public static void Shop()
 	{
@@ -39,7 +39,8 @@ public static class ShopScenes
 		kc.sMaSoGiftCode = Widget("sMaSoKimCuong", jewel);
 		Fill(kc, jewel);
 
-		ShopPublic sp = Obj("RootShop/uigame/ShopPublic").AddComponent<ShopPublic>();
+		// its own root, after RootShop's: its Start clears sceneshop before RootShop wakes the panels
+		ShopPublic sp = Obj("ShopPublic").AddComponent<ShopPublic>();
 		sp.PanelShop = shop;
 		sp.PanelMuaGold = gold;
 		sp.PanelMuaJewel = jewel;

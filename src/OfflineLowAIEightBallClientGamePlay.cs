@@ -102,7 +102,7 @@ public class OfflineLowAIEightBallClientGamePlay : MonoBehaviour
 	/// <summary>
 	/// The ball in play nearest the cue ball; the 8 only when no other is left.
 	/// </summary>
-	public static int bigan()
+	static int bigan()
 	{
 		myProgram.ballinfo c = myProgram.balls.ball[0];
 		int chon = 8;

@@ -35,6 +35,7 @@ namespace UnityEngine
 		}
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = t < 0f ? 0f : (t > 1f ? 1f : t);

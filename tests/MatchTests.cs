@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using AssemblyCSharp;
 using UnityEngine;
@@ -271,46 +269,47 @@ public class MatchTests : IDisposable
 			ShareNetWork.disconnectudp = udp;
 		}
 	}
+}
 
-	static int Cong()
+// O6: the online match's notices, logged in against the server stand-in.
+[Collection("server")]
+public class MatchServerTests
+{
+	readonly GameServer server;
+
+	public MatchServerTests(ServerFixture f)
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int p = ((IPEndPoint) l.LocalEndpoint).Port;
-		l.Stop();
-		return p;
+		server = f.server;
+		TestHost.Fresh();
 	}
 
 	[Fact]
-	public void LeavingOnPauseBringsTheOutHomeNotice()
+	public void TheOnlineMatchHearsTheOtherPlayerAndTheOutHomeNotice()
 	{
-		GameServer s = new GameServer(Cong(), Cong());
-		s.Start();
-		string ip = ShareNetWork.defIP;
-		int port = ShareNetWork.port;
-		try
-		{
-			ShareNetWork.defIP = "127.0.0.1";
-			ShareNetWork.port = s.port;
-			// a new session at once: the old one's timer reads ShareNetWork.session
-			ShareNetWork.session = new Session("127.0.0.1", s.port);
-			ShareNetWork.disconnect = ShareNetWork.disconnectudp = true;
-			ShareNetWork.connectServer();
-			Assert.True(Until(() => !ShareNetWork.disconnect));
-			Load("GamePlayScene");
-			Assert.StartsWith("Loading", Find("tvname").GetComponent<UILabel>().text);
-			OfflineDisConnectManager.outhome = false;
-			UnityHost.Pause(true);
-			Assert.True(Until(() => OfflineDisConnectManager.outhome));
-			UnityHost.Frame();
-			Assert.False(OfflineDisConnectManager.outhome);
-		}
-		finally
-		{
-			UnityHost.UnloadScene();
-			ShareNetWork.defIP = ip;
-			ShareNetWork.port = port;
-			s.Stop();
-		}
+		server.TaoTaiKhoan("dan", "dan", "pw", 1);
+		TestHost.StartLogin();
+		TestHost.Do("click CallDialogLoginUser", "type sUserName dan", "type sPass pw", "click CallLogin");
+		// the first login goes to the practice
+		Assert.True(TestHost.Until(() => Program.scene == "GamePlayHelpScene"));
+		TestHost.Load("GamePlayScene");
+		UnityHost.Frame();
+		Assert.StartsWith("Loading", Program.Find("tvname").GetComponent<UILabel>().text);
+		OfflineDisConnectManager m = Program.Find("DisConnect").GetComponent<OfflineDisConnectManager>();
+
+		server.DoiThu("dan", false);
+		Assert.True(TestHost.Until(() => OfflineDisConnectManager.disconnectcase));
+		Assert.True(m.disconnect);
+		server.DoiThu("dan", true);
+		Assert.True(TestHost.Until(() => m.isrecvrecon && m.reconnect));
+
+		// the leave notice goes out and the server's answer comes back, handled in the next frame
+		OfflineDisConnectManager.outhome = false;
+		OfflineDisConnectManager.synOutHome(true);
+		Assert.True(TestHost.Until(() => OfflineDisConnectManager.outhome));
+		UnityHost.Frame();
+		Assert.False(OfflineDisConnectManager.outhome);
+		// on pause it goes out again and the session is dropped
+		UnityHost.Pause(true);
+		Assert.True(ShareNetWork.disconnect && ShareNetWork.disconnectudp);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Facebook;
 using UnityEngine;
@@ -24,13 +25,17 @@ public class ShopTests
 		StartLogin();
 		Do("click CallLoginQuest");
 		Assert.True(Until(() => ShareNetWork.player != null && !ShareNetWork.disconnectudp));
+		// the menu's promotions, as MenuControl sets them before the shop opens
+		ShareNetWork.player.vKhuyenMai = new List<KhuyenMai>();
 	}
 
 	// the shop as the menu (scene 5) opens it
-	static void OpenShop(int icallshop)
+	static void OpenShop(int icallshop, int from = 5)
 	{
+		// the scene left behind sets icurrscene as it goes
+		UnityHost.UnloadScene();
 		ShareNetWork.iscene.Clear();
-		ShareNetWork.icurrscene = 5;
+		ShareNetWork.icurrscene = from;
 		ShareNetWork.iCallShop = icallshop;
 		Load("Shop");
 		Assert.True(Until(() => Program.Find("uigame").activeSelf));
@@ -111,7 +116,7 @@ public class ShopTests
 
 		// no VIP and no promotion: plain prices
 		ShareNetWork.player.vip = 0;
-		ShareNetWork.player.vKhuyenMai.Clear();
+		ShareNetWork.player.vKhuyenMai = new List<KhuyenMai>();
 		OpenShop(1);
 		mg = Program.Find("FrameMuaGold").GetComponent<MuaGoldControl>();
 		Assert.False(mg.sVip.activeSelf);
@@ -122,7 +127,6 @@ public class ShopTests
 	public void PurchaseCreditedOnlyWhenPaidAndOnce()
 	{
 		GuestIn();
-		ShareNetWork.player.vKhuyenMai.Clear();
 		long money = Account().moneys;
 		WinphoneBilling.vdamua.Clear();
 		OpenShop(1);
@@ -175,6 +179,7 @@ public class ShopTests
 		PlayerPrefs.FilePath = prefs;
 		Load("Login");
 		Assert.True(Until(() => ShareNetWork.player != null && !ShareNetWork.disconnectudp));
+		ShareNetWork.player.vKhuyenMai = new List<KhuyenMai>();
 		Assert.Equal(jewel, ShareNetWork.player.jewel);
 		OpenShop(2);
 		// 299 VIP points from the gold: tier 2, x1.4
@@ -251,11 +256,8 @@ public class ShopTests
 		Assert.Equal(2, ShareNetWork.iGameOver);
 
 		// opened straight from the inbox (11): back goes there
-		ShareNetWork.iscene.Clear();
-		ShareNetWork.icurrscene = 11;
-		ShareNetWork.iCallShop = 1;
-		Load("Shop");
-		Assert.True(Until(() => ShareNetWork.iscene.Count == 1));
+		OpenShop(1, 11);
+		Assert.Equal(11, ShareNetWork.iscene[0]);
 		Do("click CallBack");
 		Assert.True(Until(() => Program.scene == "Inbox"));
 		Assert.Equal(2, MenuControl.numinbox);

@@ -26,6 +26,7 @@ public class ServerFixture : IDisposable
 		server = new GameServer(port, web);
 		server.Start();
 		WWW.Redirect = "http://127.0.0.1:" + web;
+		ShareNetWork.defIP = "127.0.0.1";
 		UnityHost.OnLoadLevel = Scenes.Load;
 	}
 
@@ -53,6 +54,8 @@ public static class TestHost
 		ShareNetWork.isBackLogin = false;
 		ShareNetWork.player = null;
 		ShareNetWork.isdoccongxong = false;
+		ShareNetWork.baotri = 0;
+		Application.isQuit = false;
 		PublicControl.tvmessage = string.Empty;
 	}
 

@@ -395,8 +395,14 @@ namespace UnityPluginForWindowsPhone
 							                              if (e.BytesTransferred > 0)
 							                              {
 							                                  initmessage(e.Buffer, e.BytesTransferred);
+							                                  ReceiveTCP();
 							                              }
-							                              ReceiveTCP();
+							                              else
+							                              {
+							                                  // Nothing read: the server closed the connection.
+							                                  TCPSocket.Close();
+							                                  setnullTCP();
+							                              }
 							                          } else
                                                     {
                                                         needRetryConTCP = true;

@@ -4,13 +4,14 @@ namespace UnityPluginForWindowsPhone
 {
 	/// <summary>
 	/// The socket calls' event args. A call that finishes at once returns false and raises no
-	/// Completed event; xong raises it, so the handler runs either way.
+	/// Completed event; xong raises it on the thread pool, so the handler runs either way and a
+	/// receive loop never nests.
 	/// </summary>
 	public class SuKienSocket : SocketAsyncEventArgs
 	{
 		public void xong()
 		{
-			OnCompleted(this);
+			System.Threading.ThreadPool.QueueUserWorkItem(o => OnCompleted(this));
 		}
 	}
 }

@@ -51,6 +51,7 @@ public partial class GameServer
 	readonly Dictionary<int, Action<KetNoi, Message>> xuly = new Dictionary<int, Action<KetNoi, Message>>();
 	readonly Dictionary<string, Func<HttpListenerRequest, object>> web = new Dictionary<string, Func<HttpListenerRequest, object>>();
 	readonly Dictionary<int, IPEndPoint> udptheouser = new Dictionary<int, IPEndPoint>();
+	readonly List<Socket> ketnoitcp = new List<Socket>();
 	TcpListener tcp;
 	UdpClient udp;
 	HttpListener http;
@@ -100,6 +101,7 @@ public partial class GameServer
 	public void Start()
 	{
 		tcp = new TcpListener(IPAddress.Loopback, port);
+		tcp.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 		tcp.Start();
 		udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
 		http = new HttpListener();
@@ -118,10 +120,7 @@ public partial class GameServer
 		http.Close();
 		lock (khoa)
 		{
-			foreach (TaiKhoan t in taikhoan)
-			{
-				if (t.ketnoi != null && t.ketnoi.tcp != null) t.ketnoi.tcp.Close();
-			}
+			foreach (Socket s in ketnoitcp) s.Close();
 		}
 	}
 
@@ -132,6 +131,7 @@ public partial class GameServer
 			Socket s;
 			try { s = tcp.AcceptSocket(); } catch (Exception) { return; }
 			KetNoi k = new KetNoi { tcp = s };
+			lock (khoa) ketnoitcp.Add(s);
 			new Thread(() =>
 			{
 				byte[] b = new byte[8192];

@@ -26,6 +26,7 @@ public partial class GameServer
 	/// <summary>The push notifications asked for, as "nguoigui|deviceId|roomname".</summary>
 	public readonly List<string> daday = new List<string>();
 
+	// each UDP message starts with the sender's userid, read again here
 	partial void DangKyMenu()
 	{
 		xuly[57] = (k, m) => Gui(k, new Message(57));
@@ -41,6 +42,7 @@ public partial class GameServer
 		xuly[90] = KetBan;
 		xuly[94] = (k, m) =>
 		{
+			myIO.readInt(m);
 			TaiKhoan f = TimId(myIO.readInt(m));
 			Gui(k, Tin(94, f.userid, f.moneys, f.moneyearn, f.bestmoney, f.totalball, f.achievement, f.win, f.total,
 				f.winconsec, f.wintour, f.totaltour, f.vip, f.numwin[0], f.numwin[1], f.numwin[2], f.numwin[3], f.numwin[4]));
@@ -113,6 +115,7 @@ public partial class GameServer
 	void NhanThuong(KetNoi k, Message m)
 	{
 		TaiKhoan t = k.taikhoan;
+		myIO.readInt(m);
 		int id = myIO.readInt(m);
 		Thuong th = t.thuong == null ? null : t.thuong.Find(a => a.id == id);
 		if (th == null)
@@ -129,6 +132,7 @@ public partial class GameServer
 	// 88: a friend with the room's fee is invited, online at once, offline through its device
 	void MoiChoi(KetNoi k, Message m)
 	{
+		myIO.readInt(m);
 		int phong = myIO.readByte(m);
 		TaiKhoan f = TimId(myIO.readInt(m));
 		string[] gia = giacuoc.Split('|')[0].Split(':');
@@ -155,6 +159,7 @@ public partial class GameServer
 	void KetBan(KetNoi k, Message m)
 	{
 		TaiKhoan t = k.taikhoan;
+		myIO.readInt(m);
 		byte thaotac = myIO.readByte(m);
 		string nick = myIO.readString(m);
 		TaiKhoan f = thaotac == 1 ? TimId(myIO.readInt(m)) : taikhoan.Find(a => a.nick == nick && t.banbe.Contains(a.userid));
