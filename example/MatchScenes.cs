@@ -105,6 +105,7 @@ public static class MatchScenes
 		ld.AddComponent<LoadingControl>();
 		Script<loadingcontrol>(ld);
 		Obj("/ackcontrol").AddComponent<ackcontrol>();
+		ShopScenes.LevelUp();
 	}
 
 	// the power stick, its background and shadow, and the two cameras that see them

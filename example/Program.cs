@@ -156,6 +156,7 @@ public static class Program
 		if (s != null && !string.IsNullOrEmpty(s.spriteName)) sb.Append(" [" + s.spriteName + "]");
 		UIInput i = go.GetComponent<UIInput>();
 		if (i != null && !string.IsNullOrEmpty(i.value)) sb.Append(" <" + i.value + ">");
+		if (go.GetComponent<SpriteRenderer>() != null) sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.00}, {1:0.00})", go.transform.position.x, go.transform.position.y));
 		sb.Append("\n");
 		for (int k = 0; k < go.transform.childCount; k++) Show(go.transform.GetChild(k).gameObject, depth + 1, sb);
 	}

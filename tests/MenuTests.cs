@@ -273,7 +273,7 @@ public class MenuTests
 		t.moneys = 10000000;
 		ngheo.moneys = 0;
 		xa.deviceid = "device-away";
-		on.ketnoi = new GameServer.KetNoi();
+		on.ketnoi = new GameServer.KetNoi();	// logged in elsewhere
 		foreach (GameServer.TaiKhoan f in new[] { moi, xa, ngheo, on }) BanBe(t, f);
 		VaoMenu(t);
 		Canh("CallFriend", "BanBe");
