@@ -90,36 +90,13 @@ public class OfflineLowAIEightBallClientGamePlay : MonoBehaviour
 	static void maydanh()
 	{
 		myProgram.ballinfo c = myProgram.balls.ball[0];
-		myProgram.ballinfo b = myProgram.balls.ball[bigan()];
+		myProgram.ballinfo b = myProgram.balls.ball[myProgram.bigan()];
 		double x = b.r.x - c.r.x, y = b.r.y - c.r.y;
 		double l = Math.Sqrt(x*x + y*y);
 		OfflineLowAIClientClickManager.ngam(x, y);
 		OfflineLowAIClientClickManager.datgay();
 		setparabeforeshot();
 		OfflineLowAIStick.mastershootball((float)(x/l), (float)(y/l), 0f, 0f, 0f, LUCMAY, cueballpos.x, cueballpos.y, OfflineLowAIClientClickManager.alpha);
-	}
-
-	/// <summary>
-	/// The ball in play nearest the cue ball; the 8 only when no other is left.
-	/// </summary>
-	static int bigan()
-	{
-		myProgram.ballinfo c = myProgram.balls.ball[0];
-		int chon = 8;
-		double gan = double.MaxValue;
-		for (int i = 1; i < 16; i++)
-		{
-			myProgram.ballinfo b = myProgram.balls.ball[i];
-			if (i == 8 || !b.in_game)
-				continue;
-			double d = (b.r.x - c.r.x)*(b.r.x - c.r.x) + (b.r.y - c.r.y)*(b.r.y - c.r.y);
-			if (d < gan)
-			{
-				gan = d;
-				chon = i;
-			}
-		}
-		return chon;
 	}
 
 	/// <summary>

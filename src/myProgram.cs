@@ -145,6 +145,29 @@ namespace AssemblyCSharp
 			b.w.z = hitx * k;
 		}
 
+		/// <summary>
+		/// The ball in play nearest the cue ball; the 8 only when no other is left.
+		/// </summary>
+		public static int bigan()
+		{
+			ballinfo c = balls.ball[0];
+			int chon = 8;
+			double gan = double.MaxValue;
+			for (int i = 1; i < 16; i++)
+			{
+				ballinfo b = balls.ball[i];
+				if (i == 8 || !b.in_game)
+					continue;
+				double d = (b.r.x - c.r.x)*(b.r.x - c.r.x) + (b.r.y - c.r.y)*(b.r.y - c.r.y);
+				if (d < gan)
+				{
+					gan = d;
+					chon = i;
+				}
+			}
+			return chon;
+		}
+
 		/// <summary>Moves every ball in play by dt seconds. Returns 1 while a ball in play moves, 0 once all rest.</summary>
 		public static int proceed_dt(ballset balls, wallset walls, wallset outwalls, double dt)
 		{
