@@ -45,7 +45,7 @@ public class OfflineHelpClientClickManager : MonoBehaviour
 	/// </summary>
 	public static void datgay()
 	{
-		fixpointforcuestick = OfflineHelpClientMoveBall.vitri(myProgram.balls.ball[0].r.x, myProgram.balls.ball[0].r.y);
+		fixpointforcuestick = BanBi.vitri(myProgram.balls.ball[0].r.x, myProgram.balls.ball[0].r.y);
 		dichgay(DICHGAY);
 	}
 

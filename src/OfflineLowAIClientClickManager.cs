@@ -56,7 +56,7 @@ public class OfflineLowAIClientClickManager : MonoBehaviour
 	/// </summary>
 	public static void datgay()
 	{
-		fixpointforcuestick = OfflineLowAIClientMoveBall.vitri(myProgram.balls.ball[0].r.x, myProgram.balls.ball[0].r.y);
+		fixpointforcuestick = BanBi.vitri(myProgram.balls.ball[0].r.x, myProgram.balls.ball[0].r.y);
 		dichgay(DICHGAY);
 		if (duongngam != null)
 			duongngam.transform.position = new Vector3(fixpointforcuestick.x - DAIDUONG/2*(float)Math.Sin(alpha),

@@ -60,7 +60,7 @@ public class OfflineVirUserClientClickManager : MonoBehaviour
 	/// </summary>
 	public static void datgay()
 	{
-		fixpointforcuestick = OfflineVirUserClientMoveBall.vitri(myProgram.balls.ball[0].r.x, myProgram.balls.ball[0].r.y);
+		fixpointforcuestick = BanBi.vitri(myProgram.balls.ball[0].r.x, myProgram.balls.ball[0].r.y);
 		dichgay(OfflineVirUserLoadingControl.dichgay);
 		if (duongngam != null)
 			duongngam.transform.position = new Vector3(fixpointforcuestick.x - DAIDUONG/2*(float)Math.Sin(alpha),

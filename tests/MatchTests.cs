@@ -99,7 +99,7 @@ public class MatchTests : IDisposable
 		Assert.False(PhysicCore.runflag);
 		Assert.NotEqual(rack, apex.transform.position);
 		Vector3 rest = cue.transform.position;
-		Assert.Equal(OfflineHelpClientMoveBall.vitri(OfflineHelpEightBallClientGamePlay.cueballpos.x, OfflineHelpEightBallClientGamePlay.cueballpos.y), rest);
+		Assert.Equal(BanBi.vitri(OfflineHelpEightBallClientGamePlay.cueballpos.x, OfflineHelpEightBallClientGamePlay.cueballpos.y), rest);
 		Assert.True(Until(() => OfflineHelpStick.isinup));
 
 		Drag(620, 340, 250);
