@@ -50,12 +50,10 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 	public UILabel lbnopromotion,lbnoreward;
 	public UIPanel scrollview;
 	/// <summary>
-	/// cellheigh starts at zero, and FixedUpdate divides by it. That is safe only because
-	/// FixedUpdate skips until CallTabThanhtich has set it and filled the list.
+	/// cellheigh is not reset here: OnEnable runs before Start and may already have built the
+	/// achievements tab, and FixedUpdate divides by it once the list is filled.
 	/// </summary>
 	void Start () {
-		cellheigh = 0;
-		sizeinitative = 0;
 		sgoogleanalytics.LogScreen("INBOX scene");
 		//localization
 		lbnopromotion.text = LanguageScene.nopromotion;

@@ -718,6 +718,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 			return;
 		}
 		UnityPluginForWindowsPhone.ShareNetWork.isshowdialogpublic=true;
+		isSimple = false;
 		ScrollMenu.SetActive(false);
 		FrameLoading.SetActive(true);
 		disButton();

@@ -101,12 +101,16 @@ public class MenuTests
 		Assert.Equal(2, MenuControl.numinbox);
 	}
 
-	[Fact]
-	public void M3_PlaySimpleOpensTheTableList()
+	[Theory]
+	[InlineData("CallPlaySimple", true)]
+	[InlineData("CallTournament", false)]
+	public void M3_PlaySimpleOpensTheTableListTournamentTheTournamentOne(string nut, bool simple)
 	{
 		MenuControl mc = VaoMenu(TaiKhoan());
-		Do("click CallPlaySimple");
-		Assert.True(Until(() => mc.FrameSimple.activeSelf && mc.ScrollSimple.activeSelf && !mc.FrameLoading.activeSelf));
+		Do("click " + nut);
+		Assert.True(Until(() => (simple ? mc.ScrollSimple : mc.ScrollTour).activeSelf && !mc.FrameLoading.activeSelf));
+		Assert.NotEqual(simple, mc.FrameTour.activeSelf);
+		Assert.Equal(simple, mc.FrameSimple.activeSelf);
 	}
 
 	[Fact]
@@ -258,6 +262,12 @@ public class MenuTests
 		Assert.Equal(string.Empty, Lbl(fc.tvnumhuyhieuchina));
 		Assert.Equal("thanhtich_china_no", Spr(fc.shuyhieuchina));
 		Assert.Equal("1", Lbl(fc.tvnumhuyhieuindia));
+		Assert.Equal("offline-status", Spr(fc.sStatusOnline));
+		f.ketnoi = new GameServer.KetNoi();	// logged in elsewhere, with the carbon cue
+		f.idstick = 3;
+		Do("click CallCloseDialogViewFriend", "click itembanbe0");
+		Assert.True(Until(() => fc.FrameInfo.activeSelf && Spr(fc.sStatusOnline) == "online-status"));
+		Assert.Equal("cue3", Spr(fc.sproStick));
 		Do("click CallUnFriend");
 		Assert.True(Message("Bao is no longer your friend."));
 		Assert.False(fc.FrameInfo.activeSelf);
@@ -469,6 +479,13 @@ public class MenuTests
 		Canh("ssProfile", "Info");
 		Canh("CallFullAchievement", "Inbox");
 		Assert.True(On("ThanhTich"));
+		Exception loi = null;
+		UnityHost.OnException = e => loi = e;
+		// the rows are built in OnEnable, before Start; FixedUpdate then runs over them
+		Assert.True(Until(() => G("GridThanhTich").transform.childCount == 4));
+		Until(() => loi != null, 0.5);
+		UnityHost.OnException = e => Console.Error.WriteLine(e);
+		Assert.Null(loi);
 		Canh("CallBack", "Info");
 		Canh("CallFullFriends", "BanBe");
 		Canh("CallBack", "Info");

@@ -42,7 +42,8 @@ namespace UnityPluginForWindowsPhone
 	/// | 88  | byte kind: 1 (none); 2 string deviceid, int simple;             | inviteplayListener.onlinefriend,         |
 	/// |     | 0 string mess                                                   | offlinefriend, exceptioninvitefriend     |
 	/// | 90  | string mess                                                     | addfriendListener.doneaddfriend          |
-	/// | 94  | the parameters of doneprofile in order                          | profilegameplayListener.doneprofile      |
+	/// | 94  | int idstick (the cue while logged in, else 0), then the         | ShareNetWork.idstickviewfriend,          |
+	/// |     | parameters of doneprofile in order                              | profilegameplayListener.doneprofile      |
 	/// | 99  | (none)                                                          | logoutListener.donelogout                |
 	/// | 100 | int id (the server's ack of a UDP message)                      | ackListener.doneack                      |
 	/// | 105 | (none, heartbeat answer)                                        | ShareNetWork.nhan105 = gui105            |
@@ -284,6 +285,7 @@ namespace UnityPluginForWindowsPhone
 					if (addfriend != null) addfriend.doneaddfriend(messfriend);
 					break;
 				case 94:
+					ShareNetWork.idstickviewfriend = myIO.readInt(m);
 					if (profilegameplay != null) goi(profilegameplay, "doneprofile", m);
 					break;
 				case 99:

@@ -44,7 +44,7 @@ public partial class GameServer
 		{
 			myIO.readInt(m);
 			TaiKhoan f = TimId(myIO.readInt(m));
-			Gui(k, Tin(94, f.userid, f.moneys, f.moneyearn, f.bestmoney, f.totalball, f.achievement, f.win, f.total,
+			Gui(k, Tin(94, f.ketnoi != null ? f.idstick : 0, f.userid, f.moneys, f.moneyearn, f.bestmoney, f.totalball, f.achievement, f.win, f.total,
 				f.winconsec, f.wintour, f.totaltour, f.vip, f.numwin[0], f.numwin[1], f.numwin[2], f.numwin[3], f.numwin[4]));
 		};
 		web["GetListFriendsOldVer"] = r =>
