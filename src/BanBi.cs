@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using AssemblyCSharp;
 
@@ -20,6 +21,22 @@ public class BanBi
 	public static Vector3 vitri(double x, double y)
 	{
 		return new Vector3(GOCX + TILE*(float)x, TILE*(float)y, 0f);
+	}
+
+	/// <summary>
+	/// A press or drag on the table, seen by the main camera: (x, y) from the cue ball to the
+	/// touched point in table units. False when nothing touches the table (the power stick is
+	/// beside it).
+	/// </summary>
+	public static bool cham(out double x, out double y)
+	{
+		Vector3 p = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		x = (p.x - GOCX)/TILE;
+		y = p.y/TILE;
+		bool trenban = Input.GetMouseButton(0) && Math.Abs(x) <= myProgram.HALF_W && Math.Abs(y) <= myProgram.HALF_H;
+		x -= myProgram.balls.ball[0].r.x;
+		y -= myProgram.balls.ball[0].r.y;
+		return trenban;
 	}
 
 	/// <summary>

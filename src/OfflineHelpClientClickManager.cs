@@ -67,6 +67,13 @@ public class OfflineHelpClientClickManager : MonoBehaviour
 
 	void Update()
 	{
+		// the player aims by touching the table, while the shot is still to be played
+		double x, y;
+		if (OfflineHelpEightBallClientGamePlay.isnewshot && ismovebeforehit == 0 && !OfflineHelpEightBallClientGamePlay.isfinished && BanBi.cham(out x, out y))
+		{
+			ngam(x, y);
+			datgay();
+		}
 		if (ismovebeforehit != 1)
 			return;
 		posforcuestickmovebeforehit -= BUOC;

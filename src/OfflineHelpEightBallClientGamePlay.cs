@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using AssemblyCSharp;
 
@@ -19,6 +20,12 @@ public class OfflineHelpEightBallClientGamePlay : MonoBehaviour
 		dangdanh = false;
 		OfflineHelpClientMoveBall.datbi();
 		batdauluot();
+	}
+
+	// the start sound, asked for once every Start has run: OfflineHelpListAudio.Start clears requests
+	IEnumerator Start()
+	{
+		yield return null;
 		OfflineHelpListAudio.numsound = 2;
 	}
 

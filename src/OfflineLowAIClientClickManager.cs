@@ -82,6 +82,13 @@ public class OfflineLowAIClientClickManager : MonoBehaviour
 
 	void Update()
 	{
+		// the player aims by touching the table, while the shot is still to be played
+		double x, y;
+		if (OfflineLowAIEightBallClientGamePlay.isnewshot && OfflineLowAIEightBallClientGamePlay.player1 && ismovebeforehit == 0 && !OfflineLowAIEightBallClientGamePlay.isfinished && BanBi.cham(out x, out y))
+		{
+			ngam(x, y);
+			datgay();
+		}
 		if (veguideline)
 		{
 			veguideline = false;

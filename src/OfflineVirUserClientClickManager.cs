@@ -87,6 +87,13 @@ public class OfflineVirUserClientClickManager : MonoBehaviour
 
 	void Update()
 	{
+		// the player aims by touching the table, while the shot is still to be played
+		double x, y;
+		if (OfflineVirUserEightBallClientGamePlay.isnewshot && OfflineVirUserEightBallClientGamePlay.player1 && ismovebeforehit == 0 && !OfflineVirUserEightBallClientGamePlay.isfinished && BanBi.cham(out x, out y))
+		{
+			ngam(x, y);
+			datgay();
+		}
 		if (veguideline)
 		{
 			veguideline = false;

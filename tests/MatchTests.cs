@@ -85,6 +85,9 @@ public class MatchTests : IDisposable
 	public void PracticeDragShootsTheBallsMoveAndRestThenAnotherShot()
 	{
 		Load("GamePlayHelpScene");
+		// the start sound is asked for after the scene's Starts, and played
+		Assert.True(Until(() => OfflineHelpListAudio.numsound == 2, 5));
+		Assert.True(Until(() => OfflineHelpListAudio.numsound == -1, 5));
 		GameObject cue = Find("ball0"), apex = Find("ball1");
 		Assert.Equal(new Vector3(-7f, 0f, 0f), cue.transform.position);
 		Vector3 rack = apex.transform.position;
@@ -187,6 +190,51 @@ public class MatchTests : IDisposable
 		Assert.Equal(new Vector3(-5f, 0f, 0f), line.transform.position);
 		Assert.False(OfflineLowAIStick.isrecv);
 		Assert.False(OfflineLowAIClientMoveBall.shoted);
+		Assert.Empty(loi);
+	}
+
+	// a press on the table (screen x 250) above (y 330) or below (150) the cue ball at (190, 240)
+	static void ChamBan(float y)
+	{
+		Input.SetMouse(new Vector3(250f, y, 0f), true);
+		UnityHost.Frame();
+		Input.SetMouse(new Vector3(250f, y, 0f), false);
+		UnityHost.Frame();
+	}
+
+	[Theory]
+	[InlineData("GamePlayHelpScene", 330f)]
+	[InlineData("GamePlayLowAIComputerScene", 150f)]
+	[InlineData("GamePlayVirUserComputerScene", 330f)]
+	public void ATouchOnTheTableAimsTheShotThere(string scene, float y)
+	{
+		bool viruser = scene == "GamePlayVirUserComputerScene";
+		if (viruser) NguoiChoi(-1);
+		Load(scene);
+		Assert.True(Until(() => !viruser || OfflineVirUserEightBallClientGamePlay.initflag));
+		Vector3 gay = Find("cue").transform.position;
+		ChamBan(y);
+		Assert.NotEqual(gay, Find("cue").transform.position);
+		float y0 = Find("ball0").transform.position.y;
+		Drag(620, 340, 250);
+		Assert.True(Until(() => Math.Abs(Find("ball0").transform.position.y - y0) > 0.5f));
+		Assert.Equal(y > 240f, Find("ball0").transform.position.y > y0);
+		Assert.Empty(loi);
+	}
+
+	[Fact]
+	public void NoAimWhileTheShotRunsNorInTheComputersTurn()
+	{
+		Load("GamePlayLowAIComputerScene");
+		float alpha = OfflineLowAIClientClickManager.alpha;
+		Drag(620, 340, 250);
+		ChamBan(330f);
+		Assert.Equal(alpha, OfflineLowAIClientClickManager.alpha);
+		Assert.True(Until(() => OfflineLowAIEightBallClientGamePlay.player2 && OfflineLowAIEightBallClientGamePlay.isnewshot));
+		Vector3 gay = Find("cue").transform.position;
+		ChamBan(330f);
+		Assert.Equal(alpha, OfflineLowAIClientClickManager.alpha);
+		Assert.Equal(gay, Find("cue").transform.position);
 		Assert.Empty(loi);
 	}
 
