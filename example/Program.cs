@@ -1,10 +1,11 @@
 // The host program: it plays Unity's part for the game scripts. It builds each scene the scripts
 // load, runs about 60 frames a second and passes on what the user types:
-//   click NAME        OnClick to the object NAME, or the public method NAME of the scene's scripts
+//   click NAME        OnClick to the object NAME, or the method NAME (public or not) of the scene's scripts
 //   type NAME TEXT    TEXT into the input NAME
 //   key Escape        a key press
 //   press X Y | drag X Y | release X Y   the mouse at a screen point
 //   wait N            N seconds of frames
+//   pause 1 | pause 0 OnApplicationPause(true / false) to the scripts
 //   show              the scene, its active objects with their texts and sprites, the message box
 //   quit
 using System;
@@ -37,7 +38,15 @@ public static class Program
 			string line;
 			if (lines.TryTake(out line, 16))
 			{
-				if (!Command(line.Trim())) break;
+				// a command that throws is printed and the host goes on, as Unity logs a handler's exception
+				try
+				{
+					if (!Command(line.Trim())) break;
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("[Exception] " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+				}
 			}
 			UnityHost.Frame();
 		}
@@ -59,6 +68,11 @@ public static class Program
 				Click(w[1]);
 				break;
 			case "type":
+				if (Find(w[1]) == null)
+				{
+					Console.WriteLine("? no " + w[1]);
+					break;
+				}
 				Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : string.Empty;
 				break;
 			case "key":
@@ -71,6 +85,9 @@ public static class Program
 				Vector3 p = new Vector3(float.Parse(xy[1], CultureInfo.InvariantCulture), float.Parse(xy[2], CultureInfo.InvariantCulture), 0f);
 				Input.SetMouse(p, w[0] != "release");
 				UnityHost.Frame();
+				break;
+			case "pause":
+				UnityHost.Pause(w[1] == "1");
 				break;
 			case "wait":
 				UnityHost.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
@@ -110,7 +127,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// As an NGUI button: OnClick to the object, else the scripts' public method of that name.
+	/// As an NGUI button: OnClick to the object, else the scripts' method of that name, public or not.
 	/// </summary>
 	public static void Click(string name)
 	{
@@ -124,7 +141,7 @@ public static class Program
 		{
 			foreach (MonoBehaviour b in r.GetComponentsInChildren<MonoBehaviour>())
 			{
-				MethodInfo m = b.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+				MethodInfo m = b.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
 				if (m != null && b.gameObject.activeInHierarchy)
 				{
 					m.Invoke(b, null);

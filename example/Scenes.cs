@@ -51,6 +51,9 @@ public static class Scenes
 		GameObject root = Obj("LoginControl");
 		LoginControl lc = Script<LoginControl>(root);
 		lc.ackcontrol.AddComponent<ackcontrol>();
+		// the Quit and Back buttons call LoginControl's handlers, as the scene file's NGUI buttons do
+		lc.sQuit.AddComponent<MenuScenes.Nut>().bam = g => Program.Click("CallQuit");
+		lc.sBack.AddComponent<MenuScenes.Nut>().bam = g => Program.Click("CallBack");
 		Hide(root, "ackcontrol", "DialogLoginUser", "DialogSignUp", "DialogPlayOffline", "sFrameDialogReconnect",
 			"sDialogQuit", "sDialogUpdate", "PanelBaotri", "PanelLoading", "sBack");
 	}

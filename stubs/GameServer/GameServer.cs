@@ -62,8 +62,50 @@ public partial class GameServer
 		GameServer s = new GameServer(args.Length > 0 ? int.Parse(args[0]) : 19190, args.Length > 1 ? int.Parse(args[1]) : 8090);
 		s.Start();
 		Console.WriteLine("[server] game port " + s.port + ", web port " + s.webport);
+		// lines on standard input: notice TEXT|LINK, spins NICK N, away NICK, back NICK; only from a
+		// pipe or file, as reading a terminal stops a server started with & in it
+		string l;
+		while (Console.IsInputRedirected && (l = Console.ReadLine()) != null)
+		{
+			s.Lenh(l.Trim());
+		}
 		Thread.Sleep(Timeout.Infinite);
 		return 0;
+	}
+
+	/// <summary>
+	/// One line typed on the server: what otherwise only a test's call sends.
+	/// </summary>
+	void Lenh(string l)
+	{
+		string[] w = l.Split(' ');
+		int so = 0;
+		lock (khoa)
+		{
+			TaiKhoan t = w.Length > 1 ? taikhoan.Find(a => a.nick == w[1]) : null;
+			if (w[0] == "notice")
+			{
+				// kept for each later login, and sent now to the accounts logged in
+				string[] tb = l.Substring(6).Trim().Split(new[] { '|' }, 2);
+				thongbao = tb[0];
+				linkthongbao = tb.Length > 1 ? tb[1] : string.Empty;
+				foreach (TaiKhoan a in taikhoan) Gui(a, Tin(74, thongbao, linkthongbao));
+			}
+			else if (w[0] == "spins" && t != null && w.Length > 2 && int.TryParse(w[2], out so))
+			{
+				TangLuotQuay(t, so);
+			}
+			else if ((w[0] == "away" || w[0] == "back") && t != null)
+			{
+				DoiThu(t.nick, w[0] == "back");
+			}
+			else
+			{
+				Console.WriteLine("[server] ? " + l);
+				return;
+			}
+		}
+		Console.WriteLine("[server] " + l);
 	}
 
 	public GameServer(int port, int webport)
