@@ -68,12 +68,13 @@ public static class Program
 				Click(w[1]);
 				break;
 			case "type":
-				if (Find(w[1]) == null)
+				GameObject o = Find(w[1]);
+				if (o == null)
 				{
 					Console.WriteLine("? no " + w[1]);
 					break;
 				}
-				Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : string.Empty;
+				o.GetComponent<UIInput>().value = w.Length > 2 ? w[2] : string.Empty;
 				break;
 			case "key":
 				Input.PressKey((KeyCode) Enum.Parse(typeof(KeyCode), w[1]));

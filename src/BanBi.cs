@@ -50,6 +50,21 @@ public class BanBi
 	}
 
 	/// <summary>
+	/// A potted cue ball goes back on its spot: true when it did, so the mode shows it there.
+	/// </summary>
+	public static bool bicaivecho()
+	{
+		myProgram.ballinfo b = myProgram.balls.ball[0];
+		if (b.in_game)
+			return false;
+		b.in_game = true;
+		b.outwallfirstcollision = 0;
+		b.r.x = myProgram.CUE_X;
+		b.r.y = myProgram.CUE_Y;
+		return true;
+	}
+
+	/// <summary>
 	/// The stick's shot: the cue ball where the stick saw it, struck along (dx, dy) at power pw
 	/// with the hit point (hitx, hity).
 	/// </summary>

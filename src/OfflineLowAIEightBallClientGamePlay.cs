@@ -50,16 +50,9 @@ public class OfflineLowAIEightBallClientGamePlay : MonoBehaviour
 	// a turn from where the cue ball rests
 	static void batdauluot()
 	{
-		myProgram.ballinfo b = myProgram.balls.ball[0];
-		// a potted cue ball goes back on its spot
-		if (!b.in_game)
-		{
-			b.in_game = true;
-			b.outwallfirstcollision = 0;
-			b.r.x = myProgram.CUE_X;
-			b.r.y = myProgram.CUE_Y;
+		if (BanBi.bicaivecho())
 			OfflineLowAIClientMoveBall.datbi();
-		}
+		myProgram.ballinfo b = myProgram.balls.ball[0];
 		cueballpos = new Vector3((float)b.r.x, (float)b.r.y, 0f);
 		OfflineLowAIClientClickManager.datgay();
 		OfflineLowAIEightBallTimeLine.timeRemaining = OfflineLowAIEightBallTimeLine.THOIGIAN;

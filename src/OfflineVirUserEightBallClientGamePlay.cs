@@ -61,16 +61,9 @@ public class OfflineVirUserEightBallClientGamePlay : MonoBehaviour
 	// a turn from where the cue ball rests; on the virtual user's, its shot
 	static void batdauluot()
 	{
-		myProgram.ballinfo b = myProgram.balls.ball[0];
-		// a potted cue ball goes back on its spot
-		if (!b.in_game)
-		{
-			b.in_game = true;
-			b.outwallfirstcollision = 0;
-			b.r.x = myProgram.CUE_X;
-			b.r.y = myProgram.CUE_Y;
+		if (BanBi.bicaivecho())
 			OfflineVirUserClientMoveBall.datbi();
-		}
+		myProgram.ballinfo b = myProgram.balls.ball[0];
 		cueballpos = new Vector3((float)b.r.x, (float)b.r.y, 0f);
 		OfflineVirUserClientClickManager.datgay();
 		OfflineVirUserEightBallTimeLine.timeRemaining = OfflineVirUserEightBallTimeLine.THOIGIAN;
