@@ -72,23 +72,24 @@ public class OfflineLowAIStick : MonoBehaviour
 		// Use this for initialization
 	void Start()
 		{
-		// Each limit is scaled by resizecameramain/8, working on the current static value. With
-		// resizecameramain = 10, MAX_POWER_1 goes from 0.8 to 1.0 and FIX_SIZE from 6 to 7.5.
-		MAX_LEFT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_LEFT_Y/8;
-		MAX_RIGHT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_RIGHT_Y/8;
-		MAX_UP_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_UP_X/8;
-		MAX_DOWN_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_DOWN_X/8;
-		MAX_POWER_1 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_1/8;
-		MAX_POWER_2 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_2/8;
-		MAX_POWER_3 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_3/8;
-		MAX_POWER_4 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_4/8;
-		MAX_POWER_5 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_5/8;
-		MAX_POWER_6 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_6/8;
-		MAX_POWER_7 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_7/8;
-		MAX_POWER_8 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_8/8;
-		MAX_POWER_9 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * MAX_POWER_9/8;
-		FIX_SIZE = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * FIX_SIZE/8;
-		power = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * power/8;
+		// Each limit is scaled by resizecameramain/8 from its base value, so a new load of the
+		// scene gives the same limits. With resizecameramain = 10, MAX_POWER_1 goes from 0.8 to
+		// 1.0 and FIX_SIZE from 6 to 7.5.
+		MAX_LEFT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * -10.0f/8;
+		MAX_RIGHT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * -1f/8;
+		MAX_UP_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 5.3f/8;
+		MAX_DOWN_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 8.3f/8;
+		MAX_POWER_1 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 0.8f/8;
+		MAX_POWER_2 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 0.85f/8;
+		MAX_POWER_3 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 0.9f/8;
+		MAX_POWER_4 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 0.95f/8;
+		MAX_POWER_5 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 1f/8;
+		MAX_POWER_6 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 1.05f/8;
+		MAX_POWER_7 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 1.10f/8;
+		MAX_POWER_8 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 1.15f/8;
+		MAX_POWER_9 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 1.20f/8;
+		FIX_SIZE = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 6.0f/8;
+		power = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 0.7f/8;
 		bgcamera = GameObject.Find("/Total/ForStick/BgCamera");
 		stickcamera = GameObject.Find("/Total/OnlyStick/StickCamera");
 			

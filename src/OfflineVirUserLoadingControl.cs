@@ -101,7 +101,7 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         // ratio as the cameras.
         stable.transform.localPosition = new Vector3(stable.transform.localPosition.x*ShareNetWork.resizecameramain/8, 0, 0);
         stable.transform.localScale = new Vector3(stable.transform.localScale.x * ShareNetWork.resizecameramain/8, stable.transform.localScale.y* ShareNetWork.resizecameramain/8, 0);
-        dichgay = ShareNetWork.resizecameramain*dichgay/8;
+        dichgay = ShareNetWork.resizecameramain*7.6f/8;
     }
 
     private float lastupdatetime = 0;

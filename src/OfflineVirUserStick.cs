@@ -85,24 +85,23 @@ public class OfflineVirUserStick : MonoBehaviour
 	
 	void OnEnable ()
 	{
-		// These limits are static and rescaled by resizecameramain / 8 on every enable, so
-		// re-enabling scales the already scaled values again; with resizecameramain 8 they stay
-		// unchanged.
-		MAX_LEFT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_LEFT_Y/8;
-		MAX_RIGHT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_RIGHT_Y/8;
-		MAX_UP_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_UP_X/8;
-		MAX_DOWN_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_DOWN_X/8;
-		MAX_POWER_1 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_1/8;
-		MAX_POWER_2 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_2/8;
-		MAX_POWER_3 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_3/8;
-		MAX_POWER_4 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_4/8;
-		MAX_POWER_5 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_5/8;
-		MAX_POWER_6 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_6/8;
-		MAX_POWER_7 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_7/8;
-		MAX_POWER_8 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_8/8;
-		MAX_POWER_9 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_9/8;
-		FIX_SIZE = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*FIX_SIZE/8;
-		power = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*power/8;
+		// These limits are static and set to their base value times resizecameramain / 8 on every
+		// enable, so re-enabling gives the same values; with resizecameramain 8 they are the base.
+		MAX_LEFT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*-10f/8;
+		MAX_RIGHT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*-1f/8;
+		MAX_UP_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*5.3f/8;
+		MAX_DOWN_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*8.3f/8;
+		MAX_POWER_1 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.8f/8;
+		MAX_POWER_2 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.85f/8;
+		MAX_POWER_3 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.9f/8;
+		MAX_POWER_4 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.95f/8;
+		MAX_POWER_5 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.0f/8;
+		MAX_POWER_6 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.05f/8;
+		MAX_POWER_7 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.1f/8;
+		MAX_POWER_8 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.15f/8;
+		MAX_POWER_9 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.2f/8;
+		FIX_SIZE = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*6f/8;
+		power = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.7f/8;
 		stickactive = true;
 		
 		bgcamera = GameObject.Find("/Total/ForStick/BgCamera");

@@ -222,6 +222,45 @@ public class MatchTests : IDisposable
 		Assert.Empty(loi);
 	}
 
+	// a screen scaled 10/8: a second load, and the stick enabled again, keep the cue's place, the
+	// stick's area (x 640 is inside it only once) and the shot's power
+	[Theory]
+	[InlineData("GamePlayLowAIComputerScene")]
+	[InlineData("GamePlayVirUserComputerScene")]
+	public void ASecondLoadOfAScaledScreenKeepsTheStickAndCue(string scene)
+	{
+		bool viruser = scene == "GamePlayVirUserComputerScene";
+		double[] luc = new double[2];
+		Vector3[] gay = new Vector3[2];
+		ShareNetWork.resizecameramain = 10f;
+		try
+		{
+			for (int k = 0; k < 2; k++)
+			{
+				if (viruser) NguoiChoi(-1);
+				Load(scene);
+				Assert.True(Until(() => !viruser || OfflineVirUserEightBallClientGamePlay.initflag));
+				gay[k] = Find("cue").transform.position;
+				if (viruser && k == 1)
+				{
+					OfflineVirUserStick st = Find("playcontrolscript").GetComponent<OfflineVirUserStick>();
+					st.enabled = false;
+					st.enabled = true;
+				}
+				Drag(640, 340, 250);
+				Assert.True(Until(() => viruser ? OfflineVirUserClientMoveBall.shoted : OfflineLowAIClientMoveBall.shoted));
+				luc[k] = viruser ? OfflineVirUserClientMoveBall.pw : OfflineLowAIClientMoveBall.pw;
+			}
+		}
+		finally
+		{
+			ShareNetWork.resizecameramain = 8f;
+		}
+		Assert.Equal(gay[0], gay[1]);
+		Assert.Equal(luc[0], luc[1]);
+		Assert.Empty(loi);
+	}
+
 	[Fact]
 	public void NoAimWhileTheShotRunsNorInTheComputersTurn()
 	{
