@@ -373,10 +373,10 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
             tiencuoc = ""+ShareNetWork.player.table.money/1000.0;
             if (tiencuoc.Length > 4)
             {
-                // Cutting to 3 characters can leave a trailing separator. For example, 1250000
-                // gives "1.25", which has length 4 and so stays "1.25M", but 12345678 gives
-                // "12.345678", which is cut to "12."+"M".
-                tiencuoc = tiencuoc.Substring(0,3)+"K";
+                // Cutting to 3 characters can leave a trailing separator, which is dropped. For
+                // example, 10050 gives "10.05", which is cut to "10." and shows "10K"; 1250000
+                // gives "1.25", which has length 4 and so stays "1.25M".
+                tiencuoc = tiencuoc.Substring(0,3).TrimEnd('.', ',')+"K";
             }
             else
             {
@@ -388,7 +388,7 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
             tiencuoc = "" + ShareNetWork.player.table.money / 1000000.0;
             if (tiencuoc.Length > 4)
             {
-                tiencuoc = tiencuoc.Substring(0, 3) + "M";
+                tiencuoc = tiencuoc.Substring(0, 3).TrimEnd('.', ',') + "M";
             }
             else
             {
@@ -518,6 +518,8 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
 
 
         yield return url;
+        // A failed download caches nothing, so the next loading screen tries again.
+        if (url.error != null) yield break;
 
         // The texture is stored in ShareNative, so later loading screens reuse it without
         // downloading again. LoadImageIntoTexture replaces the 145x145 size with the size of the
@@ -535,6 +537,8 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         WWW url = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
 
         yield return url;
+        // A failed download caches nothing, so the next loading screen tries again.
+        if (url.error != null) yield break;
 
         // This caches the local player's avatar in the same way, under ShareNative.textFb2.
         ShareNative.textFb2 = new Texture2D(145, 145, TextureFormat.RGB24, false);

@@ -35,13 +35,14 @@ using UnityEngine;
 						if(runflag == true  && balls_moving == 1){balls_moving = myProgram.proceed_dt(myProgram.balls, myProgram.walls,myProgram.outwalls, 0.0135);
 								if(balls_moving == 1){
 										for(int j =0;j<16;j++){
-											// One snapshot per step for all 16 balls. count must
-											// stay below 1000, the size of balllog.
+											// One snapshot per step for all 16 balls. Stepping
+											// stops when all 1000 entries of balllog are filled.
 											balllog[count].registerPosLog(j, myProgram.balls.ball[j].r,myProgram.balls.ball[j].outwallfirstcollision);
 											balllog[count].registerRotateLog(j, myProgram.balls.ball[j].w);
 											balllog[count].registerIngame(j, myProgram.balls.ball[j].in_game);
 											}
-										count++;}
+										count++;
+										if(count == balllog.Length) runflag = false;}
 								else {runflag = false;
 									}
 							}}
