@@ -101,25 +101,25 @@ public class OfflineHelpStick : MonoBehaviour {
 		initstickshadowbgz = StickBgShadow.transform.position.z;
 		resetstick();
 		
-		// Limits are scaled by resizecameramain/8 once. With a value of 8 they stay unchanged; a
-		// second call would scale them again.
-		MAX_LEFT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_LEFT_Y/8f;
-		MAX_RIGHT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_RIGHT_Y/8f;
-		MAX_UP_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_UP_X/8f;
-		MAX_DOWN_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_DOWN_X/8f;
+		// Limits are their base values scaled by resizecameramain/8, so a second load gives the same
+		// limits. With a value of 8 they stay unchanged.
+		MAX_LEFT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*-10.0f/8f;
+		MAX_RIGHT_Y = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*-1.0f/8f;
+		MAX_UP_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*6.3f/8f;
+		MAX_DOWN_X = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*8.3f/8f;
 		
-		MAX_POWER_1 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_1/8f;
-		MAX_POWER_2 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_2/8f;
-		MAX_POWER_3 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_3/8f;
-		MAX_POWER_4 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_4/8f;
-		MAX_POWER_5 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_5/8f;
-		MAX_POWER_6 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_6/8f;
-		MAX_POWER_7 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_7/8f;
-		MAX_POWER_8 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_8/8f;
-		MAX_POWER_9 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*MAX_POWER_9/8f;
-		FIX_SIZE = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*FIX_SIZE/8f;
+		MAX_POWER_1 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.8f/8f;
+		MAX_POWER_2 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.85f/8f;
+		MAX_POWER_3 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.9f/8f;
+		MAX_POWER_4 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.95f/8f;
+		MAX_POWER_5 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.0f/8f;
+		MAX_POWER_6 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.05f/8f;
+		MAX_POWER_7 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.1f/8f;
+		MAX_POWER_8 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.15f/8f;
+		MAX_POWER_9 = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*1.2f/8f;
+		FIX_SIZE = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*6.0f/8f;
 		// The default power is scaled the same way as the power limits.
-		power = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*power/8f;
+		power = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain*0.7f/8f;
 	}
 	
 	public static void setrestart()

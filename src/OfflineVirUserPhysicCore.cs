@@ -25,8 +25,8 @@ public class OfflineVirUserPhysicCore : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// One simulation step of 0.0135 per fixed tick while a shot runs; count indexes balllog and is
-	/// not bounded here, so a shot lasting more than 1000 moving steps would index past the array.
+	/// One simulation step of 0.0135 per fixed tick while a shot runs; count indexes balllog, and
+	/// stepping stops when all 1000 entries are filled.
 	/// </summary>
 	void FixedUpdate ()
 	{
@@ -49,6 +49,7 @@ public class OfflineVirUserPhysicCore : MonoBehaviour
 					}
 					
 					++count;
+					if(count == balllog.Length) runflag = false;
 				}
 				else
 				{

@@ -225,11 +225,12 @@ public class MatchTests : IDisposable
 	// a screen scaled 10/8: a second load, and the stick enabled again, keep the cue's place, the
 	// stick's area (x 640 is inside it only once) and the shot's power
 	[Theory]
+	[InlineData("GamePlayHelpScene")]
 	[InlineData("GamePlayLowAIComputerScene")]
 	[InlineData("GamePlayVirUserComputerScene")]
 	public void ASecondLoadOfAScaledScreenKeepsTheStickAndCue(string scene)
 	{
-		bool viruser = scene == "GamePlayVirUserComputerScene";
+		bool viruser = scene == "GamePlayVirUserComputerScene", help = scene == "GamePlayHelpScene";
 		double[] luc = new double[2];
 		Vector3[] gay = new Vector3[2];
 		ShareNetWork.resizecameramain = 10f;
@@ -248,8 +249,8 @@ public class MatchTests : IDisposable
 					st.enabled = true;
 				}
 				Drag(640, 340, 250);
-				Assert.True(Until(() => viruser ? OfflineVirUserClientMoveBall.shoted : OfflineLowAIClientMoveBall.shoted));
-				luc[k] = viruser ? OfflineVirUserClientMoveBall.pw : OfflineLowAIClientMoveBall.pw;
+				Assert.True(Until(() => viruser ? OfflineVirUserClientMoveBall.shoted : help ? OfflineHelpClientMoveBall.shoted : OfflineLowAIClientMoveBall.shoted));
+				luc[k] = viruser ? OfflineVirUserClientMoveBall.pw : help ? OfflineHelpClientMoveBall.pw : OfflineLowAIClientMoveBall.pw;
 			}
 		}
 		finally
