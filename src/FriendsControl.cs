@@ -134,6 +134,7 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
     public void callcloseaddnewfriend()
     {
         sdialogaddnewfriend.SetActive(false);
+        ShareNetWork.isshowdialogpublic = false;
     }
     /// <summary>
     /// Looks up a player by the typed user ID. Input that is not a number, or that parses to 0,
@@ -1098,9 +1099,8 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
         numtotalball = totalball;
         numachievement = achi;
         numwin = win;
-        // numtotal is one less than the received total. It is the divisor of the win rate shown in
-        // Update.
-        numtotal = total - 1;
+        // numtotal is the received total, the divisor of the win rate shown in Update.
+        numtotal = total;
         numwinconsec = winconsec;
         isviewprofile = true;
         numwintour = wtour;

@@ -118,6 +118,8 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 		yield return www;
 		if (www.error == null) {
 			JsonData jsonMaps = JsonMapper.ToObject (www.text.Trim());
+			// This fetch runs only while the list is null, so it creates the list it fills.
+			ShareNetWork.player.vThongtin = new List<ThongTin>();
 			// Each entry needs the numeric "id" and "loai" fields. int.Parse throws on a
 			// non-number and ends the coroutine part way through the list.
 			for (int i = 0; i < jsonMaps.Count; i++) {

@@ -253,7 +253,7 @@ public class MenuTests
 		Assert.True(Until(() => fc.FrameInfo.activeSelf && Lbl(fc.win) == "7"));
 		Assert.Equal("UserID: " + f.userid, Lbl(fc.tvuserid));
 		Assert.Equal("Bao", Lbl(fc.tvname));
-		Assert.Equal("77%", Lbl(fc.tilethang));
+		Assert.Equal("70%", Lbl(fc.tilethang));
 		Assert.Equal("2/5", Lbl(fc.wintour));
 		// tour wins to medals: 10 in the first tour make 2 (5 + 5), 4 in the second none, 3 in
 		// the third 1 (its steps are 3, 3, 5, 5, 8)
@@ -326,6 +326,8 @@ public class MenuTests
 	{
 		VaoMenu(TaiKhoan());
 		Canh("CallFriend", "BanBe");
+		// the add-friend dialog opened and closed gives Back its way again
+		Do("click calladdnewfriend", "click callcloseaddnewfriend");
 		Do("type inputseach 99999", "click callactionseach");
 		Assert.True(Until(() => On("stringemptyseach")));
 		Do("type inputseach abc", "click callactionseach");
@@ -351,6 +353,18 @@ public class MenuTests
 		Assert.False(G(G("itemthongtin2"), "shot").activeSelf);
 		Assert.Equal("new", Spr(G(G("itemthongtin3"), "shot")));
 		Canh("CallBack", "Game");
+	}
+
+	[Fact]
+	public void I1_WithNoNewsListTheInboxFetchesTheNews()
+	{
+		PlayerPrefs.SetString("oldkhuyenmai", "0:1:2");
+		VaoMenu(TaiKhoan());
+		Assert.True(Until(() => MenuControl.numinbox == 0));
+		ShareNetWork.player.vThongtin = null;
+		Canh("CallInbox", "Inbox");
+		// the game's news, then the player's own
+		Assert.True(Until(() => G("itemthongtin3") != null));
 	}
 
 	[Fact]
