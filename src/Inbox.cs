@@ -522,6 +522,7 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 		// Before changing scene, every spawned row is destroyed and iCallShop picks which shop
 		// page opens: 1 for gold, 3 for muagay.
 		if(iscallnapgold){
+			iscallnapgold = false;
 			ListAudio.numsound.Add("3");
 			ShareNetWork.iApps = 1;
 			for(int i = 0; i < arrItemThongtin.Count; i ++){
@@ -545,6 +546,7 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 			return;
 		}
 		if(iscallmuagay){
+			iscallmuagay = false;
 			ListAudio.numsound.Add("3");
 			ShareNetWork.iApps = 1;
 			for(int i = 0; i < arrItemThongtin.Count; i ++){
@@ -637,7 +639,7 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 		isdonenhanthuong = true;
 	}
 	public virtual void exceptionnhanthuong(string mess){
-		isexceptionnhanthuong = true;
 		messexceptionnhanthuong = mess;
+		isexceptionnhanthuong = true;
 	}
 }

@@ -191,20 +191,19 @@ public class InfoPlayer : MonoBehaviour
 		tvLevel.GetComponent<UILabel> ().text = "" + ShareNetWork.player.getLevel ();
 		
 		for (int i = 0; i < ShareNetWork.arrStick.Count; i++) {
-			try {
-				
-				// Each shop entry is "id&flag" separated by colons; a flag of 1 marks the cue
-				// shown. The last matching cue wins, and malformed entries are skipped by the
-				// catch.
-				for (int j = 0; j < ShareNetWork.player.shopstick.Split (':').Length; j++) {
+			// Each shop entry is "id&flag" separated by colons; a flag of 1 marks the cue
+			// shown. The last matching cue wins, and malformed entries are skipped by the
+			// catch.
+			for (int j = 0; j < ShareNetWork.player.shopstick.Split (':').Length; j++) {
+				try {
 					if (Convert.ToInt16 (ShareNetWork.player.shopstick.Split (':') [j].Split ('&') [0]) == ShareNetWork.arrStick [i].id) {
 						if (Convert.ToInt16 (ShareNetWork.player.shopstick.Split (':') [j].Split ('&') [1]) == 1) {
 							sCue.GetComponent<UISprite> ().spriteName = ShareNetWork.arrStick [i].image;
 						}
 					}
+				} catch (Exception ex) {
+					
 				}
-			} catch (Exception ex) {
-				
 			}
 		}
 		
