@@ -450,7 +450,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
             Message mes = new Message(1);
             myIO.writeByte(0, mes);
             myIO.writeString(((ShareNetWork.channel.Split(':').Length > 1) ? ShareNetWork.channel.Split(':')[0] : ShareNetWork.channel) + ":" + versioncode + "#" + channelCode.phienbanbuild, mes);
-            myIO.writeString("winphoneeng:" + devicename + ":" + devicemodel + ":" + osname, mes);
+            myIO.writeString("androideng:" + devicename + ":" + devicemodel + ":" + osname, mes);
             myIO.writeString(ShareNetWork.paramlanguage, mes);
             myIO.writeByte(0, mes);
             myIO.writeString(iddevice, mes);
@@ -855,7 +855,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
             {
                 Message mes = new Message(3);
                 myIO.writeByte(0, mes);
-                myIO.writeString(((ShareNetWork.channel.Split(':').Length > 1) ? ShareNetWork.channel.Split(':')[0] : ShareNetWork.channel + ":" + versioncode), mes);
+                myIO.writeString(((ShareNetWork.channel.Split(':').Length > 1) ? ShareNetWork.channel.Split(':')[0] : ShareNetWork.channel) + ":" + versioncode + "#" + channelCode.phienbanbuild, mes);
                 myIO.writeString("androideng:" + devicename + ":" + devicemodel + ":" + osname, mes);
                 myIO.writeString(ShareNetWork.paramlanguage, mes);
                 myIO.writeString(iddevice, mes);

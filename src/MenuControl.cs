@@ -940,7 +940,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 				UnityPluginForWindowsPhone.ShareNetWork.isshowdialogpublic=true;
 				sFrameDialogNotification.SetActive(true);
 		}
-		else if(ishienthi1dialogthoi && UnityPluginForWindowsPhone.ShareNetWork.isshowlandauquangcao && UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai!=null && UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count>0){
+		else if(ishienthi1dialogthoi && !UnityPluginForWindowsPhone.ShareNetWork.isshowdialogpublic && UnityPluginForWindowsPhone.ShareNetWork.isshowlandauquangcao && UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai!=null && UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count>0){
 				UnityPluginForWindowsPhone.ShareNetWork.isshowlandauquangcao =false;
 				ishienthi1dialogthoi = false;
 				bool isfoldergold = false;
@@ -1078,6 +1078,8 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 			}
 		} else if (iscall8ball) {
 			iscall8ball = false;
+			isdangvaosimpleplay = false;
+			isdangvaotournament = false;
 			enableButton();
 			
 			FrameLoading.SetActive(false);

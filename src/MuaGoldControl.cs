@@ -203,6 +203,7 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		ShareNetWork.isshowdialogpublic=false;
 		
 		valuesale=0;
+		sSaleimage.SetActive(false);
 		
 		// A value of -1 means no gift code has been sent yet, so the first send skips the 5 second
 		// throttle.

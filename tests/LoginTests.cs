@@ -49,6 +49,18 @@ public class LoginTests
 	}
 
 	[Fact]
+	public void RegisterCarriesTheVersionSoAnOldClientIsToldToUpdate()
+	{
+		server.phienbantoithieu = 99;
+		StartLogin();
+		Do("click CallDialogSignUp", "type sRUserName dora", "type sRPass pw", "type sRRePass pw", "click CallRegister");
+		bool update = Until(() => Program.Find("sDialogUpdate").activeSelf);
+		server.phienbantoithieu = 0;
+		Assert.True(update);
+		Assert.DoesNotContain(server.taikhoan, t => t.nick == "dora");
+	}
+
+	[Fact]
 	public void RefusalsShowTheServersMessage()
 	{
 		server.TaoTaiKhoan("bob", "bob", "right", 1);

@@ -114,6 +114,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M3_TheSessionStaysAfterTheTableListOpens()
+	{
+		MenuControl mc = VaoMenu(TaiKhoan());
+		Do("click CallPlaySimple");
+		Assert.True(Until(() => mc.ScrollSimple.activeSelf));
+		// the request's 20 s timeout must not drop the session once the reply has come
+		Assert.False(Until(() => ShareNetWork.disconnect, 22));
+	}
+
+	[Fact]
 	public void M4_OfflinePlayPaysItsFeeOrOpensTheShop()
 	{
 		GameServer.TaiKhoan t = TaiKhoan();

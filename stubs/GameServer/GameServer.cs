@@ -353,9 +353,14 @@ public partial class GameServer
 	void DangKy(KetNoi k, Message m)
 	{
 		myIO.readByte(m);
-		for (int i = 0; i < 5; i++) myIO.readString(m);
+		string phienban = myIO.readString(m);
+		for (int i = 0; i < 4; i++) myIO.readString(m);
 		string uid = myIO.readString(m), pass = myIO.readString(m), repass = myIO.readString(m);
-		if (taikhoan.Exists(t => t.nick == uid))
+		if (int.Parse(phienban.Split(':', '#')[1]) < phienbantoithieu)
+		{
+			Gui(k, Tin(4, "http://game-site.example/update"));
+		}
+		else if (taikhoan.Exists(t => t.nick == uid))
 		{
 			Gui(k, Tin(3, "The account " + uid + " is already taken."));
 		}
