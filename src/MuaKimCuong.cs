@@ -166,6 +166,7 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
         ShareNetWork.iCallShop = 0;
         ShareNetWork.isshowdialogpublic = false;
         valuesale = 0;
+        sSaleimage.SetActive(false);
         last_timesend = -1;
         isshowdialog = false;
         ListAudio.numsound.Add("0");
