@@ -35,11 +35,9 @@ public class NetworkTests
 		Assert.Equal(new[] { "a", "" }, myIO.readArrayString(r));
 		Assert.Equal(new[] { 1, -1 }, myIO.readArrayInt(r));
 		Assert.Equal(new[] { 3, 250 }, myIO.readArrayByte(r));
-		Assert.Equal(2, myIO.readShort(r));
-		Assert.Equal(new byte[] { 8, 7 }, r.getBuffer().readBytes(2));
-		Assert.Equal(new byte[] { 0, 2, 8, 7 }, myIO.readBytes(new Message(1, new byte[] { 0, 0, 0, 4, 0, 2, 8, 7 }, -1, 0)));
+		Assert.Equal(new byte[] { 8, 7 }, myIO.readBytes(r));
 		Assert.Throws<System.IO.EndOfStreamException>(() => myIO.readByte(r));
-		Assert.Throws<System.IO.EndOfStreamException>(() => myIO.readBytes(new Message(1, new byte[] { 0, 0, 0, 9, 1 }, -1, 0)));
+		Assert.Throws<System.IO.EndOfStreamException>(() => myIO.readBytes(new Message(1, new byte[] { 0, 9, 1 }, -1, 0)));
 	}
 
 	[Fact]
@@ -133,9 +131,20 @@ public class NetworkTests
 		Assert.Equal(big, m2.getBuffer().getData());
 		Assert.Equal(b.Length - 10, m2.dodaidata);
 
+		// a size out of range and a payload that does not decompress are dropped, the next frame comes
 		byte[] bad = Frame(5, new byte[0], false);
 		Buffer.BlockCopy(myIO.int2Bytes(70000), 0, bad, 6, 4);
-		Assert.Null(ShareNetWork.getMessage(bad));
+		byte[] bad2 = Frame(6, new byte[] { 1, 2, 3, 4 }, false);
+		bad2[1] = 1;
+		ShareNetWork.resetpck();
+		Chunk(ShareNetWork.addAll(ShareNetWork.addAll(bad, bad2), a));
+		ShareNetWork.dulieuthoqueue.Add(new Dulieutho(ShareNetWork.addAll(bad2, a)));
+		ShareNetWork.proudpmes();
+		Assert.Equal(2, ShareNetWork.messagequeue.Count);
+		Assert.All(ShareNetWork.messagequeue, o => Assert.Equal(57, o.message.getCmd()));
+		Assert.Null(ShareNetWork.vByteMessage);
+		Assert.Null(ShareNetWork.vByteMessageUDP);
 		ShareNetWork.resetpck();
 	}
 }
+

@@ -2,7 +2,8 @@ namespace UnityPluginForWindowsPhone
 {
 	/// <summary>
 	/// One command and its payload. ID is the UDP ack id (-2 TCP, -1 no ack, >= 0 to be acked),
-	/// dodaidata the payload length on the wire, quicklz 1 when the payload was compressed.
+	/// dodaidata the payload length on the wire, quicklz 1 when the payload was compressed,
+	/// loi set by ShareNetWork.getMessage on a frame that cannot be read.
 	/// </summary>
 	public class Message
 	{
@@ -12,6 +13,7 @@ namespace UnityPluginForWindowsPhone
 		public int dodaidata;
 		public bool isudp;
 		public byte quicklz;
+		public bool loi;
 
 		public Message(int cmd)
 		{

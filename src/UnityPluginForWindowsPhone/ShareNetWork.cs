@@ -714,7 +714,7 @@ namespace UnityPluginForWindowsPhone
 		
 		/// <summary>
 		/// Adds raw TCP chunks to vByteMessage and cuts out every complete frame. A partial frame
-		/// stays buffered until the next chunk arrives.
+		/// stays buffered until the next chunk arrives; a bad one is cut and dropped.
 		/// </summary>
 		public static void protcpmes()
 		{
@@ -756,6 +756,10 @@ namespace UnityPluginForWindowsPhone
 								{
 									ducac = false;
 									vByteMessage = null;
+								}
+								if (message.loi)
+								{
+									continue;
 								}
 								try
 								{
@@ -822,6 +826,10 @@ namespace UnityPluginForWindowsPhone
 								{
 									ducac = false;
 									vByteMessageUDP = null;
+								}
+								if (message.loi)
+								{
+									continue;
 								}
 								try
 								{
@@ -895,7 +903,8 @@ namespace UnityPluginForWindowsPhone
 		/// <summary>
 		/// Frame: cmd (1 byte), compression flag (1 byte, 1 = QuickLZ), message id (4), payload
 		/// size (4), then the payload. It returns null when the array holds less than a whole
-		/// frame, or when anything fails.
+		/// frame, or when anything else fails. A bad frame (a size out of range, or a payload that
+		/// does not decompress) comes back with loi set, for callers to cut and drop.
 		/// </summary>
 		public static Message getMessage(byte[] array)
 		{
@@ -944,8 +953,13 @@ namespace UnityPluginForWindowsPhone
 				}
 				int msgSize = myIO.bytes2Int(sizes);
 				
-				// A size that is negative or over 66000 is rejected as a bad frame.
-				if (array.Length < pos + msgSize || msgSize < 0 || msgSize > 66000)
+				// A size that is negative or over 66000 is rejected as a bad frame: only its
+				// header is dropped, as its end cannot be known.
+				if (msgSize < 0 || msgSize > 66000)
+				{
+					return new Message(cmdID, new byte[0], msgidd, 0) { loi = true };
+				}
+				if (array.Length < pos + msgSize)
 				{
 					return null;
 				}
@@ -956,7 +970,14 @@ namespace UnityPluginForWindowsPhone
 				byte[] jsonString;
 				if (compressByte == 1)
 				{
-					jsonString = QuickLZ.decompress(temp);
+					try
+					{
+						jsonString = QuickLZ.decompress(temp);
+					}
+					catch (Exception)
+					{
+						jsonString = null;
+					}
 				}
 				else
 				{
@@ -964,7 +985,7 @@ namespace UnityPluginForWindowsPhone
 				}
 				if (jsonString == null)
 				{
-					return null;
+					return new Message(cmdID, new byte[0], msgidd, temp.Length) { loi = true };
 				}
 				// The length passed is the length on the wire, before decompression, which is what
 				// callers use to cut the frame.

@@ -29,7 +29,7 @@ namespace UnityPluginForWindowsPhone
 
 		public static byte[] readBytes(Message message)
 		{
-			int i = readInt(message);
+			int i = readShort(message);
 			if (i < 0 || i > message.getBuffer().getData().Length)
 			{
 				throw new System.IO.EndOfStreamException("Invalid byte array length: " + i);

@@ -192,7 +192,7 @@ public partial class GameServer
 							byte[] con = new byte[k.dem.Length - dai];
 							Buffer.BlockCopy(k.dem, dai, con, 0, con.Length);
 							k.dem = con.Length > 0 ? con : null;
-							XuLy(k, m);
+							if (!m.loi) XuLy(k, m);
 						}
 					}
 				}
@@ -210,7 +210,7 @@ public partial class GameServer
 			byte[] b;
 			try { b = udp.Receive(ref from); } catch (Exception) { if (dung) return; continue; }
 			Message m = ShareNetWork.getMessage(b);
-			if (m == null) continue;
+			if (m == null || m.loi) continue;
 			if (m.ID >= 0)
 			{
 				Message ack = new Message(100);
