@@ -148,3 +148,25 @@ public class NetworkTests
 	}
 }
 
+// N1 against the server stand-in.
+[Collection("server")]
+public class NetworkServerTests
+{
+	readonly GameServer server;
+
+	public NetworkServerTests(ServerFixture f)
+	{
+		server = f.server;
+		TestHost.Fresh();
+	}
+
+	[Fact]
+	public void ServerClosingTheTcpConnectionIsADisconnect()
+	{
+		TestHost.StartLogin();
+		TestHost.Do("click CallLoginQuest");
+		Assert.True(TestHost.Until(() => ShareNetWork.player != null));
+		server.taikhoan.Find(t => t.userid == ShareNetWork.player.userid).ketnoi.tcp.Shutdown(System.Net.Sockets.SocketShutdown.Send);
+		Assert.True(TestHost.Until(() => ShareNetWork.disconnect, 5));
+	}
+}

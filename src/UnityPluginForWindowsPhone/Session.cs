@@ -127,26 +127,32 @@ namespace UnityPluginForWindowsPhone
 
         void removequeuemessageTCP()
         {
-            while (queuesendwaittcp.Count > 0 && isrefreshingtcp == false && ShareNetWork.disconnect == false)
+            lock (ShareNetWork._lockertcp)
             {
-                byte[] k = queuesendwaittcp[0];
-                queuesendwaittcp.RemoveAt(0);
-                if (TCPSocket != null)
+                while (queuesendwaittcp.Count > 0 && isrefreshingtcp == false && ShareNetWork.disconnect == false)
                 {
-                    sendMessageTCPByte(k);
+                    byte[] k = queuesendwaittcp[0];
+                    queuesendwaittcp.RemoveAt(0);
+                    if (TCPSocket != null)
+                    {
+                        sendMessageTCPByte(k);
+                    }
                 }
             }
         }
 
         void removequeuemessageUDP()
         {
-            while (queuesendwaitudp.Count > 0 && isrefreshingudp == false && ShareNetWork.disconnectudp == false)
+            lock (ShareNetWork._lockerudp)
             {
-                byte[] k = queuesendwaitudp[0];
-                queuesendwaitudp.RemoveAt(0);
-                if (UDPSocket != null)
+                while (queuesendwaitudp.Count > 0 && isrefreshingudp == false && ShareNetWork.disconnectudp == false)
                 {
-                    sendMessageUDPByte(k);
+                    byte[] k = queuesendwaitudp[0];
+                    queuesendwaitudp.RemoveAt(0);
+                    if (UDPSocket != null)
+                    {
+                        sendMessageUDPByte(k);
+                    }
                 }
             }
         }
@@ -176,37 +182,41 @@ namespace UnityPluginForWindowsPhone
                 retryConTCP();
             }
 
-            Dictionary<int, Ack>.ValueCollection valueColl = ShareNetWork.session.lack.Values;
-            foreach (Ack c in valueColl)
+            // The game thread adds and removes acks while this goes through them.
+            lock (ShareNetWork.session.lack)
             {
-                System.TimeSpan td = (System.DateTime.Now - c.time);
-                if (td.TotalSeconds > 1)
+                Dictionary<int, Ack>.ValueCollection valueColl = ShareNetWork.session.lack.Values;
+                foreach (Ack c in valueColl)
                 {
-                    c.time = System.DateTime.Now;
-
-                    TimeSpan td1 = (System.DateTime.Now - c.timemain);
-
-                    if (td1.TotalSeconds < 16)
+                    System.TimeSpan td = (System.DateTime.Now - c.time);
+                    if (td.TotalSeconds > 1)
                     {
-                        ShareNetWork.session.sendMessageUDP(c.message, 2);
-                    }
-                    else
-                    {
-                        lidtimeout.Add(c.ID);
+                        c.time = System.DateTime.Now;
+
+                        TimeSpan td1 = (System.DateTime.Now - c.timemain);
+
+                        if (td1.TotalSeconds < 16)
+                        {
+                            ShareNetWork.session.sendMessageUDP(c.message, 2);
+                        }
+                        else
+                        {
+                            lidtimeout.Add(c.ID);
+                        }
                     }
                 }
+
+                do
+                {
+                    if (lidtimeout.Count > 0)
+                    {
+                        int d = lidtimeout[0];
+                        lidtimeout.RemoveAt(0);
+                        ShareNetWork.session.lack.Remove(d);
+                    }
+                    else break;
+                } while (true);
             }
-
-            do
-            {
-                if (lidtimeout.Count > 0)
-                {
-                    int d = lidtimeout[0];
-                    lidtimeout.RemoveAt(0);
-                    ShareNetWork.session.lack.Remove(d);
-                }
-                else break;
-            } while (true);
         }
 
         void threadpackage105UDP()
@@ -743,7 +753,10 @@ namespace UnityPluginForWindowsPhone
                 {
                     if (ShareNetWork.session != null && ShareNetWork.session.lack != null)
                     {
-                        ShareNetWork.session.lack.Clear();
+                        lock (ShareNetWork.session.lack)
+                        {
+                            ShareNetWork.session.lack.Clear();
+                        }
                     }
                     if (ShareNetWork.session != null && ShareNetWork.session.lid != null)
                     {
@@ -873,9 +886,12 @@ namespace UnityPluginForWindowsPhone
 				message1.setIDAck(-1);
 			}
 
-			if (!lack.ContainsKey(message1.ID) && message1.ID >= 0)   //ID = -1: ko phai ban tin ack, ID < -1: Cheat ban tin nen ko them vao ack de check
+			lock (lack)
 			{
-				lack.Add(message1.ID, new Ack(message1, System.DateTime.Now, message1.ID));
+				if (!lack.ContainsKey(message1.ID) && message1.ID >= 0)   //ID = -1: ko phai ban tin ack, ID < -1: Cheat ban tin nen ko them vao ack de check
+				{
+					lack.Add(message1.ID, new Ack(message1, System.DateTime.Now, message1.ID));
+				}
 			}
 
 			byte[] abyte;
@@ -934,7 +950,7 @@ namespace UnityPluginForWindowsPhone
 
 				if (UDPSocket != null)
 				{
-					if (UDPSocket.Connected && !isrefreshingudp)
+					lock (ShareNetWork._lockerudp)
 					{
 						try
 						{
@@ -971,13 +987,16 @@ namespace UnityPluginForWindowsPhone
 
         public virtual void doneack(int id)
         {
-            ShareNetWork.session.lid.Add(id);
-
-            while (ShareNetWork.session.lid.Count > 0)
+            lock (ShareNetWork.session.lack)
             {
-                int k_1 = ShareNetWork.session.lid[0];
-                ShareNetWork.session.lid.RemoveAt(0);
-                ShareNetWork.session.lack.Remove(k_1);
+                ShareNetWork.session.lid.Add(id);
+
+                while (ShareNetWork.session.lid.Count > 0)
+                {
+                    int k_1 = ShareNetWork.session.lid[0];
+                    ShareNetWork.session.lid.RemoveAt(0);
+                    ShareNetWork.session.lack.Remove(k_1);
+                }
             }
         }
 	}

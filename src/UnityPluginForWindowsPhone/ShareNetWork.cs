@@ -361,7 +361,10 @@ namespace UnityPluginForWindowsPhone
 			nhan105 = gui105 = 0;
 			if (session != null && session.lack != null)
 			{
-				session.lack.Clear();
+				lock (session.lack)
+				{
+					session.lack.Clear();
+				}
 			}
 			if (session != null && session.lbytone != null)
 			{
