@@ -95,7 +95,7 @@ namespace UnityPluginForWindowsPhone
 		/// Texts differ only slightly between tours, so edit each one on its own instead of
 		/// assuming they are shared.
 		/// </summary>
-		public static string germantour = 	"Tournament winning:\n- Win all the games of the tournament \nGame winning\n-Pot the 8 ball after potting all your balls\n-Pot the 8 ball in the chosen pocket\nGame losing\n-Potting the 8 ball before your own balls are cleared.\n-Potting the cue ball and the 8 ball together\n-Potting the 8 ball into any pocket other than the chosen one\nFoul in game\n-Any of your ball enter a different pocket than the chosen pocket first\n-Any of your ball enter a different pocket than the chosen pocket first";
+		public static string germantour = 	"Tournament winning:\n- Win all the games of the tournament \nGame winning\n-Pot the 8 ball after potting all your balls\n-Pot the 8 ball in the chosen pocket\nGame losing\n-Potting the 8 ball before your own balls are cleared.\n-Potting the cue ball and the 8 ball together\n-Potting the 8 ball into any pocket other than the chosen one\nFoul in game\n-Any of your ball enter a different pocket than the chosen pocket first";
 		public static string americatour =	"Tournament winning:\n- Win all the games of the tournament \nGame winning\n-Pot the 8 ball after potting all your balls\n-Pot the 8 ball in the chosen pocket\nGame losing\n-Potting the 8 ball before your own balls are cleared.\n-Potting the cue ball and the 8 ball together\n-Potting the 8 ball into any pocket other than the chosen one\nFoul in game\n-Any of your ball enter a different pocket than the chosen pocket first";
 
 		public static string force = "Force";
