@@ -1333,17 +1333,17 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
         ShareNetWork.tempplayer1 = new Player(userid1, nick1, name1, xp1, login1, idstick1, vip1);
         ShareNetWork.tempplayer2 = new Player(userid2, nick2, name2, xp2, login2, idstick2, vip2);
 
-        ShareNetWork.player.table.Listlayer.Add(ShareNetWork.tempplayer1);
-        ShareNetWork.player.table.Listlayer.Add(ShareNetWork.tempplayer2);
+        ShareNetWork.player.table.Listplayer.Add(ShareNetWork.tempplayer1);
+        ShareNetWork.player.table.Listplayer.Add(ShareNetWork.tempplayer2);
 
-        for (int i = 0; i < ShareNetWork.player.table.Listlayer.Count; i++)
+        for (int i = 0; i < ShareNetWork.player.table.Listplayer.Count; i++)
         {
-            if (ShareNetWork.player.table.Listlayer[i].nick.Equals(ShareNetWork.player.nick))
+            if (ShareNetWork.player.table.Listplayer[i].nick.Equals(ShareNetWork.player.nick))
             {
-                ShareNetWork.player.table.you = ShareNetWork.player.table.Listlayer[i];
+                ShareNetWork.player.table.you = ShareNetWork.player.table.Listplayer[i];
             }
             else {
-                ShareNetWork.player.table.sale = ShareNetWork.player.table.Listlayer[i];
+                ShareNetWork.player.table.sale = ShareNetWork.player.table.Listplayer[i];
             }
         }
 
@@ -1399,17 +1399,17 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
         ShareNetWork.tempplayer1 = new Player(userid1, nick1, name1, xp1, login1, idstick1, vip1);
         ShareNetWork.tempplayer2 = new Player(userid2, nick2, name2, xp2, login2, idstick2, vip2);
 
-        ShareNetWork.player.table.Listlayer.Add(ShareNetWork.tempplayer1);
-        ShareNetWork.player.table.Listlayer.Add(ShareNetWork.tempplayer2);
+        ShareNetWork.player.table.Listplayer.Add(ShareNetWork.tempplayer1);
+        ShareNetWork.player.table.Listplayer.Add(ShareNetWork.tempplayer2);
 
-        for (int i = 0; i < ShareNetWork.player.table.Listlayer.Count; i++)
+        for (int i = 0; i < ShareNetWork.player.table.Listplayer.Count; i++)
         {
-            if (ShareNetWork.player.table.Listlayer[i].nick.Equals(ShareNetWork.player.nick))
+            if (ShareNetWork.player.table.Listplayer[i].nick.Equals(ShareNetWork.player.nick))
             {
-                ShareNetWork.player.table.you = ShareNetWork.player.table.Listlayer[i];
+                ShareNetWork.player.table.you = ShareNetWork.player.table.Listplayer[i];
             }
             else {
-                ShareNetWork.player.table.sale = ShareNetWork.player.table.Listlayer[i];
+                ShareNetWork.player.table.sale = ShareNetWork.player.table.Listplayer[i];
             }
         }
 
@@ -1497,17 +1497,17 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
         ShareNetWork.tempplayer1 = new Player(userid1, nick1, name1, xp1, login1, idstick1, vip1);
         ShareNetWork.tempplayer2 = new Player(userid2, nick2, name2, xp2, login2, idstick2, vip2);
 
-        ShareNetWork.player.table.Listlayer.Add(ShareNetWork.tempplayer1);
-        ShareNetWork.player.table.Listlayer.Add(ShareNetWork.tempplayer2);
+        ShareNetWork.player.table.Listplayer.Add(ShareNetWork.tempplayer1);
+        ShareNetWork.player.table.Listplayer.Add(ShareNetWork.tempplayer2);
 
-        for (int i = 0; i < ShareNetWork.player.table.Listlayer.Count; i++)
+        for (int i = 0; i < ShareNetWork.player.table.Listplayer.Count; i++)
         {
-            if (ShareNetWork.player.table.Listlayer[i].nick.Equals(ShareNetWork.player.nick))
+            if (ShareNetWork.player.table.Listplayer[i].nick.Equals(ShareNetWork.player.nick))
             {
-                ShareNetWork.player.table.you = ShareNetWork.player.table.Listlayer[i];
+                ShareNetWork.player.table.you = ShareNetWork.player.table.Listplayer[i];
             }
             else {
-                ShareNetWork.player.table.sale = ShareNetWork.player.table.Listlayer[i];
+                ShareNetWork.player.table.sale = ShareNetWork.player.table.Listplayer[i];
             }
         }
 

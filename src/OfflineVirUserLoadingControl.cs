@@ -280,50 +280,50 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
     private void dienthongtin()
     {
         hostname = ShareNetWork.player.nick;
-        for (int i = 0; i < ShareNetWork.player.table.Listlayer.Count; i++)
+        for (int i = 0; i < ShareNetWork.player.table.Listplayer.Count; i++)
         {
-            if (hostname.Equals(ShareNetWork.player.table.Listlayer[i].nick))
+            if (hostname.Equals(ShareNetWork.player.table.Listplayer[i].nick))
             {
-                msl = ShareNetWork.player.table.Listlayer[i].nick;
+                msl = ShareNetWork.player.table.Listplayer[i].nick;
                 mlevel = "" + ShareNetWork.player.getLevel();
                 // Only the first word of the display name is shown. Up to 12 characters appear
                 // whole; a longer word shows its first 9 characters plus "..".
-                if (ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Trim().Length <= 12)
-                    tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Trim();
+                if (ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Trim().Length <= 12)
+                    tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Trim();
                 else
-                    tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Trim().Substring(0, 9) + "..";
+                    tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Trim().Substring(0, 9) + "..";
 
-                if (ShareNetWork.player.table.Listlayer[i].name.Split(' ').Length > 1)
+                if (ShareNetWork.player.table.Listplayer[i].name.Split(' ').Length > 1)
                 {
                     // Guest names are "Khách" followed by a suffix. A suffix longer than 6
                     // characters becomes "Khách" + its first 4 characters + "..", with no space.
                     // For example, "Khách 1234567" shows as "Khách1234..". A shorter suffix shows
                     // the full name.
-                    if (ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listlayer[i].name.Split(' ')[1].Length > 6)
-                        tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0] + ShareNetWork.player.table.Listlayer[i].name.Split(' ')[1].Substring(0, 4) + "..";
-                    else if (ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listlayer[i].name.Split(' ')[1].Length <= 6)
-                        tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name;
+                    if (ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listplayer[i].name.Split(' ')[1].Length > 6)
+                        tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0] + ShareNetWork.player.table.Listplayer[i].name.Split(' ')[1].Substring(0, 4) + "..";
+                    else if (ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listplayer[i].name.Split(' ')[1].Length <= 6)
+                        tvNameMaster.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name;
                 }
 
                 tvLevelMaster.GetComponent<UILabel>().text = mlevel;
             }
             else
             {
-                sll = ShareNetWork.player.table.Listlayer[i].nick;
+                sll = ShareNetWork.player.table.Listplayer[i].nick;
                 // The local level comes from player.getLevel(), and the opponent's comes from the
                 // table entry's getLevelOther().
-                slevel = "" + ShareNetWork.player.table.Listlayer[i].getLevelOther();
-                if (ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Trim().Length <= 12)
-                    tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Trim();
+                slevel = "" + ShareNetWork.player.table.Listplayer[i].getLevelOther();
+                if (ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Trim().Length <= 12)
+                    tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Trim();
                 else
-                    tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Trim().Substring(0, 9) + "..";
+                    tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Trim().Substring(0, 9) + "..";
 
-                if (ShareNetWork.player.table.Listlayer[i].name.Split(' ').Length > 1)
+                if (ShareNetWork.player.table.Listplayer[i].name.Split(' ').Length > 1)
                 {
-                    if (ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listlayer[i].name.Split(' ')[1].Length > 6)
-                        tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0] + ShareNetWork.player.table.Listlayer[i].name.Split(' ')[1].Substring(0, 4) + "..";
-                    else if (ShareNetWork.player.table.Listlayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listlayer[i].name.Split(' ')[1].Length <= 6)
-                        tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listlayer[i].name;
+                    if (ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listplayer[i].name.Split(' ')[1].Length > 6)
+                        tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0] + ShareNetWork.player.table.Listplayer[i].name.Split(' ')[1].Substring(0, 4) + "..";
+                    else if (ShareNetWork.player.table.Listplayer[i].name.Split(' ')[0].Equals("Khách") && ShareNetWork.player.table.Listplayer[i].name.Split(' ')[1].Length <= 6)
+                        tvNameOther.GetComponent<UILabel>().text = ShareNetWork.player.table.Listplayer[i].name;
                 }
                 tvLevelOther.GetComponent<UILabel>().text = slevel;
             }
@@ -332,17 +332,17 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         string uidyou = "", uidother = "";
         int yands = 0, yands2 = 0;
         // yands2 points at the local player's entry and yands at the opponent's.
-        if (ShareNetWork.player.table.Listlayer[0].nick.Equals(hostname))
+        if (ShareNetWork.player.table.Listplayer[0].nick.Equals(hostname))
         {
-            uidother = ShareNetWork.player.table.Listlayer[1].nick; uidyou = ShareNetWork.player.table.Listlayer[0].nick; yands = 1; yands2 = 0;
+            uidother = ShareNetWork.player.table.Listplayer[1].nick; uidyou = ShareNetWork.player.table.Listplayer[0].nick; yands = 1; yands2 = 0;
         }
         else
         {
-            uidother = ShareNetWork.player.table.Listlayer[0].nick; uidyou = ShareNetWork.player.table.Listlayer[1].nick; yands = 0; yands2 = 1;
+            uidother = ShareNetWork.player.table.Listplayer[0].nick; uidyou = ShareNetWork.player.table.Listplayer[1].nick; yands = 0; yands2 = 1;
         }
         // Avatars load only for entries whose ilogin is 0. A texture already cached in ShareNative
         // is reused, so no new download happens.
-        if (ShareNetWork.player.table.Listlayer[yands2].ilogin == 0)
+        if (ShareNetWork.player.table.Listplayer[yands2].ilogin == 0)
         {
             if (ShareNative.textFb2 != null)
             {
@@ -350,10 +350,10 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
             }
             else
             {
-                StartCoroutine(GetTextureYou(ShareNetWork.player.table.Listlayer[yands2].nick, savataryou));
+                StartCoroutine(GetTextureYou(ShareNetWork.player.table.Listplayer[yands2].nick, savataryou));
             }
         }
-        if (ShareNetWork.player.table.Listlayer[yands].ilogin == 0)
+        if (ShareNetWork.player.table.Listplayer[yands].ilogin == 0)
         {
             if (ShareNative.textFbOther != null)
             {
@@ -361,7 +361,7 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
             }
             else
             {
-                StartCoroutine(GetTextureOther(ShareNetWork.player.table.Listlayer[yands].nick, savatarother));
+                StartCoroutine(GetTextureOther(ShareNetWork.player.table.Listplayer[yands].nick, savatarother));
             }
         }
         // Stakes under 10000 show as raw numbers. Larger stakes use K or M. For example, 25000

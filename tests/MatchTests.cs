@@ -306,8 +306,8 @@ public class MatchTests : IDisposable
 		p.table = new Table();
 		p.table.you = p;
 		p.table.sale = new Player(2, "may", "May", 0L, 1, 1, 0L);
-		p.table.Listlayer.Add(p);
-		p.table.Listlayer.Add(p.table.sale);
+		p.table.Listplayer.Add(p);
+		p.table.Listplayer.Add(p.table.sale);
 		ShareNetWork.player = p;
 		OfflineVirUserLoadingControl.vaoscene = true;
 		OfflineVirUserLoadingControl.vaosceneluon = true;
@@ -359,7 +359,7 @@ public class MatchTests : IDisposable
 	}
 }
 
-// O6: the online match's notices, logged in against the server stand-in.
+// The online match's notices, logged in against the server stand-in.
 [Collection("server")]
 public class MatchServerTests
 {

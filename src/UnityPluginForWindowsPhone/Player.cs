@@ -108,7 +108,7 @@ namespace UnityPluginForWindowsPhone
 	/// </summary>
 	public class Table
 	{
-		public List<Player> Listlayer = new List<Player>();
+		public List<Player> Listplayer = new List<Player>();
 		public long money;
 		public bool simple;
 		public int tableId = -1;
