@@ -5,7 +5,7 @@ using UnityPluginForWindowsPhone;
 using Xunit;
 using static TestHost;
 
-// L5 to L10: Facebook, auto login, the server's login-time notices, resume, offline play, quit.
+// Facebook, auto login, the server's login-time notices, resume, offline play, quit.
 [Collection("server")]
 public class LoginMoreTests
 {

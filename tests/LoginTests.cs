@@ -4,8 +4,7 @@ using UnityPluginForWindowsPhone;
 using Xunit;
 using static TestHost;
 
-// L1 to L4 and N1: the login screen through LoginControl and the real Session against the game
-// server stand-in.
+// The login screen through LoginControl and the real Session against the game server stand-in.
 [Collection("server")]
 public class LoginTests
 {

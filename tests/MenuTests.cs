@@ -5,8 +5,8 @@ using UnityPluginForWindowsPhone;
 using Xunit;
 using static TestHost;
 
-// M1 to M8, F1 to F5, I1 to I5, P1 and P2: the menu, friends, inbox and profile screens through
-// their scripts against the game server stand-in, and the rules they rest on.
+// The menu, friends, inbox and profile screens through their scripts against the game server
+// stand-in, and the rules they rest on.
 [Collection("server")]
 public class MenuTests
 {
@@ -60,7 +60,7 @@ public class MenuTests
 	static bool On(string ten) { return G(ten) != null && G(ten).activeInHierarchy; }
 
 	[Fact]
-	public void M1_HeaderShowsTheAccount()
+	public void MenuHeaderShowsTheAccount()
 	{
 		GameServer.TaiKhoan t = TaiKhoan("Long Tran");
 		t.moneys = 12345;
@@ -79,7 +79,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_WebDataAndTheBadgeCountingWhatIsUnread()
+	public void WebDataAndTheBadgeCountingWhatIsUnread()
 	{
 		// news 1 seen, news 2 deleted, promotion 2 seen: news 3 and 100, promotion 1 and the two
 		// rewards are unread
@@ -104,7 +104,7 @@ public class MenuTests
 	[Theory]
 	[InlineData("CallPlaySimple", true)]
 	[InlineData("CallTournament", false)]
-	public void M3_PlaySimpleOpensTheTableListTournamentTheTournamentOne(string nut, bool simple)
+	public void PlaySimpleOpensTheTableListTournamentTheTournamentOne(string nut, bool simple)
 	{
 		MenuControl mc = VaoMenu(TaiKhoan());
 		Do("click " + nut);
@@ -114,7 +114,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_TheSessionStaysAfterTheTableListOpens()
+	public void TheSessionStaysAfterTheTableListOpens()
 	{
 		MenuControl mc = VaoMenu(TaiKhoan());
 		Do("click CallPlaySimple");
@@ -124,7 +124,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_OfflinePlayPaysItsFeeOrOpensTheShop()
+	public void OfflinePlayPaysItsFeeOrOpensTheShop()
 	{
 		GameServer.TaiKhoan t = TaiKhoan();
 		t.moneys = 1000;
@@ -141,7 +141,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_EscapeLogsOut()
+	public void EscapeInTheMenuLogsOut()
 	{
 		GameServer.TaiKhoan t = TaiKhoan();
 		VaoMenu(t);
@@ -158,7 +158,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_BonusSpinsOpenTheLuckyBox()
+	public void BonusSpinsOpenTheLuckyBox()
 	{
 		GameServer.TaiKhoan t = TaiKhoan();
 		MenuControl mc = VaoMenu(t);
@@ -169,7 +169,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_NoticeThenPromotionPopUpOpensTheShop()
+	public void NoticeThenPromotionPopUpOpensTheShop()
 	{
 		server.thongbao = "Double gold tonight";
 		server.linkthongbao = "http://example.com/event";
@@ -195,7 +195,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_NextPrevAndTheSettingButton()
+	public void MenuNextPrevAndTheSettingButton()
 	{
 		MenuControl mc = VaoMenu(TaiKhoan());
 		Do("click CallNext");
@@ -206,7 +206,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void F1_ARowPerFriendAndTheAccountFriendsPictures()
+	public void ARowPerFriendAndTheAccountFriendsPictures()
 	{
 		GameServer.TaiKhoan t = TaiKhoan(), a = TaiKhoan("Anna"), g = server.TaoTaiKhoan("guest" + ++so, null, string.Empty, 2);
 		a.xp = 2000;
@@ -226,7 +226,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void F2_FindByUserIdAndAddAsFriend()
+	public void FindByUserIdAndAddAsFriend()
 	{
 		GameServer.TaiKhoan t = TaiKhoan(), p = server.TaoTaiKhoan("nameless" + ++so, null, "pw", 1);
 		VaoMenu(t);
@@ -246,7 +246,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void F3_AFriendsProfileWithMedalsThenUnfriend()
+	public void AFriendsProfileWithMedalsThenUnfriend()
 	{
 		GameServer.TaiKhoan t = TaiKhoan(), f = TaiKhoan("Bao");
 		f.win = 7;
@@ -286,7 +286,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void F4_InviteChecksMoneyAndLevelsThenTheServerAnswers()
+	public void InviteChecksMoneyAndLevelsThenTheServerAnswers()
 	{
 		GameServer.TaiKhoan t = TaiKhoan("Hai"), moi = TaiKhoan("Newbie"), xa = TaiKhoan("Away"), ngheo = TaiKhoan("Broke"), on = TaiKhoan("Online");
 		t.xp = xa.xp = ngheo.xp = on.xp = 1500;
@@ -332,7 +332,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void F5_UnknownIdsThenBackToTheMenu()
+	public void UnknownFriendIdsThenBackToTheMenu()
 	{
 		VaoMenu(TaiKhoan());
 		Canh("CallFriend", "BanBe");
@@ -346,7 +346,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void I1_I5_NewsTabThenBackToTheMenu()
+	public void InboxNewsTabThenBackToTheMenu()
 	{
 		PlayerPrefs.SetString("oldkhuyenmai", "0:1:2");
 		PlayerPrefs.SetString("deletethongtinsss", "0:2");
@@ -366,7 +366,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void I1_WithNoNewsListTheInboxFetchesTheNews()
+	public void WithNoNewsListTheInboxFetchesTheNews()
 	{
 		PlayerPrefs.SetString("oldkhuyenmai", "0:1:2");
 		VaoMenu(TaiKhoan());
@@ -378,7 +378,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void I2_ARewardIsCreditedOnlyWhileTheAccountHoldsIt()
+	public void ARewardIsCreditedOnlyWhileTheAccountHoldsIt()
 	{
 		PlayerPrefs.SetString("oldkhuyenmai", "0:1:2");
 		GameServer.TaiKhoan t = TaiKhoan();
@@ -401,7 +401,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void I3_APromotionOpensTheGoldShopWhosePacksCarryItsBonus()
+	public void APromotionOpensTheGoldShopWhosePacksCarryItsBonus()
 	{
 		VaoMenu(TaiKhoan());
 		Assert.True(Until(() => MenuControl.numinbox == 2));
@@ -426,7 +426,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void I4_AchievementsTabMarksTheEarnedOnes()
+	public void AchievementsTabMarksTheEarnedOnes()
 	{
 		GameServer.TaiKhoan t = TaiKhoan();
 		t.thanhtich = "110:2100";
@@ -447,7 +447,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void P1_ProfileShowsRecordMedalsFriendsAndAchievements()
+	public void ProfileShowsRecordMedalsFriendsAndAchievements()
 	{
 		GameServer.TaiKhoan t = TaiKhoan("Chi"), f = server.TaoTaiKhoan("nameless" + ++so, null, "pw", 1);
 		t.moneys = 4321;
@@ -497,7 +497,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void P2_ProfileOpensAllAchievementsAndAllFriendsAndComesBack()
+	public void ProfileOpensAllAchievementsAndAllFriendsAndComesBack()
 	{
 		VaoMenu(TaiKhoan());
 		Canh("ssProfile", "Info");

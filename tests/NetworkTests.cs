@@ -2,7 +2,7 @@ using System;
 using UnityPluginForWindowsPhone;
 using Xunit;
 
-// N2 and N3: the protocol's byte order, the shared rules and the frame cutting.
+// The protocol's byte order, the shared rules and the frame cutting.
 public class NetworkTests
 {
 	[Fact]
@@ -148,7 +148,7 @@ public class NetworkTests
 	}
 }
 
-// N1 against the server stand-in.
+// The session against the server stand-in.
 [Collection("server")]
 public class NetworkServerTests
 {

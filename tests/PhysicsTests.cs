@@ -3,7 +3,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-// O4: the ball physics and PhysicCore's frame log.
+// The ball physics and PhysicCore's frame log.
 [Collection("server")]
 public class PhysicsTests
 {

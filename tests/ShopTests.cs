@@ -7,7 +7,7 @@ using UnityPluginForWindowsPhone;
 using Xunit;
 using static TestHost;
 
-// S1 to S5 and G1: the shop scene through ShopControl, ShopPublic, RootShop, MuaGoldControl and
+// The shop scene through ShopControl, ShopPublic, RootShop, MuaGoldControl and
 // MuaKimCuong against the game server stand-in and the store stand-in; the level-up dialog.
 [Collection("server")]
 public class ShopTests
