@@ -2,7 +2,7 @@
 // match's helpers. All cameras are orthographic with size 8 (ShareNetWork.resizecameramain) on
 // the 800x480 screen, so a camera sees 26.7 x 16 world units.
 //   Table: the main camera at (0, 0); the table's units (x ±4, y ±2) drawn 2 world units each,
-//   centred at x -3 (ClientMoveBall TILE and GOCX): screen x 70..550, y 120..360.
+//   centred at x -3 (BanBi.TILE and BanBi.GOCX): screen x 70..550, y 120..360.
 //   Stick: BgCamera and StickCamera at (0, -5); the stick's area x 6.3..8.3 (5.3..8.3 against the
 //   computer or the virtual user), y -10..-1 is the screen's x 589..649 (559..649), y 90..360.
 //   A drag that shoots: press at (620, 340), move down to (620, 170), release.
@@ -98,7 +98,7 @@ public static class MatchScenes
 	public static void Online()
 	{
 		Cam("/Total/MainCamera", 0f, 0f, 8f).tag = "MainCamera";
-		Sprite("/Total/table", -3f, 0f);
+		Sprite("/Total/table", BanBi.GOCX, 0f);
 		Script<OfflineDisConnectManager>(Obj("/Total/DisConnect"));
 		Markers<MessageManager>("/Total/MessageManager");
 		GameObject ld = Obj("/Total/loading");
@@ -123,7 +123,7 @@ public static class MatchScenes
 	{
 		GameObject cam = Cam(pre + "/MainCamera", 0f, 0f, 8f);
 		cam.tag = "MainCamera";
-		Sprite(pre + "/table", -3f, 0f);
+		Sprite(pre + "/table", BanBi.GOCX, 0f);
 		for (int i = 0; i < 16; i++)
 		{
 			Sprite(pre + "/balls/ball" + i, 0f, 0f);

@@ -242,14 +242,11 @@ public partial class GameServer
 		}
 	}
 
-	partial void MatKetNoiThem(TaiKhoan t);
-
 	void MatKetNoi(KetNoi k)
 	{
 		if (k.taikhoan != null && k.taikhoan.ketnoi == k)
 		{
 			k.taikhoan.ketnoi = null;
-			MatKetNoiThem(k.taikhoan);
 		}
 	}
 
