@@ -383,9 +383,8 @@ namespace UnityPluginForWindowsPhone
 			countReceived = 0;
 			countReceivedUDP = 0;
 			
-			int c = 0;
-			b1UDP = (byte)c;
-			b1 = (byte)c;
+			b1UDP = 0;
+			b1 = 0;
 			lendata = new byte[4];
 			data = null;
 			lendataUDP = new byte[4];
@@ -398,11 +397,10 @@ namespace UnityPluginForWindowsPhone
 		/// </summary>
 		public static void init()
 		{
-			int iz = 0;
-			hitnum = iz;
-			gui105 = iz;
-			nhan105 = iz;
-			turnnum = iz;
+			hitnum = 0;
+			gui105 = 0;
+			nhan105 = 0;
+			turnnum = 0;
 			hasshoted = true;
 			ssl = null;
 			isaftershot = -1;
@@ -727,7 +725,6 @@ namespace UnityPluginForWindowsPhone
 				Dulieutho tempdulieutho = null;
 				while (dulieuthotcpqueue.Count > 0)
 				{
-					tempdulieutho = null;
 					tempdulieutho = dulieuthotcpqueue[0];
 					dulieuthotcpqueue.RemoveAt(0);
 					
@@ -738,7 +735,6 @@ namespace UnityPluginForWindowsPhone
 						bool ducac = true;
 						while (ducac)
 						{
-							message = null;
 							message = getMessage(vByteMessage);
 							if (message == null)
 							{
@@ -766,8 +762,6 @@ namespace UnityPluginForWindowsPhone
 								}
 								try
 								{
-									int idd = message.ID;
-									
 									message.isudp = false;
 									// TCP messages get id -1, so they are never acknowledged or
 									// deduplicated.
@@ -798,7 +792,6 @@ namespace UnityPluginForWindowsPhone
 				Dulieutho tempdulieutho = null;
 				while (dulieuthoqueue.Count > 0)
 				{
-					tempdulieutho = null;
 					tempdulieutho = dulieuthoqueue[0];
 					dulieuthoqueue.RemoveAt(0);
 					
@@ -809,7 +802,6 @@ namespace UnityPluginForWindowsPhone
 						bool ducac = true;
 						while (ducac)
 						{
-							message = null;
 							message = getMessage(vByteMessageUDP);
 							if (message == null)
 							{
@@ -970,30 +962,29 @@ namespace UnityPluginForWindowsPhone
 				byte[] temp = new byte[msgSize];
 				
 				Buffer.BlockCopy(array, pos, temp, 0, msgSize);
-				byte[] jsonString;
+				byte[] payload;
 				if (compressByte == 1)
 				{
 					try
 					{
-						jsonString = QuickLZ.decompress(temp);
+						payload = QuickLZ.decompress(temp);
 					}
 					catch (Exception)
 					{
-						jsonString = null;
+						payload = null;
 					}
 				}
 				else
 				{
-					jsonString = temp;
+					payload = temp;
 				}
-				if (jsonString == null)
+				if (payload == null)
 				{
 					return new Message(cmdID, new byte[0], msgidd, temp.Length) { loi = true };
 				}
 				// The length passed is the length on the wire, before decompression, which is what
 				// callers use to cut the frame.
-				Message message = new Message(cmdID, jsonString, msgidd, temp.Length);
-				return message;
+				return new Message(cmdID, payload, msgidd, temp.Length);
 			} catch (Exception) {
 				return null;
 			}
