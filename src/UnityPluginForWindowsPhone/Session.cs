@@ -186,22 +186,22 @@ namespace UnityPluginForWindowsPhone
             lock (ShareNetWork.session.lack)
             {
                 Dictionary<int, Ack>.ValueCollection valueColl = ShareNetWork.session.lack.Values;
-                foreach (Ack c in valueColl)
+                foreach (Ack ack in valueColl)
                 {
-                    System.TimeSpan td = (System.DateTime.Now - c.time);
+                    System.TimeSpan td = (System.DateTime.Now - ack.time);
                     if (td.TotalSeconds > 1)
                     {
-                        c.time = System.DateTime.Now;
+                        ack.time = System.DateTime.Now;
 
-                        TimeSpan td1 = (System.DateTime.Now - c.timemain);
+                        TimeSpan td1 = (System.DateTime.Now - ack.timemain);
 
                         if (td1.TotalSeconds < 16)
                         {
-                            ShareNetWork.session.sendMessageUDP(c.message, 2);
+                            ShareNetWork.session.sendMessageUDP(ack.message, 2);
                         }
                         else
                         {
-                            lidtimeout.Add(c.ID);
+                            lidtimeout.Add(ack.ID);
                         }
                     }
                 }
@@ -210,9 +210,9 @@ namespace UnityPluginForWindowsPhone
                 {
                     if (lidtimeout.Count > 0)
                     {
-                        int d = lidtimeout[0];
+                        int idtimeout = lidtimeout[0];
                         lidtimeout.RemoveAt(0);
-                        ShareNetWork.session.lack.Remove(d);
+                        ShareNetWork.session.lack.Remove(idtimeout);
                     }
                     else break;
                 } while (true);
@@ -428,9 +428,9 @@ namespace UnityPluginForWindowsPhone
 			}
 		}
 
-		public void sendMessageTCP(Message message1)
+		public void sendMessageTCP(Message message)
 		{
-			message1.setIDAck(-2);
+			message.setIDAck(-2);
 
 			/*represents the kind of message (non confirmation ack message? or confirmation ack or non ack message?)
 			  represents whether this message is compressed using quicklz or not.
@@ -438,58 +438,58 @@ namespace UnityPluginForWindowsPhone
 			  represents the length of the full message, this is used to avoid TCP fragmention or to ensure that the full message is received while use receiving the message
 			  array of the message content*/
 
-			byte[] abyte;
+			byte[] payload;
 			try
 			{
-				abyte = QuickLZ.compress( message1.getBuffer().getData(), 3 );
+				payload = QuickLZ.compress( message.getBuffer().getData(), 3 );
 			} catch (System.Exception e1)
 			{
-				abyte = null;
+				payload = null;
 			}
 
-			if (abyte != null && abyte.Length > message1.getBuffer().getData().Length)
+			if (payload != null && payload.Length > message.getBuffer().getData().Length)
 			{
-				abyte = message1.getBuffer().getData();
+				payload = message.getBuffer().getData();
 			} else {
-				message1.quicklz = 1;
+				message.quicklz = 1;
 			}
 
 			byte[] cmdarray = new byte[1];
-			cmdarray[0] = message1.getCmd();
+			cmdarray[0] = message.getCmd();
 
-			byte[] idack = message1.getIDAack();
+			byte[] idack = message.getIDAack();
 
-			int sendbyte = 0;
+			int pos = 0;
 
-			if (abyte.Length > 0)
+			if (payload.Length > 0)
 			{
-				int len = abyte.Length;
+				int len = payload.Length;
 
 				byte[] sendarraybyte = new byte[10 + len];
 
-				sendarraybyte[sendbyte] = cmdarray[0];
-				sendbyte++;
+				sendarraybyte[pos] = cmdarray[0];
+				pos++;
 
-				sendarraybyte[sendbyte] = message1.quicklz;
-				sendbyte++;
+				sendarraybyte[pos] = message.quicklz;
+				pos++;
 
 				for (int i = 0; i < 4; i++)
 				{
-					sendarraybyte[sendbyte] = idack[i];
-					sendbyte++;
+					sendarraybyte[pos] = idack[i];
+					pos++;
 				}
 
 				byte[] lenbyte = myIO.int2Bytes(len);
 				for (int i = 0; i < 4; i++)
 				{
-					sendarraybyte[sendbyte] = lenbyte[i];
-					sendbyte++;
+					sendarraybyte[pos] = lenbyte[i];
+					pos++;
 				}
 
 				for (int i = 0; i < len; i++)
 				{
-					sendarraybyte[sendbyte] = abyte[i];
-					sendbyte++;
+					sendarraybyte[pos] = payload[i];
+					pos++;
 				}
 
 				if (TCPSocket != null)
@@ -507,7 +507,7 @@ namespace UnityPluginForWindowsPhone
 						    {
 						        TCPSocket.SendAsync(asyncArgs);
 						    }
-						    else if (message1.getCmd() != 105)		//hang doi tin nhan
+						    else if (message.getCmd() != 105)		//hang doi tin nhan
 						    {
 						        if (queuesendwaittcp.Count > 5)
 						        {
@@ -802,11 +802,11 @@ namespace UnityPluginForWindowsPhone
 			{
                 try
                 {
-			        SuKienSocket ableSocket = new SuKienSocket();
-				    ableSocket.RemoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
-				    ableSocket.SetBuffer(new byte[MAX_BUFFER_SIZE_UDP], 0, MAX_BUFFER_SIZE_UDP);
+			        SuKienSocket args = new SuKienSocket();
+				    args.RemoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
+				    args.SetBuffer(new byte[MAX_BUFFER_SIZE_UDP], 0, MAX_BUFFER_SIZE_UDP);
 
-				    ableSocket.Completed += (s, e) =>
+				    args.Completed += (s, e) =>
 					                            {
                                                 try
                                                 {
@@ -817,7 +817,7 @@ namespace UnityPluginForWindowsPhone
 						                                    if (!this.isrefreshingudp)
 						                                    {
 						                                        initmessageUDP(e.Buffer, e.BytesTransferred);
-                                                                if (!UDPSocket.ReceiveFromAsync(ableSocket)) ableSocket.xong();
+                                                                if (!UDPSocket.ReceiveFromAsync(args)) args.xong();
 						                                    }
 						                                }
 						                            }
@@ -827,7 +827,7 @@ namespace UnityPluginForWindowsPhone
 						                                {
 						                                    if (!this.isrefreshingudp)
 						                                    {
-						                                        if (!UDPSocket.ReceiveFromAsync(ableSocket)) ableSocket.xong();
+						                                        if (!UDPSocket.ReceiveFromAsync(args)) args.xong();
 						                                    }
 						                                }
 						                            }
@@ -839,7 +839,7 @@ namespace UnityPluginForWindowsPhone
                                                 }
 					                            };
 
-					if (!UDPSocket.ReceiveFromAsync(ableSocket)) ableSocket.xong();
+					if (!UDPSocket.ReceiveFromAsync(args)) args.xong();
                 }
                 catch (System.Exception e)
                 {
@@ -875,77 +875,77 @@ namespace UnityPluginForWindowsPhone
 			}
 		}
 
-		public void sendMessageUDP(Message message1, int ack)
+		public void sendMessageUDP(Message message, int ack)
 		{
 			if (ack == 1)
 			{
-				message1.setIDAck(ID++);
+				message.setIDAck(ID++);
 			}
 			else if (ack == 0)
 			{
-				message1.setIDAck(-1);
+				message.setIDAck(-1);
 			}
 
 			lock (lack)
 			{
-				if (!lack.ContainsKey(message1.ID) && message1.ID >= 0)   //ID = -1: ko phai ban tin ack, ID < -1: Cheat ban tin nen ko them vao ack de check
+				if (!lack.ContainsKey(message.ID) && message.ID >= 0)   //ID = -1: ko phai ban tin ack, ID < -1: Cheat ban tin nen ko them vao ack de check
 				{
-					lack.Add(message1.ID, new Ack(message1, System.DateTime.Now, message1.ID));
+					lack.Add(message.ID, new Ack(message, System.DateTime.Now, message.ID));
 				}
 			}
 
-			byte[] abyte;
+			byte[] payload;
 			try
 			{
-				abyte = QuickLZ.compress( message1.getBuffer().getData(), 3 );
+				payload = QuickLZ.compress( message.getBuffer().getData(), 3 );
 			} catch (System.Exception e1)
 			{
-				abyte = null;
+				payload = null;
 			}
 
-			if (abyte != null && abyte.Length > message1.getBuffer().getData().Length)
+			if (payload != null && payload.Length > message.getBuffer().getData().Length)
 			{
-				abyte = message1.getBuffer().getData();
+				payload = message.getBuffer().getData();
 			} else {
-				message1.quicklz = 1;
+				message.quicklz = 1;
 			}
 
 			byte[] cmdarray = new byte[1];
-			cmdarray[0] = message1.getCmd();
+			cmdarray[0] = message.getCmd();
 
-			byte[] idack = message1.getIDAack();
+			byte[] idack = message.getIDAack();
 
-			int sendbyte = 0;
+			int pos = 0;
 
-			if (abyte.Length > 0)
+			if (payload.Length > 0)
 			{
-				int len = abyte.Length;
+				int len = payload.Length;
 
 				byte[] sendarraybyte = new byte[10 + len];
 
-				sendarraybyte[sendbyte] = cmdarray[0];
-				sendbyte++;
+				sendarraybyte[pos] = cmdarray[0];
+				pos++;
 
-				sendarraybyte[sendbyte] = message1.quicklz;
-				sendbyte++;
+				sendarraybyte[pos] = message.quicklz;
+				pos++;
 
 				for (int i = 0; i < 4; i++)
 				{
-					sendarraybyte[sendbyte] = idack[i];
-					sendbyte++;
+					sendarraybyte[pos] = idack[i];
+					pos++;
 				}
 
 				byte[] lenbyte = myIO.int2Bytes(len);
 				for (int i = 0; i < 4; i++)
 				{
-					sendarraybyte[sendbyte] = lenbyte[i];
-					sendbyte++;
+					sendarraybyte[pos] = lenbyte[i];
+					pos++;
 				}
 
 				for (int i = 0; i < len; i++)
 				{
-					sendarraybyte[sendbyte] = abyte[i];
-					sendbyte++;
+					sendarraybyte[pos] = payload[i];
+					pos++;
 				}
 
 				if (UDPSocket != null)
@@ -967,7 +967,7 @@ namespace UnityPluginForWindowsPhone
 						    {
 							    bool completedAsync = UDPSocket.SendAsync(asyncArgs);
 						    }
-						    else if (message1.getCmd() != 105)		//hang doi tin nhan
+						    else if (message.getCmd() != 105)		//hang doi tin nhan
 						    {
 							    if (queuesendwaitudp.Count > 5)
 							    {
@@ -993,9 +993,9 @@ namespace UnityPluginForWindowsPhone
 
                 while (ShareNetWork.session.lid.Count > 0)
                 {
-                    int k_1 = ShareNetWork.session.lid[0];
+                    int idack = ShareNetWork.session.lid[0];
                     ShareNetWork.session.lid.RemoveAt(0);
-                    ShareNetWork.session.lack.Remove(k_1);
+                    ShareNetWork.session.lack.Remove(idack);
                 }
             }
         }
