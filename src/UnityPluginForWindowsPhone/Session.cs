@@ -454,9 +454,6 @@ namespace UnityPluginForWindowsPhone
 				message.quicklz = 1;
 			}
 
-			byte[] cmdarray = new byte[1];
-			cmdarray[0] = message.getCmd();
-
 			byte[] idack = message.getIDAack();
 
 			int pos = 0;
@@ -467,7 +464,7 @@ namespace UnityPluginForWindowsPhone
 
 				byte[] sendarraybyte = new byte[10 + len];
 
-				sendarraybyte[pos] = cmdarray[0];
+				sendarraybyte[pos] = message.getCmd();
 				pos++;
 
 				sendarraybyte[pos] = message.quicklz;
@@ -868,7 +865,7 @@ namespace UnityPluginForWindowsPhone
 
                         asyncArgs.SetBuffer(sendarraybyte, 0, sendarraybyte.Length);
 
-                        bool completedAsync = UDPSocket.SendToAsync(asyncArgs);
+                        UDPSocket.SendToAsync(asyncArgs);
                     }
                     catch (System.Exception e) { }
 				}
@@ -910,9 +907,6 @@ namespace UnityPluginForWindowsPhone
 				message.quicklz = 1;
 			}
 
-			byte[] cmdarray = new byte[1];
-			cmdarray[0] = message.getCmd();
-
 			byte[] idack = message.getIDAack();
 
 			int pos = 0;
@@ -923,7 +917,7 @@ namespace UnityPluginForWindowsPhone
 
 				byte[] sendarraybyte = new byte[10 + len];
 
-				sendarraybyte[pos] = cmdarray[0];
+				sendarraybyte[pos] = message.getCmd();
 				pos++;
 
 				sendarraybyte[pos] = message.quicklz;
@@ -965,7 +959,7 @@ namespace UnityPluginForWindowsPhone
 
 						    if (UDPSocket.Connected && !isrefreshingudp)
 						    {
-							    bool completedAsync = UDPSocket.SendAsync(asyncArgs);
+							    UDPSocket.SendAsync(asyncArgs);
 						    }
 						    else if (message.getCmd() != 105)		//hang doi tin nhan
 						    {
@@ -976,7 +970,7 @@ namespace UnityPluginForWindowsPhone
 							    queuesendwaitudp.Add(sendarraybyte);
 						    }
 						}
-						catch (System.Exception e10000)
+						catch (System.Exception)
 						{
 				
 						}
