@@ -353,7 +353,7 @@ namespace UnityPluginForWindowsPhone
 						args.RemoteEndPoint = tcpremoteEndPoint;
 						args.Completed += (s, e) =>
 						                    	{
-						                    		if (e.SocketError == SocketError.Success || (int) e.SocketError == 10056)
+						                    		if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
 						                    		{
                                                         this.iscallsetnulltcp = false;
 						                    			this.isrefreshingtcp = false;
@@ -400,7 +400,7 @@ namespace UnityPluginForWindowsPhone
 						args.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
 						args.Completed += (s, e) =>
 							                  {
-                                                    if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+                                                    if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
                                                     {
 							                              if (e.BytesTransferred > 0)
 							                              {
@@ -633,7 +633,7 @@ namespace UnityPluginForWindowsPhone
 					                    	{
 							this.isrefreshingudp = false;
 
-							if (e.SocketError == SocketError.Success || (int) e.SocketError == 10056)
+							if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
 							{
 								this.iscallsetnulludp = false;
 
@@ -703,7 +703,7 @@ namespace UnityPluginForWindowsPhone
 					args.Completed += (s, e) =>
 					                    	{
                                                 isrefreshingtcp = false;
-                                                if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+                                                if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
 						                    		{
                                                         retryConTCPCount = 0;
                                                         needRetryConTCP = false;
@@ -771,7 +771,7 @@ namespace UnityPluginForWindowsPhone
                                         {
                                             this.isrefreshingudp = false;
 
-                                            if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+                                            if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
                                             {
                                                 ShareNetWork.disconnectudp = false;
                                                 removequeuemessageUDP();
@@ -807,7 +807,7 @@ namespace UnityPluginForWindowsPhone
 					                            {
                                                 try
                                                 {
-						                            if (e.SocketError == SocketError.Success || (int) e.SocketError == 10056)
+						                            if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
 						                            {
 						                                if (UDPSocket != null && UDPSocket.Connected)
 						                                {
@@ -818,7 +818,7 @@ namespace UnityPluginForWindowsPhone
 						                                    }
 						                                }
 						                            }
-						                            else if ((int) e.SocketError == 11002 || (int) e.SocketError == 997)
+						                            else if (e.SocketError == SocketError.TryAgain || e.SocketError == SocketError.IOPending)
 						                            {
 						                                if (UDPSocket != null && UDPSocket.Connected)
 						                                {
