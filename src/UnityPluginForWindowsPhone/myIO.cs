@@ -104,9 +104,9 @@ namespace UnityPluginForWindowsPhone
 
 		public static string[] readArrayString(Message message)
 		{
-			short arrayString = readShort(message);
+			short count = readShort(message);
 
-			int la = arrayString;
+			int la = count;
 			
 			string[] s = new string[la];
 
@@ -120,9 +120,9 @@ namespace UnityPluginForWindowsPhone
 
 		public static int[] readArrayInt(Message message)
 		{
-			short arrayString = readShort(message);
+			short count = readShort(message);
 
-			int la = arrayString;
+			int la = count;
 			
 			int[] s = new int[la];
 
@@ -136,9 +136,9 @@ namespace UnityPluginForWindowsPhone
 
 		public static int[] readArrayByte(Message message)
 		{
-			short arrayString = readShort(message);
+			short count = readShort(message);
 
-			int la = arrayString;
+			int la = count;
 			
 			int[] s = new int[la];
 
@@ -150,30 +150,30 @@ namespace UnityPluginForWindowsPhone
 			return s;
 		}
 
-		public static void writeArrayInt(int[] ai, Message message)
+		public static void writeArrayInt(int[] values, Message message)
 		{
-			writeShort((short) ai.Length, message);
-			for (int j = 0; j < ai.Length; j++)
+			writeShort((short) values.Length, message);
+			for (int j = 0; j < values.Length; j++)
 			{
-				writeInt(ai[j], message);
+				writeInt(values[j], message);
 			}
 		}
 
-		public static void writeArrayByte(int[] ai, Message message)
+		public static void writeArrayByte(int[] values, Message message)
 		{
-			writeShort((short) ai.Length, message);
-			for (int j = 0; j < ai.Length; j++)
+			writeShort((short) values.Length, message);
+			for (int j = 0; j < values.Length; j++)
 			{
-				writeByte(ai[j], message);
+				writeByte(values[j], message);
 			}
 		}
 
-		public static void write(byte[] abyte0, int i, int j, Message message)
+		public static void write(byte[] bytes, int offset, int count, Message message)
 		{
 			BufferData bufferdata = message.getBuffer();
-			bufferdata.ensureAvail(j + 2);
-			writeShort(j, message);
-			message.getBuffer().writeBytes(abyte0, i, j);
+			bufferdata.ensureAvail(count + 2);
+			writeShort(count, message);
+			message.getBuffer().writeBytes(bytes, offset, count);
 		}
 
 		public static void writeByte(int i, Message message)
@@ -208,13 +208,13 @@ namespace UnityPluginForWindowsPhone
 			}
 		}
 
-		public static void writeShort(short word0, Message message)
+		public static void writeShort(short value, Message message)
 		{
 			BufferData bufferdata = message.getBuffer();
 			bufferdata.ensureAvail(2);
 			for (int i = 1; i >= 0; i--)
 			{
-				message.getBuffer().writeByte((byte) (word0 >> (i * 8)));
+				message.getBuffer().writeByte((byte) (value >> (i * 8)));
 			}
 		}
 
@@ -273,23 +273,23 @@ namespace UnityPluginForWindowsPhone
 
 		public static byte[] int2Bytes(int i)
 		{
-			byte[] abyte0 = new byte[4];
+			byte[] bytes = new byte[4];
 			for (int j = 3; j >= 0; j--)
 			{
-				abyte0[j] = (byte) i;
+				bytes[j] = (byte) i;
 				i >>= 8;
 			}
 
-			return abyte0;
+			return bytes;
 		}
 
-		public static int bytes2Int(byte[] abyte0)
+		public static int bytes2Int(byte[] bytes)
 		{
 			int i = 0;
 			for (int j = 0; j < 4; j++)
 			{
 				i <<= 8;
-				i |= 0xFF & abyte0[j];
+				i |= 0xFF & bytes[j];
 			}
 			return i;
 		}
