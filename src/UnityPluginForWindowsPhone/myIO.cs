@@ -10,9 +10,7 @@ namespace UnityPluginForWindowsPhone
 
 		public static byte readByte(Message message)
 		{
-			byte c = message.getBuffer().readByte();
-
-			return c;
+			return message.getBuffer().readByte();
 		}
 
 		public static short readShort(Message message)
@@ -34,9 +32,7 @@ namespace UnityPluginForWindowsPhone
 			{
 				throw new System.IO.EndOfStreamException("Invalid byte array length: " + i);
 			}
-			byte[] buffer = message.getBuffer().readBytes(i);
-
-			return buffer;
+			return message.getBuffer().readBytes(i);
 		}
 
 		public static long readLong(Message message)
@@ -67,7 +63,7 @@ namespace UnityPluginForWindowsPhone
 			for (int i = 0; i < 4; i++)
 			{
 				l = l << 8;
-				l = l | (int)(0xFF & message.getBuffer().readByte());
+				l = l | (0xFF & message.getBuffer().readByte());
 			}
 
 			return l;
@@ -83,15 +79,12 @@ namespace UnityPluginForWindowsPhone
 		public static char readChar(Message message)
 		{
 			short chr = readShort(message);
-            char l = (char)chr;
 
-			return l;
+			return (char)chr;
 		}
 		public static string readString(Message message)
 		{
-			short tmplength = readShort(message);
-
-			int length = (int)tmplength;
+			int length = readShort(message);
 
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(length);
 			for (int i = 0; i < length; i++)
@@ -240,8 +233,7 @@ namespace UnityPluginForWindowsPhone
 
 		public static void writeChar(char c, Message message)
 		{
-			short ashort = (short)c;
-			writeShort(ashort, message);
+			writeShort((short)c, message);
 		}
 
 		public static void writeString(string s, Message message)
