@@ -417,12 +417,12 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 	}
 	
 	//process active button
-	//num
+	//tab
 	//0:thongtin
 	//1:thuong
 	//2:khuyenmai
 	//3:thanhtich
-	void setactivebutton(int num)
+	void setactivebutton(int tab)
 	{
 		Thongtin.SetActive(false);
 		Thuong.SetActive(false);
@@ -434,17 +434,17 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 		btnKhuyenmai.GetComponent<UISprite>().spriteName = "khuyenmai";
 		btnThanhtich.GetComponent<UISprite>().spriteName = "thanhtich";
 		
-		if(num == 0){
+		if(tab == 0){
 			btnThongtin.GetComponent<UISprite>().spriteName = "thongtin_click";
 			for(int i = 0; i < arrItemThongtin.Count; i ++){
 				Destroy(arrItemThongtin[i] as UnityEngine.GameObject);
 			}
 			arrItemThongtin.Clear();
-		} else if(num == 1){
+		} else if(tab == 1){
 			btnThuong.GetComponent<UISprite>().spriteName = "thuong_click";
-		} else if(num == 2){
+		} else if(tab == 2){
 			btnKhuyenmai.GetComponent<UISprite>().spriteName = "kmai_click";
-		} else if(num == 3){
+		} else if(tab == 3){
 			btnThanhtich.GetComponent<UISprite>().spriteName = "thanhtich_click";
 		}
 	}

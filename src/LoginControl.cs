@@ -61,7 +61,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
 
     TextAsset srcstick;
     public AndroidJavaObject jo;
-    int ischeckreadport = 0;
+    int numcheckreadport = 0;
 
     private string nickdangnhapface, namedangnhapface;
 
@@ -112,10 +112,10 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
                 long jewel = Convert.ToInt32(jsons["stick"][i]["jewel"].ToString());
                 string image = jsons["stick"][i]["image"].ToString();
                 int sucmanh = Convert.ToInt16(jsons["stick"][i]["sucmanh"].ToString());
-                int learndan = Convert.ToInt16(jsons["stick"][i]["duongdan"].ToString());
-                int learnxoay = Convert.ToInt16(jsons["stick"][i]["doxoay"].ToString());
+                int duongdan = Convert.ToInt16(jsons["stick"][i]["duongdan"].ToString());
+                int doxoay = Convert.ToInt16(jsons["stick"][i]["doxoay"].ToString());
                 int level = Convert.ToInt16(jsons["stick"][i]["level"].ToString());
-                ShareNetWork.arrStick.Add(new OStick(id, name, money, jewel, image, sucmanh, learndan, learnxoay, level));
+                ShareNetWork.arrStick.Add(new OStick(id, name, money, jewel, image, sucmanh, duongdan, doxoay, level));
             }
         }
 
@@ -173,7 +173,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
     {
         ShareNetWork.port = PlayerPrefs.GetInt("_port",1919);
         
-        ischeckreadport++;
+        numcheckreadport++;
         string url = "http://203.0.113.10:8082/WSMobile/webresources/ranking/readContent2";
         WWWForm post = new WWWForm();
         post.AddField("id", ShareNative.cacheid += 1);
@@ -183,7 +183,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
         if (www != null && www.text != null && !www.text.Equals(string.Empty))
         {
             String data = www.text;
-            ischeckreadport = 0;
+            numcheckreadport = 0;
             ShareNetWork.defIP = data.Split('|')[0].Split(':')[0].Trim();
             ShareNetWork.port = int.Parse(data.Split('|')[0].Split(':')[1]);
             PlayerPrefs.SetInt("_port", ShareNetWork.port);
@@ -208,7 +208,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
                 ShareNetWork.connectServer();
             }
             ShareNetWork.isdoccongxong = true;
-        }else if (ischeckreadport < 3)
+        }else if (numcheckreadport < 3)
         {
             StartCoroutine(doWWW());
         }
@@ -754,10 +754,10 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
 
     IEnumerator GetTexture(string uid, int w, int h)
     {
-        WWW url = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
-        yield return url;
+        WWW www = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
+        yield return www;
         ShareNative.textFb2 = new Texture2D(w, h, TextureFormat.RGB24, false);
-        url.LoadImageIntoTexture(ShareNative.textFb2);
+        www.LoadImageIntoTexture(ShareNative.textFb2);
         isLoginSucess = true;
     }
 

@@ -108,7 +108,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 	private bool isStart;
 	private bool isSimple;
 	private bool iscall8ball;
-	private bool isbonussimspin;
+	private bool isbonusnumspin;
 	private bool isdangvaosimpleplay;
 	private bool isdangvaotournament;
 	/// <summary>
@@ -344,11 +344,11 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 	private IEnumerator LoadAvatar(string uid)
 	{
 		
-		WWW url = new WWW("https://graph.facebook.com/"+uid+"/picture?height=145&type=normal&width=145");
-		yield return url;
+		WWW req = new WWW("https://graph.facebook.com/"+uid+"/picture?height=145&type=normal&width=145");
+		yield return req;
 		UnityPluginForWindowsPhone.ShareNative.textFb2 = new Texture2D (128, 128, TextureFormat.RGB24, true);
 		GetTexture();
-		url.LoadImageIntoTexture (UnityPluginForWindowsPhone.ShareNative.textFb2);
+		req.LoadImageIntoTexture (UnityPluginForWindowsPhone.ShareNative.textFb2);
 	}
 	
 	/// <summary>
@@ -457,7 +457,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 		isShowTour = false;
 		isLogout=false;
 		
-		isbonussimspin=false;
+		isbonusnumspin=false;
 		
 		ShareNative.isshowdialogoffline=false;
 		
@@ -534,10 +534,10 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 				// 3 and 7 as seen. A null or "0" value means nothing is recorded, and every item
 				// counts.
 				for (int i = 0; i < UnityPluginForWindowsPhone.ShareNetWork.player.vThongtin.Count; i++) {
-					bool isexit = false;
+					bool isexist = false;
 					for (int a=0; a<UnityPluginForWindowsPhone.ShareNetWork.oldthongtin.Split (':').Length; a++) {
 						if (UnityPluginForWindowsPhone.ShareNetWork.oldthongtin.Split (':') [a].Equals ("" + UnityPluginForWindowsPhone.ShareNetWork.player.vThongtin [i].id)) {
-							isexit = true;//neu da xem roi
+							isexist = true;//neu da xem roi
 							break;
 						}
 					}
@@ -545,11 +545,11 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 					// also skipped.
 					for (int a=0; a<Inbox.deletethongtin.Split (':').Length; a++) {
 						if (Inbox.deletethongtin.Split (':') [a].Equals ("" + UnityPluginForWindowsPhone.ShareNetWork.player.vThongtin [i].id)) {
-							isexit = true;//neu da xoa roi
+							isexist = true;//neu da xoa roi
 							break;
 						}
 					}
-					if (!isexit) {
+					if (!isexist) {
 						countnews++;
 						numinbox = 0;
 					}
@@ -566,13 +566,13 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 			    !UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai.Equals ("0")) {
 				// Promotions are matched only against the seen list, not the deleted list.
 				for (int i = 0; i < UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count; i++) {
-					bool isexit = false;
+					bool isexist = false;
 					for (int a=0; a<UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai.Split (':').Length; a++) {
 						if (UnityPluginForWindowsPhone.ShareNetWork.oldkhuyenmai.Split (':') [a].Equals ("" + UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai [i].id)) {
-							isexit = true;//neu da xem roi
+							isexist = true;//neu da xem roi
 						}
 					}
-					if (!isexit) {
+					if (!isexist) {
 						countnews++;
 						numinbox = 2;
 					}
@@ -790,21 +790,21 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 		
 		// The current view is taken from the panel nearest the camera's x, since the camera may
 		// still be tweening. Exact ties fall back to 0.
-		float d1 = ViewCamera.transform.position.x;
-		float d2 = Simple.transform.position.x;
-		float d3 = Tour.transform.position.x;
-		float d4 = Luckybox.transform.position.x;
-		float d5 = Challenge.transform.position.x;
-		float d6 = Social.transform.position.x;
-		if (Math.Abs(d1 - d2)<Math.Abs(d1 - d3) && Math.Abs(d1 - d2)<Math.Abs(d1 - d4) && Math.Abs(d1 - d2)<Math.Abs(d1 - d5) && Math.Abs(d1 - d2)<Math.Abs(d1 - d6)) {
+		float xcamera = ViewCamera.transform.position.x;
+		float xsimple = Simple.transform.position.x;
+		float xtour = Tour.transform.position.x;
+		float xluckybox = Luckybox.transform.position.x;
+		float xchallenge = Challenge.transform.position.x;
+		float xsocial = Social.transform.position.x;
+		if (Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xchallenge) && Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xsocial)) {
 			currView = 0;
-		} else if (Math.Abs(d1 - d3)<Math.Abs(d1 - d2) && Math.Abs(d1 - d3)<Math.Abs(d1 - d4) && Math.Abs(d1 - d3)<Math.Abs(d1 - d5) && Math.Abs(d1 - d3)<Math.Abs(d1 - d6)) {
+		} else if (Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xchallenge) && Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xsocial)) {
 			currView = 1;
-		} else if (Math.Abs(d1 - d4)<Math.Abs(d1 - d2) && Math.Abs(d1 - d4)<Math.Abs(d1 - d3) && Math.Abs(d1 - d4)<Math.Abs(d1 - d5) && Math.Abs(d1 - d4)<Math.Abs(d1 - d6)) {
+		} else if (Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xchallenge) && Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xsocial)) {
 			currView = 2;
-		} else if (Math.Abs(d1 - d5)<Math.Abs(d1 - d2) && Math.Abs(d1 - d5)<Math.Abs(d1 - d4) && Math.Abs(d1 - d5)<Math.Abs(d1 - d3) && Math.Abs(d1 - d5)<Math.Abs(d1 - d6)) {
+		} else if (Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xsocial)) {
 			currView = 3;
-		} else if (Math.Abs(d1 - d6)<Math.Abs(d1 - d2) && Math.Abs(d1 - d6)<Math.Abs(d1 - d4) && Math.Abs(d1 - d6)<Math.Abs(d1 - d3) && Math.Abs(d1 - d6)<Math.Abs(d1 - d5)) {
+		} else if (Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xchallenge)) {
 			currView = 4;
 		} else {
 			currView = 0;
@@ -833,21 +833,21 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 			EnableButtonScroll();
 		}
 		
-		float d1 = ViewCamera.transform.position.x;
-		float d2 = Simple.transform.position.x;
-		float d3 = Tour.transform.position.x;
-		float d4 = Luckybox.transform.position.x;
-		float d5 = Challenge.transform.position.x;
-		float d6 = Social.transform.position.x;
-		if (Math.Abs(d1 - d2)<Math.Abs(d1 - d3) && Math.Abs(d1 - d2)<Math.Abs(d1 - d4) && Math.Abs(d1 - d2)<Math.Abs(d1 - d5) && Math.Abs(d1 - d2)<Math.Abs(d1 - d6)) {
+		float xcamera = ViewCamera.transform.position.x;
+		float xsimple = Simple.transform.position.x;
+		float xtour = Tour.transform.position.x;
+		float xluckybox = Luckybox.transform.position.x;
+		float xchallenge = Challenge.transform.position.x;
+		float xsocial = Social.transform.position.x;
+		if (Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xchallenge) && Math.Abs(xcamera - xsimple)<Math.Abs(xcamera - xsocial)) {
 			currView = 0;
-		} else if (Math.Abs(d1 - d3)<Math.Abs(d1 - d2) && Math.Abs(d1 - d3)<Math.Abs(d1 - d4) && Math.Abs(d1 - d3)<Math.Abs(d1 - d5) && Math.Abs(d1 - d3)<Math.Abs(d1 - d6)) {
+		} else if (Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xchallenge) && Math.Abs(xcamera - xtour)<Math.Abs(xcamera - xsocial)) {
 			currView = 1;
-		} else if (Math.Abs(d1 - d4)<Math.Abs(d1 - d2) && Math.Abs(d1 - d4)<Math.Abs(d1 - d3) && Math.Abs(d1 - d4)<Math.Abs(d1 - d5) && Math.Abs(d1 - d4)<Math.Abs(d1 - d6)) {
+		} else if (Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xchallenge) && Math.Abs(xcamera - xluckybox)<Math.Abs(xcamera - xsocial)) {
 			currView = 2;
-		} else if (Math.Abs(d1 - d5)<Math.Abs(d1 - d2) && Math.Abs(d1 - d5)<Math.Abs(d1 - d4) && Math.Abs(d1 - d5)<Math.Abs(d1 - d3) && Math.Abs(d1 - d5)<Math.Abs(d1 - d6)) {
+		} else if (Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xchallenge)<Math.Abs(xcamera - xsocial)) {
 			currView = 3;
-		} else if (Math.Abs(d1 - d6)<Math.Abs(d1 - d2) && Math.Abs(d1 - d6)<Math.Abs(d1 - d4) && Math.Abs(d1 - d6)<Math.Abs(d1 - d3) && Math.Abs(d1 - d6)<Math.Abs(d1 - d5)) {
+		} else if (Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xsimple) && Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xluckybox) && Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xtour) && Math.Abs(xcamera - xsocial)<Math.Abs(xcamera - xchallenge)) {
 			currView = 4;
 		} else {
 			currView = 0;
@@ -943,19 +943,19 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 		else if(ishienthi1dialogthoi && !UnityPluginForWindowsPhone.ShareNetWork.isshowdialogpublic && UnityPluginForWindowsPhone.ShareNetWork.isshowlandauquangcao && UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai!=null && UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count>0){
 				UnityPluginForWindowsPhone.ShareNetWork.isshowlandauquangcao =false;
 				ishienthi1dialogthoi = false;
-				bool isfoldergold = false;
-				bool isfoldergaydoi = false;
+				bool iscogold = false;
+				bool iscogaydanh = false;
 				for(int i=0; i<UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai.Count; i++){
 					// An image of "gold" selects quangcao_05, and "gaydanh" selects quangcao_06.
 					// CallBuyDialogSale maps these to iCallShop 1 and 3.
 					if(UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai[i].image.Equals("gold")){
-						isfoldergold = true;
+						iscogold = true;
 					}
 					if(UnityPluginForWindowsPhone.ShareNetWork.player.vKhuyenMai[i].image.Equals("gaydanh")){
-						isfoldergaydoi = true;
+						iscogaydanh = true;
 					}
 				}
-				if(isfoldergold && isfoldergaydoi){
+				if(iscogold && iscogaydanh){
 					// Range(int, int) excludes the upper bound, so this is 0 or 1 with even odds.
 					int randomnum = UnityEngine.Random.Range(0, 2);
 					if(randomnum == 0){
@@ -980,7 +980,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 						sFrameDialogQuangCao.SetActive(true);	
 						simagequangcao.GetComponent<UISprite>().spriteName="quangcao_06";
 					}
-				}else if (isfoldergold){
+				}else if (iscogold){
 					if(UnityPluginForWindowsPhone.ShareNetWork.isshowdialogpublic){
 						return;
 					}
@@ -992,7 +992,7 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 					
 					sFrameDialogQuangCao.SetActive(true);	
 					simagequangcao.GetComponent<UISprite>().spriteName="quangcao_05";
-				}else if (isfoldergaydoi){
+				}else if (iscogaydanh){
 					if(UnityPluginForWindowsPhone.ShareNetWork.isshowdialogpublic){
 						return;
 					}
@@ -1127,13 +1127,13 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 				}
 
 			}
-		}else if(isbonussimspin || UnityPluginForWindowsPhone.ShareNetWork.bonusspin>0){
+		}else if(isbonusnumspin || UnityPluginForWindowsPhone.ShareNetWork.bonusspin>0){
 			goiluckyboxomenucontrol=true;
 			if(UnityPluginForWindowsPhone.ShareNetWork.bonusspin>0){
 				UnityPluginForWindowsPhone.ShareNetWork.player.numspin = UnityPluginForWindowsPhone.ShareNetWork.bonusspin;
 				UnityPluginForWindowsPhone.ShareNetWork.bonusspin=0;
 			}else{
-				isbonussimspin = false;
+				isbonusnumspin = false;
 			}
 			CallPlayLuckybox();
 		}else if (isLogout) {
@@ -1257,6 +1257,6 @@ public class MenuControl : MonoBehaviour, bonusnumspinListener, logoutListener ,
 
 	public virtual void donebonusnumspin(int numspin){
 		UnityPluginForWindowsPhone.ShareNetWork.player.numspin = numspin;
-		isbonussimspin = true;
+		isbonusnumspin = true;
 	}
 }
