@@ -584,7 +584,7 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 			// without waiting for the server. Success or failure only shows a message later,
 			// through donenhanthuong or exceptionnhanthuong.
 			Thuong item = ShareNetWork.player.vThuong[inhantthuong];
-			Message message = new Message((byte)68);
+			Message message = new Message(68);
 			myIO.writeInt(ShareNetWork.player.userid,message);
 			myIO.writeInt(item.id,message);
 			myIO.writeLong(item.money,message);

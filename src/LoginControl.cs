@@ -107,7 +107,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
             for (int i = 0; i < jsons["stick"].Count; i++)
             {
                 int id = Convert.ToInt16(jsons["stick"][i]["id"].ToString());
-                String name = jsons["stick"][i]["" + ShareNetWork.paramnamelanguage].ToString();
+                String name = jsons["stick"][i][ShareNetWork.paramnamelanguage].ToString();
                 long money = Convert.ToInt32(jsons["stick"][i]["money"].ToString());
                 long jewel = Convert.ToInt32(jsons["stick"][i]["jewel"].ToString());
                 string image = jsons["stick"][i]["image"].ToString();
@@ -150,7 +150,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
         inputretypasswordhereregister.text = LanguageScene.inputpasswordhere;
         //intable scene
         gamemode.text = LanguageScene.gamemode;
-        entryfee50.text = LanguageScene.entryfee50;;
+        entryfee50.text = LanguageScene.entryfee50;
 
         //dialog login
         inputaccountherelogin.text = LanguageScene.inputaccounthere;
@@ -1370,8 +1370,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
             Messenger.isrecv17 = false;
             return;
         }
-        bool isrec = false;
-        Messenger.isrecvforshootball = Messenger.isrecvforcallhole = Messenger.isrecvforxinthua = isrec;
+        Messenger.isrecvforshootball = Messenger.isrecvforcallhole = Messenger.isrecvforxinthua = false;
         ShareNetWork.sml = sml;
         ShareNetWork.sl = sl;
         ShareNetWork.ml = ml;
@@ -1441,8 +1440,7 @@ public class LoginControl : MonoBehaviour, disvaolaiListner, loginListener , upd
             Messenger.isrecv17 = false;
             return;
         }
-        bool isrec = false;
-        Messenger.isrecvforshootball = Messenger.isrecvforcallhole = Messenger.isrecvforxinthua = isrec;
+        Messenger.isrecvforshootball = Messenger.isrecvforcallhole = Messenger.isrecvforxinthua = false;
         ShareNetWork.sml = sml;
         ShareNetWork.sl = sl;
         ShareNetWork.ml = ml;

@@ -8,7 +8,6 @@ public class PublicInbox : MonoBehaviour {
 	public GameObject uigame;
 	
 	void Start () {
-		float aspet = ((float)Screen.width)/((float)Screen.height) - 1.5f;
 		uigame.SetActive(true);
 	}
 	
