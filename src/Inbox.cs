@@ -368,7 +368,7 @@ public class Inbox : MonoBehaviour,nhanthuongListener {
 			
 			item.transform.parent = GridThanhTich.transform;
 			item.transform.localScale = new Vector3(1,1,1);
-			item.transform.localPosition = new Vector3(0,-i*95,0);
+			item.transform.localPosition = new Vector3(0,-i*cellheigh,0);
 			if(i >= sizeinitative+8){
 				item.SetActive(false);
 			}
