@@ -374,10 +374,10 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
                 // sits at y = -195.
                 itembanbe1.transform.localPosition = new Vector3(0, -1f * (arrItemBanbe.Count * 65), 0);
                 arrItemBanbe.Add(itembanbe1);
-                GameObject Obj = itembanbe1.transform.Find("sinviteplay").gameObject;
+                GameObject btninvite = itembanbe1.transform.Find("sinviteplay").gameObject;
                 // Each invite button is renamed with its row index, so a click can be mapped back
                 // to its vFriends entry.
-                Obj.name = "sinviteplay" + i;
+                btninvite.name = "sinviteplay" + i;
 
                 itembanbe1.transform.Find("tvnumber").gameObject.GetComponent<UILabel>().text = "" + (i + 1);
                 GameObject ObjsStar = itembanbe1.transform.Find("sstar").gameObject;
@@ -430,12 +430,12 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
     /// </summary>
     IEnumerator LoadAvatarFriend(string uid, GameObject savatar)
     {
-        WWW url = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
-        yield return url;
-        Texture2D textFb2 = new Texture2D(145, 145, TextureFormat.DXT1, false);
+        WWW www = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
+        yield return www;
+        Texture2D textFbFriend = new Texture2D(145, 145, TextureFormat.DXT1, false);
         UI2DSprite spriteRenderer = savatar.GetComponent<UI2DSprite>();
-        spriteRenderer.sprite2D = Sprite.Create(textFb2, spriteRenderer.sprite2D.rect, new Vector2(0.5f, 0.5f));
-        url.LoadImageIntoTexture(textFb2);
+        spriteRenderer.sprite2D = Sprite.Create(textFbFriend, spriteRenderer.sprite2D.rect, new Vector2(0.5f, 0.5f));
+        www.LoadImageIntoTexture(textFbFriend);
 
     }
     /// <summary>
@@ -809,7 +809,7 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
             // less shows offline.
             if (ShareNetWork.idstickviewfriend > 0)
             {
-                sproStick.GetComponent<UISprite>().spriteName = getStickId(ShareNetWork.idstickviewfriend);
+                sproStick.GetComponent<UISprite>().spriteName = getStickImage(ShareNetWork.idstickviewfriend);
                 sStatusOnline.GetComponent<UISprite>().spriteName = "online-status";
             }
             else
@@ -878,8 +878,8 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
             // 2,500,000,000 shows ">2".
             if (nummoneyearn >= 1000000000)
             {
-                string abc = "" + nummoneyearn;
-                moneyearn.GetComponent<TextMesh>().text = ">" + abc.Substring(0, 1);
+                string chuoitien = "" + nummoneyearn;
+                moneyearn.GetComponent<TextMesh>().text = ">" + chuoitien.Substring(0, 1);
             }
             else
             {
@@ -888,8 +888,8 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
             chipmoneyearn.transform.position = new Vector3((moneyearn.transform.position.x + moneyearn.GetComponent<Renderer>().bounds.size.x) + 0.2f, chipmoneyearn.transform.position.y, chipmoneyearn.transform.position.z);
             if (nummoneymax >= 1000000000)
             {
-                string abc = "" + nummoneymax;
-                moneymax.GetComponent<TextMesh>().text = ">" + abc.Substring(0, 1);
+                string chuoitien = "" + nummoneymax;
+                moneymax.GetComponent<TextMesh>().text = ">" + chuoitien.Substring(0, 1);
             }
             else
             {
@@ -979,10 +979,10 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
     }
     IEnumerator GetTextureOther(string uid, GameObject avatar)
     {
-        WWW url = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
-        yield return url;
+        WWW www = new WWW("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
+        yield return www;
         Texture2D textFbOther = new Texture2D(145, 145, TextureFormat.DXT1, false);
-        url.LoadImageIntoTexture(textFbOther);
+        www.LoadImageIntoTexture(textFbOther);
 
         UI2DSprite spriteRenderer = avatar.GetComponent<UI2DSprite>();
         spriteRenderer.sprite2D = Sprite.Create(textFbOther, spriteRenderer.sprite2D.rect, new Vector2(0.5f, 0.5f));
@@ -992,19 +992,19 @@ public class FriendsControl : MonoBehaviour,addfriendListener,inviteplayListener
     /// Returns the image name of the stick with the given id. When the id is not in arrStick, it
     /// returns "1", the same default that initshowdialoginfofriend sets.
     /// </summary>
-    private string getStickId(int idstick)
+    private string getStickImage(int idstick)
     {
-        string id = "1";
+        string image = "1";
         for (int i = 0; i < ShareNetWork.arrStick.Count; i++)
         {
             if (idstick == ShareNetWork.arrStick[i].id)
             {
-                id = ShareNetWork.arrStick[i].image;
+                image = ShareNetWork.arrStick[i].image;
                 break;
             }
         }
 
-        return id;
+        return image;
     }
     private void callmessage(string mess)
     {

@@ -217,15 +217,15 @@ public class InfoPlayer : MonoBehaviour
 			calldrawfriends ();
 		}
 		
-		int length = 0;
+		int batdau = 0;
 		
 		if (ShareNetWork.player.thanhtich.Split (':').Length > 5) {
-			length = ShareNetWork.player.thanhtich.Split (':').Length - 5;
+			batdau = ShareNetWork.player.thanhtich.Split (':').Length - 5;
 		}
 		
 		// Walks only the last five entries of the colon-separated achievement list, so the newest
 		// five are shown; fewer entries start from zero.
-		for (int i = length; i < ShareNetWork.player.thanhtich.Split (':').Length; i++) {
+		for (int i = batdau; i < ShareNetWork.player.thanhtich.Split (':').Length; i++) {
 			for (int k = 0; k < ShareNetWork.arrthanhtich.Count; k++) {
 				
 				// An entry matches when it equals the catalogue id followed directly by its
@@ -294,17 +294,17 @@ public class InfoPlayer : MonoBehaviour
 	
 	void calldrawfriends() {
 		
-		int length = 0;
+		int batdau = 0;
 		
 		// Only the last five friends fill the five slots; t indexes slots from zero independently
 		// of i.
 		if (ShareNetWork.player.vFriends.Count > 5) {
-			length = ShareNetWork.player.vFriends.Count - 5;
+			batdau = ShareNetWork.player.vFriends.Count - 5;
 		}
 		
 		int t = 0;
 		
-		for (int i=length; i< ShareNetWork.player.vFriends.Count; i++) {
+		for (int i=batdau; i< ShareNetWork.player.vFriends.Count; i++) {
 			
 			arrObjectFriend [t].SetActive (true);
 			
@@ -337,23 +337,23 @@ public class InfoPlayer : MonoBehaviour
 	
 	IEnumerator LoadAvatar (string uid)
 	{
-		WWW url = new WWW ("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
-		yield return url;
+		WWW www = new WWW ("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
+		yield return www;
 		// The new sprite is bound before the image is loaded into the texture, so the same texture
 		// object shows the downloaded picture once filled.
 		ShareNative.textFb2 = new Texture2D (145, 145, TextureFormat.DXT1, false);
 		GetTexture ();
-		url.LoadImageIntoTexture (ShareNative.textFb2);
+		www.LoadImageIntoTexture (ShareNative.textFb2);
 	}
 	
 	IEnumerator LoadAvatarFriend (string uid, GameObject savatar)
 	{
-		WWW url = new WWW ("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
-		yield return url;
-		Texture2D textFb2 = new Texture2D (145, 145, TextureFormat.DXT1, false);
+		WWW www = new WWW ("https://graph.facebook.com/" + uid + "/picture?height=145&type=normal&width=145");
+		yield return www;
+		Texture2D textFbFriend = new Texture2D (145, 145, TextureFormat.DXT1, false);
 		UI2DSprite spriteRenderer = savatar.GetComponent<UI2DSprite> ();
-		spriteRenderer.sprite2D = Sprite.Create (textFb2, spriteRenderer.sprite2D.rect, new Vector2 (0.5f, 0.5f));
-		url.LoadImageIntoTexture (textFb2);
+		spriteRenderer.sprite2D = Sprite.Create (textFbFriend, spriteRenderer.sprite2D.rect, new Vector2 (0.5f, 0.5f));
+		www.LoadImageIntoTexture (textFbFriend);
 	}
 	
 	public void CallBack ()

@@ -68,7 +68,7 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 	private string messnapgold;
 	private bool isnapthanhcong=false;
 	private bool isnapthatbai=false;
-	private bool isititpayment=false;
+	private bool isinitpayment=false;
 	
 	
 	private bool isdonefreegold=false;
@@ -76,7 +76,7 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 	private string messfreegold;
 	
 	private int valuesale=0;
-	private int vip;
+	private int hesovip;
 	
 	void Start ()
 	{
@@ -129,9 +129,9 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 	}
 	
 	void initvip(){
-		// vip is the gold multiplier times 10, so integer maths can express 1.5x as 15. The value
+		// hesovip is the gold multiplier times 10, so integer maths can express 1.5x as 15. The value
 		// 10 means no bonus and leaves the sale labels hidden below.
-		vip = 10;
+		hesovip = 10;
 		scurrvip.SetActive(true);
 		sVip.SetActive(true);
 		
@@ -142,27 +142,27 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		} else if (ShareNetWork.getVip(ShareNetWork.player.vip)==1){
 			sStar.GetComponent<UISprite>().spriteName="vip_1bronze2";
 			tvvaluevip.GetComponent<UILabel>().text="x 1.5";
-			vip=15;
+			hesovip=15;
 			scurrvip.transform.position=pivotcurrentvip01.transform.position;
 		} else if (ShareNetWork.getVip(ShareNetWork.player.vip)==2){
 			sStar.GetComponent<UISprite>().spriteName="vip_2Silver";
 			tvvaluevip.GetComponent<UILabel>().text="x 1.8";
-			vip=18;
+			hesovip=18;
 			scurrvip.transform.position=pivotcurrentvip02.transform.position;
 		} else if (ShareNetWork.getVip(ShareNetWork.player.vip)==3){
 			sStar.GetComponent<UISprite>().spriteName="vip_3Gold";
 			tvvaluevip.GetComponent<UILabel>().text="x 2.2";
-			vip=22;
+			hesovip=22;
 			scurrvip.transform.position=pivotcurrentvip03.transform.position;
 		} else if (ShareNetWork.getVip(ShareNetWork.player.vip)==4){
 			sStar.GetComponent<UISprite>().spriteName="vip_4Diamond";
 			tvvaluevip.GetComponent<UILabel>().text="x 3.0";
-			vip=30;
+			hesovip=30;
 			scurrvip.transform.position=pivotcurrentvip04.transform.position;
 		} else if (ShareNetWork.getVip(ShareNetWork.player.vip)==5){
 			sStar.GetComponent<UISprite>().spriteName="vip_5Platinum";
 			tvvaluevip.GetComponent<UILabel>().text="x 4.0";
-			vip=40;
+			hesovip=40;
 			scurrvip.transform.position=pivotcurrentvip05.transform.position;
 		}
 		tvyournamvip.GetComponent<UILabel>().text=ShareNetWork.getNameVip(ShareNetWork.getVip(ShareNetWork.player.vip));
@@ -175,7 +175,7 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		// state from an earlier enable would remain when initvip runs again.
 		FrameShop.SetActive(false);
 		
-		isititpayment=false;
+		isinitpayment=false;
 		last_timeenable=Time.time;
 		inmuagold=true;
 		isnapthanhcong=false;
@@ -212,7 +212,7 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		
 		ListAudio.numsound.Add("0");
 		
-		if(vip>10){
+		if(hesovip>10){
 			sSale099.SetActive(true);
 			sSale999.SetActive(true);
 			sSale2999.SetActive(true);
@@ -230,10 +230,10 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 			
 			// This is the pack's gold scaled by VIP. For example, 25000*15/10 = 37500 at VIP 1.
 			// The multiplication comes before the division so the .5 step is not lost.
-			tvsale099.GetComponent<UILabel>().text=(string)(""+25000*vip/10);
-			tvsale999.GetComponent<UILabel>().text=(string)(""+80000*vip/10);
-			tvsale2999.GetComponent<UILabel>().text=(string)(""+200000*vip/10);
-			tvsale4999.GetComponent<UILabel>().text=(string)(""+300000*vip/10);
+			tvsale099.GetComponent<UILabel>().text=(string)(""+25000*hesovip/10);
+			tvsale999.GetComponent<UILabel>().text=(string)(""+80000*hesovip/10);
+			tvsale2999.GetComponent<UILabel>().text=(string)(""+200000*hesovip/10);
+			tvsale4999.GetComponent<UILabel>().text=(string)(""+300000*hesovip/10);
 		}
 		
 		// Only entries whose image is "gold" apply. If several match, the last one wins for
@@ -264,10 +264,10 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 					
 					// The sale is added on top of the VIP amount. For example, at VIP 1 with 20%:
 					// 37500 + 37500*20/100 = 45000. Each product is truncated separately.
-					tvsale099.GetComponent<UILabel>().text=(string)(""+((25000*vip/10)+(25000*vip/10)*valuesale/100));
-					tvsale999.GetComponent<UILabel>().text=(string)(""+((80000*vip/10)+(80000*vip/10)*valuesale/100));
-					tvsale2999.GetComponent<UILabel>().text=(string)(""+((200000*vip/10)+(200000*vip/10)*valuesale/100));
-					tvsale4999.GetComponent<UILabel>().text=(string)(""+((300000*vip/10)+(300000*vip/10)*valuesale/100));
+					tvsale099.GetComponent<UILabel>().text=(string)(""+((25000*hesovip/10)+(25000*hesovip/10)*valuesale/100));
+					tvsale999.GetComponent<UILabel>().text=(string)(""+((80000*hesovip/10)+(80000*hesovip/10)*valuesale/100));
+					tvsale2999.GetComponent<UILabel>().text=(string)(""+((200000*hesovip/10)+(200000*hesovip/10)*valuesale/100));
+					tvsale4999.GetComponent<UILabel>().text=(string)(""+((300000*hesovip/10)+(300000*hesovip/10)*valuesale/100));
 				}
 			}
 		}
@@ -281,8 +281,8 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 	{
 		// This runs once billing becomes ready while a payment is flagged. It restores past
 		// transactions and drops the loading frame.
-		if(WinphoneBilling.isreadybuy&&isititpayment){
-			isititpayment=false;
+		if(WinphoneBilling.isreadybuy&&isinitpayment){
+			isinitpayment=false;
 			
 			EnaButton();
 			
@@ -493,27 +493,27 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		// different iGameOver values, 18 goes to "Tournament" and 11 goes to "Inbox". Any other
 		// code, or an empty stack, falls back to the shop frame.
 		if(ShareNetWork.iscene.Count>0){
-			int i=ShareNetWork.iscene[ShareNetWork.iscene.Count-1];
+			int lastScene=ShareNetWork.iscene[ShareNetWork.iscene.Count-1];
 			ShareNetWork.iscene.RemoveAt(ShareNetWork.iscene.Count-1);
-			if(i==5){
+			if(lastScene==5){
 				ShareNetWork.iGameOver=2;
 				AutoFade.LoadLevel("Game", 0.5f, .2f, Color.clear);
 				
-			}else if(i==16){
+			}else if(lastScene==16){
 				ShareNetWork.iGameOver=4;
 				AutoFade.LoadLevel("Game", 0.5f, .2f, Color.clear);
 				
-			}else if(i==15){
+			}else if(lastScene==15){
 				ShareNetWork.iGameOver=3;
 				AutoFade.LoadLevel("Game", 0.5f, .2f, Color.clear);
 				
-			}else if(i==18){
+			}else if(lastScene==18){
 				AutoFade.LoadLevel("Tournament", 0.5f, .2f, Color.clear);
 				
-			}else if(i==21){
+			}else if(lastScene==21){
 				ShareNetWork.iGameOver=13;
 				AutoFade.LoadLevel("Game", 0.5f, .2f, Color.clear);
-			}else if(i==11){
+			}else if(lastScene==11){
 				MenuControl.numinbox=2;
 				AutoFade.LoadLevel("Inbox", 0.5f, .2f, Color.clear);
 			}else{

@@ -53,9 +53,9 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
         initvip();
     }
     void Update() {
-        // isititpayment is only ever set to false in the shown code, so this branch never runs.
-        if (WinphoneBilling.isreadybuy && isititpayment) {
-            isititpayment = false;
+        // isinitpayment is only ever set to false in the shown code, so this branch never runs.
+        if (WinphoneBilling.isreadybuy && isinitpayment) {
+            isinitpayment = false;
             EnaButton();
             Unibiller.restoreTransactions();
             Frameloading.SetActive(false);
@@ -96,41 +96,41 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
         }
     }
     /// <summary>
-    /// Resets the panel for the player's VIP tier and any active promotion. vip is the bonus
+    /// Resets the panel for the player's VIP tier and any active promotion. hesovip is the bonus
     /// multiplier times ten: 10 means no bonus, and 12 to 20 match x1.2 to x2.0.
     /// </summary>
     void initvip() {
-        vip = 10;
+        hesovip = 10;
         sVip.SetActive(true);
         scurrvip.SetActive(true);
-        // A tier outside 0 to 5 keeps vip at 10 and leaves the VIP sprites and label as they were.
+        // A tier outside 0 to 5 keeps hesovip at 10 and leaves the VIP sprites and label as they were.
         if (ShareNetWork.getVip(ShareNetWork.player.vip) == 0) {
             sVip.SetActive(false);
             scurrvip.SetActive(false);
         } else if (ShareNetWork.getVip(ShareNetWork.player.vip) == 1) {
             sStar.GetComponent<UISprite>().spriteName = "vip_1bronze2";
             tvvaluevip.GetComponent<UILabel>().text = "x 1.2";
-            vip = 12;
+            hesovip = 12;
             scurrvip.transform.position = pivotcurrentvip01.transform.position;
         } else if (ShareNetWork.getVip(ShareNetWork.player.vip) == 2) {
             sStar.GetComponent<UISprite>().spriteName = "vip_2Silver";
             tvvaluevip.GetComponent<UILabel>().text = "x 1.4";
-            vip = 14;
+            hesovip = 14;
             scurrvip.transform.position = pivotcurrentvip02.transform.position;
         } else if (ShareNetWork.getVip(ShareNetWork.player.vip) == 3) {
             sStar.GetComponent<UISprite>().spriteName = "vip_3Gold";
             tvvaluevip.GetComponent<UILabel>().text = "x 1.6";
-            vip = 16;
+            hesovip = 16;
             scurrvip.transform.position = pivotcurrentvip03.transform.position;
         } else if (ShareNetWork.getVip(ShareNetWork.player.vip) == 4) {
             sStar.GetComponent<UISprite>().spriteName = "vip_4Diamond";
             tvvaluevip.GetComponent<UILabel>().text = "x 1.8";
-            vip = 18;
+            hesovip = 18;
             scurrvip.transform.position = pivotcurrentvip04.transform.position;
         } else if (ShareNetWork.getVip(ShareNetWork.player.vip) == 5) {
             sStar.GetComponent<UISprite>().spriteName = "vip_5Platinum";
             tvvaluevip.GetComponent<UILabel>().text = "x 2.0";
-            vip = 20;
+            hesovip = 20;
             scurrvip.transform.position = pivotcurrentvip05.transform.position;
         }
 
@@ -140,7 +140,7 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
         tvyourvaluevip.GetComponent<UILabel>().text = "Your VIP Points: " + ShareNetWork.player.vip / 10000;
         
         FrameShop.SetActive(false);
-        isititpayment = false;
+        isinitpayment = false;
         // Restarts the three-second hold on sending queued tokens.
         last_timeenable = Time.time;
         inmuagold = true;
@@ -170,7 +170,7 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
         last_timesend = -1;
         isshowdialog = false;
         ListAudio.numsound.Add("0");
-        if (vip > 10) {
+        if (hesovip > 10) {
             sSale099.SetActive(true);
             sSale999.SetActive(true);
             sSale2999.SetActive(true);
@@ -183,12 +183,12 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
             tvsaleprice999.SetActive(true);
             tvsaleprice2999.SetActive(true);
             tvsaleprice4999.SetActive(true);
-            // Base gem amounts scaled by the VIP multiplier, using integer math: with vip 14,
+            // Base gem amounts scaled by the VIP multiplier, using integer math: with hesovip 14,
             // 70*14/10 gives 98.
-            tvsale099.GetComponent<UILabel>().text = string.Empty + (20 * vip / 10);
-            tvsale999.GetComponent<UILabel>().text = string.Empty + (70 * vip / 10);
-            tvsale2999.GetComponent<UILabel>().text = string.Empty + (160 * vip / 10);
-            tvsale4999.GetComponent<UILabel>().text = string.Empty + (250 * vip / 10);
+            tvsale099.GetComponent<UILabel>().text = string.Empty + (20 * hesovip / 10);
+            tvsale999.GetComponent<UILabel>().text = string.Empty + (70 * hesovip / 10);
+            tvsale2999.GetComponent<UILabel>().text = string.Empty + (160 * hesovip / 10);
+            tvsale4999.GetComponent<UILabel>().text = string.Empty + (250 * hesovip / 10);
         }
         // Only "gold" promotions apply. If several match, the last one wins for valuesale.
         for (int k = 0; k < ShareNetWork.player.vKhuyenMai.Count; k++) {
@@ -197,7 +197,7 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
                 tvsale.GetComponent<UILabel>().text = valuesale + "%";
                 sSaleimage.SetActive(true);
                 // Sale prices are shown only when the first ';' field of details is "1". The
-                // promotion is added on top of the VIP amount and truncated: with vip 14 and 50%,
+                // promotion is added on top of the VIP amount and truncated: with hesovip 14 and 50%,
                 // 70 becomes 98+49=147.
                 if (ShareNetWork.player.vKhuyenMai[k].details.Split(';')[0].Equals("1")) {
                     sSale099.SetActive(true);
@@ -212,10 +212,10 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
                     tvsaleprice999.SetActive(true);
                     tvsaleprice2999.SetActive(true);
                     tvsaleprice4999.SetActive(true);
-                    tvsale099.GetComponent<UILabel>().text = string.Empty + (20 * vip / 10 + (20 * vip / 10) * valuesale / 100);
-                    tvsale999.GetComponent<UILabel>().text = string.Empty + (70 * vip / 10 + (70 * vip / 10) * valuesale / 100);
-                    tvsale2999.GetComponent<UILabel>().text = string.Empty + (160 * vip / 10 + (160 * vip / 10) * valuesale / 100);
-                    tvsale4999.GetComponent<UILabel>().text = string.Empty + (250 * vip / 10 + (250 * vip / 10) * valuesale / 100);
+                    tvsale099.GetComponent<UILabel>().text = string.Empty + (20 * hesovip / 10 + (20 * hesovip / 10) * valuesale / 100);
+                    tvsale999.GetComponent<UILabel>().text = string.Empty + (70 * hesovip / 10 + (70 * hesovip / 10) * valuesale / 100);
+                    tvsale2999.GetComponent<UILabel>().text = string.Empty + (160 * hesovip / 10 + (160 * hesovip / 10) * valuesale / 100);
+                    tvsale4999.GetComponent<UILabel>().text = string.Empty + (250 * hesovip / 10 + (250 * hesovip / 10) * valuesale / 100);
                 }
             }
         }
@@ -328,23 +328,23 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
         // some are passed on through iGameOver. Any other id, or an empty stack, returns to the
         // main shop panel.
         if (ShareNetWork.iscene.Count > 0) {
-            int m = ShareNetWork.iscene[ShareNetWork.iscene.Count - 1];
+            int lastScene = ShareNetWork.iscene[ShareNetWork.iscene.Count - 1];
             ShareNetWork.iscene.RemoveAt(ShareNetWork.iscene.Count - 1);
-            if (m == 5) {
+            if (lastScene == 5) {
                 ShareNetWork.iGameOver = 2;
                 AutoFade.LoadLevel("Game", 0.5f, 0.2f, Color.clear);
-            } else if (m == 16) {
+            } else if (lastScene == 16) {
                 ShareNetWork.iGameOver = 4;
                 AutoFade.LoadLevel("Game", 0.5f, 0.2f, Color.clear);
-            } else if (m == 15) {
+            } else if (lastScene == 15) {
                 ShareNetWork.iGameOver = 3;
                 AutoFade.LoadLevel("Game", 0.5f, 0.2f, Color.clear);
-            } else if (m == 18) {
+            } else if (lastScene == 18) {
                 AutoFade.LoadLevel("Tournament", 0.5f, 0.2f, Color.clear);
-            } else if (m == 21) {
+            } else if (lastScene == 21) {
                 ShareNetWork.iGameOver = 13;
                 AutoFade.LoadLevel("Game", 0.5f, 0.2f, Color.clear);
-            } else if (m == 11) {
+            } else if (lastScene == 11) {
                 MenuControl.numinbox = 2;
                 AutoFade.LoadLevel("Inbox", 0.5f, 0.2f, Color.clear);
             } else {
@@ -410,8 +410,8 @@ public class MuaKimCuong : MonoBehaviour, naptheListener {
 
     bool isshowdialog = false;
 
-    private bool isititpayment = false;
+    private bool isinitpayment = false;
 
     private int valuesale;
-    private int vip;
+    private int hesovip;
 }
