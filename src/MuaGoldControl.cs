@@ -96,9 +96,9 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		// server. It is resent on every start until donenapthe clears it on a style 0 reply.
 		string gold_val = PlayerPrefs.GetString("skugoldvali",string.Empty);
 		if (!gold_val.Equals (string.Empty)) {
-			Message mess = new Message ((byte)119);
+			Message mess = new Message (119);
 			myIO.writeInt (ShareNetWork.player.userid, mess);
-			myIO.writeByte ((byte)0, mess);
+			myIO.writeByte (0, mess);
 			myIO.writeString (ShareNetWork.player.nick, mess);
 			myIO.writeString (gold_val, mess);
 			// valuesale is still 0 here, because Start never sets it.
@@ -230,10 +230,10 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 			
 			// This is the pack's gold scaled by VIP. For example, 25000*15/10 = 37500 at VIP 1.
 			// The multiplication comes before the division so the .5 step is not lost.
-			tvsale099.GetComponent<UILabel>().text=(string)(""+25000*hesovip/10);
-			tvsale999.GetComponent<UILabel>().text=(string)(""+80000*hesovip/10);
-			tvsale2999.GetComponent<UILabel>().text=(string)(""+200000*hesovip/10);
-			tvsale4999.GetComponent<UILabel>().text=(string)(""+300000*hesovip/10);
+			tvsale099.GetComponent<UILabel>().text=""+25000*hesovip/10;
+			tvsale999.GetComponent<UILabel>().text=""+80000*hesovip/10;
+			tvsale2999.GetComponent<UILabel>().text=""+200000*hesovip/10;
+			tvsale4999.GetComponent<UILabel>().text=""+300000*hesovip/10;
 		}
 		
 		// Only entries whose image is "gold" apply. If several match, the last one wins for
@@ -264,10 +264,10 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 					
 					// The sale is added on top of the VIP amount. For example, at VIP 1 with 20%:
 					// 37500 + 37500*20/100 = 45000. Each product is truncated separately.
-					tvsale099.GetComponent<UILabel>().text=(string)(""+((25000*hesovip/10)+(25000*hesovip/10)*valuesale/100));
-					tvsale999.GetComponent<UILabel>().text=(string)(""+((80000*hesovip/10)+(80000*hesovip/10)*valuesale/100));
-					tvsale2999.GetComponent<UILabel>().text=(string)(""+((200000*hesovip/10)+(200000*hesovip/10)*valuesale/100));
-					tvsale4999.GetComponent<UILabel>().text=(string)(""+((300000*hesovip/10)+(300000*hesovip/10)*valuesale/100));
+					tvsale099.GetComponent<UILabel>().text=""+((25000*hesovip/10)+(25000*hesovip/10)*valuesale/100);
+					tvsale999.GetComponent<UILabel>().text=""+((80000*hesovip/10)+(80000*hesovip/10)*valuesale/100);
+					tvsale2999.GetComponent<UILabel>().text=""+((200000*hesovip/10)+(200000*hesovip/10)*valuesale/100);
+					tvsale4999.GetComponent<UILabel>().text=""+((300000*hesovip/10)+(300000*hesovip/10)*valuesale/100);
 				}
 			}
 		}
@@ -295,9 +295,9 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 		// Update from running that frame.
 		if(Time.time-last_timeenable>3&&WinphoneBilling.vdamua.Count>0&&!ShareNetWork.disconnect&&ShareNetWork.isConnect){
 			
-			Message mess = new Message ((byte)119);
+			Message mess = new Message (119);
 			myIO.writeInt (ShareNetWork.player.userid, mess);
-			myIO.writeByte ((byte)0, mess);
+			myIO.writeByte (0, mess);
 			myIO.writeString (ShareNetWork.player.nick, mess);
 			myIO.writeString (WinphoneBilling.vdamua[0], mess);
 			myIO.writeInt(valuesale,mess);
@@ -458,9 +458,9 @@ public class MuaGoldControl : MonoBehaviour, naptheListener,nhanfreegoldListener
 			}
 			
 			last_timesend=Time.time;
-			Message mess = new Message ((byte)117);
+			Message mess = new Message (117);
 			myIO.writeInt (ShareNetWork.player.userid, mess);
-			myIO.writeByte ((byte)0, mess);
+			myIO.writeByte (0, mess);
 			myIO.writeString (ShareNetWork.player.nick, mess);
 			myIO.writeString (sMaSoGiftCode.GetComponent<UIInput>().value.ToString(), mess);
 			

@@ -28,7 +28,7 @@ public class PublicInfo : MonoBehaviour
 		// about 0.278, nu = 676 - 102 = 574, size ≈ 3.58.
 		float scale = ((float)Screen.width / (float)Screen.height) - 1.5f;
 		int nu = (int)(676f - scale * 100f / 0.27f);
-		camInfo.GetComponent<Camera> ().orthographicSize = (float)(nu * 3.83f / 614f);
+		camInfo.GetComponent<Camera> ().orthographicSize = nu * 3.83f / 614f;
 
 		// Labels take the current language's strings once at start; a language change later is not
 		// reflected.

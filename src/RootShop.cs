@@ -7,8 +7,6 @@ public class RootShop : MonoBehaviour {
     public UILabel youaregold, vippointgold, buygoldsgold, buydiamondgold, freegoldgold;
     public UILabel youarejewel, vippointjewel, buygoldsjewel, buydiamondjewel, freegoldjewel;
     void Start () {
-        // a is computed but not used.
-        float a = ((float) Screen.width / (float) Screen.height) - 1.5f;
         force.text = LanguageScene.force;
         aim.text = LanguageScene.aim;
         spin.text = LanguageScene.spin;
