@@ -89,9 +89,9 @@ public class MessageManager : MonoBehaviour {
 	/// <summary>
 	/// Keeps the caller's array itself, not a copy, so later changes by the caller show up here.
 	/// </summary>
-	public void setoldball(int[] ob,int mpb){
-		pottedball = ob;
-		maxpottedball = mpb;
+	public void setoldball(int[] pottedball,int maxpottedball){
+		this.pottedball = pottedball;
+		this.maxpottedball = maxpottedball;
 		}
 	/// <summary>
 	/// Slot i runs 1 to 6. Any other value leaves the ball where it is.

@@ -18,8 +18,8 @@ public class OfflineControl : MonoBehaviour
         // so a value of 8 leaves the table as placed; 10 scales it by 1.25.
         stable.transform.localPosition = new Vector3(stable.transform.localPosition.x * UnityPluginForWindowsPhone.ShareNetWork.resizecameramain / 8.0f, 0.0f, 0.0f);
         stable.transform.localScale = new Vector3(stable.transform.localScale.x * UnityPluginForWindowsPhone.ShareNetWork.resizecameramain / 8.0f, stable.transform.localScale.y * UnityPluginForWindowsPhone.ShareNetWork.resizecameramain / 8.0f, 0.0f);
-        float yofss = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 4.768372e-07f / 8.0f;
-        stickmovebox.offset = new Vector2(0.0f, yofss);
+        float yoffset = UnityPluginForWindowsPhone.ShareNetWork.resizecameramain * 4.768372e-07f / 8.0f;
+        stickmovebox.offset = new Vector2(0.0f, yoffset);
         // Keeps the display from dimming or locking while the player is aiming without touching
         // the screen.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;

@@ -283,17 +283,17 @@ public class OfflineHelpStick : MonoBehaviour {
 				newsticky = newsticky + vec.y - ychange;
 				StickMove.transform.position = new Vector3(initstickx, newsticky, vec.z);
 				ychange = vec.y;
-				// dvar is the pull as a fraction of FIX_SIZE. The shadow fades from 0.6 alpha, and
+				// tilekeo is the pull as a fraction of FIX_SIZE. The shadow fades from 0.6 alpha, and
 				// the cue moves back from 7.2 by up to 3 units, e.g. half a pull gives 8.7.
-				float dvar = (float)System.Math.Abs((newsticky - initsticky) / FIX_SIZE);
-				float alpha = 0.6f-dvar;
+				float tilekeo = (float)System.Math.Abs((newsticky - initsticky) / FIX_SIZE);
+				float alpha = 0.6f-tilekeo;
 				if(alpha >= 0)
 				{
-					StickBgShadow.GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0.6f-dvar);
+					StickBgShadow.GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0.6f-tilekeo);
 				}
-				float dx = dvar*3.0f+7.2f;
-				Vector3 posi = new Vector3(OfflineHelpClientClickManager.fixpointforcuestick.x-dx*(float)System.Math.Sin(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), 
-				                OfflineHelpClientClickManager.fixpointforcuestick.y+dx*(float)System.Math.Cos(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), -1.0f);
+				float dichgay = tilekeo*3.0f+7.2f;
+				Vector3 posi = new Vector3(OfflineHelpClientClickManager.fixpointforcuestick.x-dichgay*(float)System.Math.Sin(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), 
+				                OfflineHelpClientClickManager.fixpointforcuestick.y+dichgay*(float)System.Math.Cos(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), -1.0f);
 				OfflineHelpClientClickManager.cuestick.transform.position = posi;
 			}
 		}
@@ -311,13 +311,13 @@ public class OfflineHelpStick : MonoBehaviour {
 				return;
 			}
 			
-			float MAXX = MAX_POWER_1;
+			float maxpower = MAX_POWER_1;
 			
 			// Power grows in a straight line from 0 at the 0.7 dead zone to MAX_POWER_1 at a full
 			// FIX_SIZE pull. For example, with FIX_SIZE 6 and a pull of 3.35, power is 0.5 × 0.8 =
 			// 0.4.
 			power = (float)((System.Math.Abs(ychange - firstychange)-0.7f) / (FIX_SIZE-0.7f));
-			power = power * MAXX;
+			power = power * maxpower;
 			if(power <= 0.01f) 
 			{
 				resetstick();
@@ -325,7 +325,7 @@ public class OfflineHelpStick : MonoBehaviour {
 			}
 			// The limit is needed because ychange is only updated inside the allowed pull range,
 			// so it can lag behind the finger.
-			if(power > MAXX) power = MAXX;
+			if(power > maxpower) power = maxpower;
 
 			Vector3 dirshot = OfflineHelpAssemblyCSharp.vmath.dirShot();
 			// x and y of the aim are negated because the shot goes opposite to the cue offset. The

@@ -102,12 +102,12 @@ public class OfflineLowAIStick : MonoBehaviour
 			// The stick camera's viewport starts at the screen x of fixpos, so the stick panel
 			// begins at that point of the table view.
 			stickcamera.GetComponent<Camera>().rect = new Rect(fixpos.x/Screen.width,0,1,1);
-			Vector3 fixouput = bgcamera.GetComponent<Camera>().WorldToScreenPoint(fixstickpos);
+			Vector3 pos = bgcamera.GetComponent<Camera>().WorldToScreenPoint(fixstickpos);
 			// The anchor is mapped through bgcamera to the screen and then back through
 			// stickcamera. This lines the stick up with the same screen spot. It must run after
 			// the viewport rect is set, because the rect changes this conversion.
-			Vector3 fixuou = stickcamera.GetComponent<Camera>().ScreenToWorldPoint(fixouput);
-			StickMove.transform.position = fixuou;
+			Vector3 wpos = stickcamera.GetComponent<Camera>().ScreenToWorldPoint(pos);
+			StickMove.transform.position = wpos;
 
 			// These captured positions are where resetstick and the slide-up animation return the
 			// stick.
@@ -161,9 +161,9 @@ public class OfflineLowAIStick : MonoBehaviour
 				{
 					// Puts the cue 7.2 units from fixpointforcuestick, opposite the aim angle.
 					// With alpha 0 it lands at (fx, fy - 7.2), at z -1.
-					Vector3 uoutp = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - 7.2f * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
+					Vector3 cuepos = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - 7.2f * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
 					                            OfflineLowAIClientClickManager.fixpointforcuestick.y + 7.2f * (float)(Math.Cos(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)), -1f);
-					OfflineLowAIClientClickManager.cuestick.transform.position = uoutp;
+					OfflineLowAIClientClickManager.cuestick.transform.position = cuepos;
 				}
 		}
 		// Update is called once per frame
@@ -294,19 +294,19 @@ public class OfflineLowAIStick : MonoBehaviour
 						ychange = pos.y;
 						biendemtouch++;
 
-					// tmpchange is the pulled fraction of FIX_SIZE. The shadow alpha is 0.6 -
-					// tmpchange and stops changing once the fraction passes 0.6. A pull of 1.8
+					// tilekeo is the pulled fraction of FIX_SIZE. The shadow alpha is 0.6 -
+					// tilekeo and stops changing once the fraction passes 0.6. A pull of 1.8
 					// with FIX_SIZE 6 gives alpha 0.3.
-					float tmpchange=Math.Abs((newsticky-initsticky)/FIX_SIZE);
-					if(0.6f-tmpchange>=0.0f)
+					float tilekeo=Math.Abs((newsticky-initsticky)/FIX_SIZE);
+					if(0.6f-tilekeo>=0.0f)
 					{
-						StickBgShadow.GetComponent<SpriteRenderer>().color=new Color(0.0f,0.0f,0.0f,0.6f-tmpchange);
+						StickBgShadow.GetComponent<SpriteRenderer>().color=new Color(0.0f,0.0f,0.0f,0.6f-tilekeo);
 					}
 					// The cue backs off from 7.2 to 10.2 units as the pull goes from none to full.
-					float tmoriginalFIX_SIZE=tmpchange*3.0f+7.2f;
-					Vector3 uoutp = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - tmoriginalFIX_SIZE * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
-                            OfflineLowAIClientClickManager.fixpointforcuestick.y + tmoriginalFIX_SIZE * (float)(Math.Cos(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)), -1f);
-					OfflineLowAIClientClickManager.cuestick.transform.position = uoutp;
+					float dichgay=tilekeo*3.0f+7.2f;
+					Vector3 cuepos = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - dichgay * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
+                            OfflineLowAIClientClickManager.fixpointforcuestick.y + dichgay * (float)(Math.Cos(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)), -1f);
+					OfflineLowAIClientClickManager.cuestick.transform.position = cuepos;
 				}
 				}
 			
@@ -358,9 +358,9 @@ public class OfflineLowAIStick : MonoBehaviour
 					if (power >maxpowertmp) {
 						power = maxpowertmp;
 					}
-					Vector3 r = OfflineLowAIAssemblyCSharp.vmath.dirShot ();
+					Vector3 dirshot = OfflineLowAIAssemblyCSharp.vmath.dirShot ();
 					// The x and y of the shot direction are negated before sending.
-					Shoot (-r.x, -r.y, r.z, OfflineLowAIHitPoint.hitpoint_x, OfflineLowAIHitPoint.hitpoint_y, power, OfflineLowAIEightBallClientGamePlay.cueballpos.x, OfflineLowAIEightBallClientGamePlay.cueballpos.y, OfflineLowAIClientClickManager.alpha);
+					Shoot (-dirshot.x, -dirshot.y, dirshot.z, OfflineLowAIHitPoint.hitpoint_x, OfflineLowAIHitPoint.hitpoint_y, power, OfflineLowAIEightBallClientGamePlay.cueballpos.x, OfflineLowAIEightBallClientGamePlay.cueballpos.y, OfflineLowAIClientClickManager.alpha);
 				
 					flag = false;
 			}
@@ -375,7 +375,7 @@ public class OfflineLowAIStick : MonoBehaviour
 			ismoveup = true;	
 		}
 
-		void Shoot (float var1, float var2, float var3, float var4, float var5, float var6, float var7, float var8, float var9)
+		void Shoot (float dirx, float diry, float dirz, float hitx, float hity, float shotpower, float cueballx, float cuebally, float shotalpha)
 		{
 			// Any of these (no new shot, 1 s or less left, no active drag, game over) drops the
 			// shot and resets the stick.
@@ -392,7 +392,7 @@ public class OfflineLowAIStick : MonoBehaviour
 				ismoveup = false;
 				movedownstick ();
 			}
-			mastershootball (var1, var2, var3, var4, var5, var6, var7, var8, var9);
+			mastershootball (dirx, diry, dirz, hitx, hity, shotpower, cueballx, cuebally, shotalpha);
 			
 		}
 
@@ -400,17 +400,17 @@ public class OfflineLowAIStick : MonoBehaviour
 		/// Only stores the shot and raises isrecv. The ball moves later, in Update, once the move
 		/// before the hit reaches state 2.
 		/// </summary>
-		public static void mastershootball (float var1, float var2, float var3, float var4, float var5, float var6, float var7, float var8, float var9)
+		public static void mastershootball (float dirx, float diry, float dirz, float hitx, float hity, float shotpower, float cueballx, float cuebally, float shotalpha)
 		{
-			shootx = var1;
-			shooty = var2;
-			shootz = var3;
-			shoothitx = var4;
-			shoothity = var5;
-			shootpower = var6;
-			cuex = var7;
-			cuey = var8;
-			alphareceived = var9;
+			shootx = dirx;
+			shooty = diry;
+			shootz = dirz;
+			shoothitx = hitx;
+			shoothity = hity;
+			shootpower = shotpower;
+			cuex = cueballx;
+			cuey = cuebally;
+			alphareceived = shotalpha;
 			OfflineLowAIEightBallClientGamePlay.turnnum++;
 			isrecv = true;
 		}

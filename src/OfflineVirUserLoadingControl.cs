@@ -330,19 +330,19 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         }
 
         string uidyou = "", uidother = "";
-        int yands = 0, yands2 = 0;
-        // yands2 points at the local player's entry and yands at the opponent's.
+        int iother = 0, iyou = 0;
+        // iyou points at the local player's entry and iother at the opponent's.
         if (ShareNetWork.player.table.Listplayer[0].nick.Equals(hostname))
         {
-            uidother = ShareNetWork.player.table.Listplayer[1].nick; uidyou = ShareNetWork.player.table.Listplayer[0].nick; yands = 1; yands2 = 0;
+            uidother = ShareNetWork.player.table.Listplayer[1].nick; uidyou = ShareNetWork.player.table.Listplayer[0].nick; iother = 1; iyou = 0;
         }
         else
         {
-            uidother = ShareNetWork.player.table.Listplayer[0].nick; uidyou = ShareNetWork.player.table.Listplayer[1].nick; yands = 0; yands2 = 1;
+            uidother = ShareNetWork.player.table.Listplayer[0].nick; uidyou = ShareNetWork.player.table.Listplayer[1].nick; iother = 0; iyou = 1;
         }
         // Avatars load only for entries whose ilogin is 0. A texture already cached in ShareNative
         // is reused, so no new download happens.
-        if (ShareNetWork.player.table.Listplayer[yands2].ilogin == 0)
+        if (ShareNetWork.player.table.Listplayer[iyou].ilogin == 0)
         {
             if (ShareNative.textFb2 != null)
             {
@@ -350,10 +350,10 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
             }
             else
             {
-                StartCoroutine(GetTextureYou(ShareNetWork.player.table.Listplayer[yands2].nick, savataryou));
+                StartCoroutine(GetTextureYou(ShareNetWork.player.table.Listplayer[iyou].nick, savataryou));
             }
         }
-        if (ShareNetWork.player.table.Listplayer[yands].ilogin == 0)
+        if (ShareNetWork.player.table.Listplayer[iother].ilogin == 0)
         {
             if (ShareNative.textFbOther != null)
             {
@@ -361,7 +361,7 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
             }
             else
             {
-                StartCoroutine(GetTextureOther(ShareNetWork.player.table.Listplayer[yands].nick, savatarother));
+                StartCoroutine(GetTextureOther(ShareNetWork.player.table.Listplayer[iother].nick, savatarother));
             }
         }
         // Stakes under 10000 show as raw numbers. Larger stakes use K or M. For example, 25000
@@ -507,8 +507,8 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
     /// </summary>
     void GetTexture(GameObject a, Texture2D t)
     {
-        UI2DSprite spriteRenderer = a.GetComponent<UI2DSprite>();
-        spriteRenderer.sprite2D = UnityEngine.Sprite.Create(t, spriteRenderer.sprite2D.rect, new Vector2(0.5f, 0.5f));
+        UI2DSprite sprite2d = a.GetComponent<UI2DSprite>();
+        sprite2d.sprite2D = UnityEngine.Sprite.Create(t, sprite2d.sprite2D.rect, new Vector2(0.5f, 0.5f));
     }
 
     private IEnumerator GetTextureOther(string uid, GameObject avatar)
@@ -527,8 +527,8 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         ShareNative.textFbOther = new Texture2D(145, 145,TextureFormat.RGB24,false);
         url.LoadImageIntoTexture(ShareNative.textFbOther);
 
-        UI2DSprite spriteRenderer = avatar.GetComponent<UI2DSprite>();
-        spriteRenderer.sprite2D = UnityEngine.Sprite.Create(ShareNative.textFbOther, spriteRenderer.sprite2D.rect, new Vector2(0.5f,0.5f));
+        UI2DSprite sprite2d = avatar.GetComponent<UI2DSprite>();
+        sprite2d.sprite2D = UnityEngine.Sprite.Create(ShareNative.textFbOther, sprite2d.sprite2D.rect, new Vector2(0.5f,0.5f));
     }
 
     private IEnumerator GetTextureYou(string uid, GameObject avatar)
@@ -544,7 +544,7 @@ public class OfflineVirUserLoadingControl : MonoBehaviour
         ShareNative.textFb2 = new Texture2D(145, 145, TextureFormat.RGB24, false);
         url.LoadImageIntoTexture(ShareNative.textFb2);
 
-        UI2DSprite spriteRenderer = avatar.GetComponent<UI2DSprite>();
-        spriteRenderer.sprite2D = UnityEngine.Sprite.Create(ShareNative.textFb2, spriteRenderer.sprite2D.rect, new Vector2(0.5f,0.5f));
+        UI2DSprite sprite2d = avatar.GetComponent<UI2DSprite>();
+        sprite2d.sprite2D = UnityEngine.Sprite.Create(ShareNative.textFb2, sprite2d.sprite2D.rect, new Vector2(0.5f,0.5f));
     }
 }

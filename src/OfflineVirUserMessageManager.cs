@@ -101,10 +101,10 @@ public class OfflineVirUserMessageManager : MonoBehaviour {
 	/// <summary>
 	/// Stores the caller's array reference as given, so later changes to that array are seen here.
 	/// </summary>
-	public void setoldball(int[] ob,int mpb)
+	public void setoldball(int[] pottedball,int maxpottedball)
 	{
-		this.pottedball = ob;
-		this.maxpottedball = mpb;
+		this.pottedball = pottedball;
+		this.maxpottedball = maxpottedball;
 	}
 	/// <summary>
 	/// Slot index i runs 1 to 6; any other value leaves the marker where it is.

@@ -119,9 +119,9 @@ public class OfflineVirUserStick : MonoBehaviour
 		
 		// The fixed stick position is mapped through screen space from the background camera into
 		// the stick camera's world, so the stick lines up with the background.
-		Vector3 fx =  bgcamera.GetComponent<Camera>().WorldToScreenPoint(fixstickpos);
-		Vector3 fif = stickcamera.GetComponent<Camera>().ScreenToWorldPoint(fx);
-		StickMove.transform.position = fif;
+		Vector3 pos =  bgcamera.GetComponent<Camera>().WorldToScreenPoint(fixstickpos);
+		Vector3 wpos = stickcamera.GetComponent<Camera>().ScreenToWorldPoint(pos);
+		StickMove.transform.position = wpos;
 		initstickx = StickMove.transform.position.x;
 		initsticky = StickMove.transform.position.y;
 		initstickz = StickMove.transform.position.z;
@@ -324,12 +324,12 @@ public class OfflineVirUserStick : MonoBehaviour
 		// 6 or 7.
 		if(Input.GetMouseButtonDown(0) && !flag && OfflineVirUserEightBallMoveCueBall.firstmove != 2 && OfflineVirUserEightBallMoveCueBall.firstmove != 3 && OfflineVirUserEightBallMoveCueBall.firstmove != 6 && OfflineVirUserEightBallMoveCueBall.firstmove != 7)   // for one single tap
 		{
-			Vector3 o =  OfflineVirUserAssemblyCSharp.vmath.get3Dposfrom2D(Input.mousePosition);
+			Vector3 pos =  OfflineVirUserAssemblyCSharp.vmath.get3Dposfrom2D(Input.mousePosition);
 			OfflineVirUserClientClickManager.downtouchstick = OfflineVirUserAssemblyCSharp.vmath.get3Dposfrom2D(Input.mousePosition);
 			timedowntouch = Time.time;
 			biendemtouch = 0;
-			ychange = o.y;
-			float  xchange = o.x;
+			ychange = pos.y;
+			float  xchange = pos.x;
 			if(ychange >= MAX_LEFT_Y && ychange <= MAX_RIGHT_Y && xchange <= MAX_DOWN_X && xchange >= MAX_UP_X)
 			{
 				firstychange = ychange;
@@ -339,8 +339,8 @@ public class OfflineVirUserStick : MonoBehaviour
 		}
 		if(Input.GetMouseButton(0) && flag)
 		{
-			Vector3 a = OfflineVirUserAssemblyCSharp.vmath.get3Dposfrom2D(Input.mousePosition);
-			if(a.x < MAX_UP_X || a.x > MAX_DOWN_X)
+			Vector3 pos = OfflineVirUserAssemblyCSharp.vmath.get3Dposfrom2D(Input.mousePosition);
+			if(pos.x < MAX_UP_X || pos.x > MAX_DOWN_X)
 			{
 				resetstick();
 				return;
@@ -348,27 +348,27 @@ public class OfflineVirUserStick : MonoBehaviour
 			
 			// The stick follows the finger only downward and at most FIX_SIZE below the first
 			// touch.
-			if((firstychange - a.y <= FIX_SIZE) && a.y <= firstychange)
+			if((firstychange - pos.y <= FIX_SIZE) && pos.y <= firstychange)
 			{
-				newsticky = newsticky + a.y - ychange;
-				StickMove.transform.position = new Vector3(initstickx,newsticky,a.z);
-				ychange = a.y;
+				newsticky = newsticky + pos.y - ychange;
+				StickMove.transform.position = new Vector3(initstickx,newsticky,pos.z);
+				ychange = pos.y;
 				
 				biendemtouch++;
-				// thanmove is the drag as a fraction of FIX_SIZE; shadow alpha is 0.6 minus that,
+				// tilekeo is the drag as a fraction of FIX_SIZE; shadow alpha is 0.6 minus that,
 				// and the cue is pulled back 3 units per full drag.
-				float thanmove = Math.Abs((newsticky-initsticky)/FIX_SIZE);
-				if(0.6f - thanmove >= 0f)
+				float tilekeo = Math.Abs((newsticky-initsticky)/FIX_SIZE);
+				if(0.6f - tilekeo >= 0f)
 				{
-					StickBgShadow.GetComponent<SpriteRenderer>().color = new Color(0f,0f,0f,0.6f - thanmove);
+					StickBgShadow.GetComponent<SpriteRenderer>().color = new Color(0f,0f,0f,0.6f - tilekeo);
 				}
 				
-				float dichgiaytron = thanmove*3f + OfflineVirUserLoadingControl.dichgay;
-				double thaydoilai = OfflineVirUserClientClickManager.alphaforcuestick + OfflineVirUserAssemblyCSharp.vmath.M_PI;
-				Vector3 token = new Vector3(OfflineVirUserClientClickManager.fixpointforcuestick.x - dichgiaytron*(float)Math.Sin(thaydoilai),OfflineVirUserClientClickManager.fixpointforcuestick.y + dichgiaytron*(float)Math.Cos(thaydoilai),-1);
-				Vector3 ax =  maincamera.GetComponent<Camera>().WorldToScreenPoint(token);
-				Vector3 ay = cuestickcamera.GetComponent<Camera>().ScreenToWorldPoint(ax);
-				OfflineVirUserClientClickManager.cuestick.transform.position = ay;
+				float dichgay = tilekeo*3f + OfflineVirUserLoadingControl.dichgay;
+				double gocgay = OfflineVirUserClientClickManager.alphaforcuestick + OfflineVirUserAssemblyCSharp.vmath.M_PI;
+				Vector3 cuepos = new Vector3(OfflineVirUserClientClickManager.fixpointforcuestick.x - dichgay*(float)Math.Sin(gocgay),OfflineVirUserClientClickManager.fixpointforcuestick.y + dichgay*(float)Math.Cos(gocgay),-1);
+				Vector3 screenpos =  maincamera.GetComponent<Camera>().WorldToScreenPoint(cuepos);
+				Vector3 stickpos = cuestickcamera.GetComponent<Camera>().ScreenToWorldPoint(screenpos);
+				OfflineVirUserClientClickManager.cuestick.transform.position = stickpos;
 			}
 		}
 		if(Input.GetMouseButtonUp(0) && flag)
@@ -415,10 +415,10 @@ public class OfflineVirUserStick : MonoBehaviour
 			}
 			if(power > maxpower)
 				power =maxpower;
-			Vector3 vershoot = OfflineVirUserAssemblyCSharp.vmath.dirShot(OfflineVirUserClientClickManager.alpha);
+			Vector3 dirshot = OfflineVirUserAssemblyCSharp.vmath.dirShot(OfflineVirUserClientClickManager.alpha);
 			// The direction is negated in x and y, and the cue ball position is sent with the
 			// shot.
-			Shoot(-vershoot.x,-vershoot.y,vershoot.z,OfflineVirUserHitPoint.hitpoint_x,OfflineVirUserHitPoint.hitpoint_y,power,OfflineVirUserAssemblyCSharp.myProgram.balls.ball[0].r.x,OfflineVirUserAssemblyCSharp.myProgram.balls.ball[0].r.y,OfflineVirUserClientClickManager.alpha);
+			Shoot(-dirshot.x,-dirshot.y,dirshot.z,OfflineVirUserHitPoint.hitpoint_x,OfflineVirUserHitPoint.hitpoint_y,power,OfflineVirUserAssemblyCSharp.myProgram.balls.ball[0].r.x,OfflineVirUserAssemblyCSharp.myProgram.balls.ball[0].r.y,OfflineVirUserClientClickManager.alpha);
 			
 			flag = false;
 
@@ -434,7 +434,7 @@ public class OfflineVirUserStick : MonoBehaviour
 	}
 	
 	
-	void Shoot(double var1,double var2,double var3,double var4,double var5,double var6,double var7,double var8,double var9)
+	void Shoot(double dirx,double diry,double dirz,double hitx,double hity,double shotpower,double cueballx,double cuebally,double shotalpha)
 	{
 		if(!OfflineVirUserEightBallClientGamePlay.isnewshot || OfflineVirUserEightBallTimeLine.timeRemaining <= 1 || !flag || OfflineVirUserEightBallClientGamePlay.isfinished)
 		{
@@ -450,23 +450,23 @@ public class OfflineVirUserStick : MonoBehaviour
 			movedownstick();
 		}
 		OfflineVirUserControl.danhlandau = false;
-		mastershootball(var1,var2,var3,var4,var5,var6,var7,var8,var9);
+		mastershootball(dirx,diry,dirz,hitx,hity,shotpower,cueballx,cuebally,shotalpha);
 	}
 	/// <summary>
 	/// Stores the shot parameters for Update to apply once the cue move animation completes
 	/// (ismovebeforehit reaches 2).
 	/// </summary>
-	public static void mastershootball(double var1,double var2,double var3,double var4,double var5,double var6,double var7,double var8,double var9)
+	public static void mastershootball(double dirx,double diry,double dirz,double hitx,double hity,double shotpower,double cueballx,double cuebally,double shotalpha)
 	{
-		shootx = var1;
-		shooty = var2;
-		shootz = var3;
-		shoothitx = var4;
-		shoothity = var5;
-		shootpower = var6;
-		cuex = var7;
-		cuey = var8;
-		alphareceived = var9;
+		shootx = dirx;
+		shooty = diry;
+		shootz = dirz;
+		shoothitx = hitx;
+		shoothity = hity;
+		shootpower = shotpower;
+		cuex = cueballx;
+		cuey = cuebally;
+		alphareceived = shotalpha;
 		OfflineVirUserEightBallClientGamePlay.turnnum++;
 		isrecv = true;
 		dichuyengiataogay();
