@@ -158,7 +158,7 @@ public class OfflineDisConnectManager : MonoBehaviour, disconnectListener, outho
 
     public static void synOutHome(bool og)
     {
-        Message msg10 = new Message((byte)10);
+        Message msg10 = new Message(10);
         // The flag is sent as text, so true goes over the wire as "True".
         UnityPluginForWindowsPhone.myIO.writeString("" + og, msg10);
         ShareNetWork.session.sendMessageTCP(msg10);

@@ -285,7 +285,7 @@ public class OfflineHelpStick : MonoBehaviour {
 				ychange = vec.y;
 				// tilekeo is the pull as a fraction of FIX_SIZE. The shadow fades from 0.6 alpha, and
 				// the cue moves back from 7.2 by up to 3 units, e.g. half a pull gives 8.7.
-				float tilekeo = (float)System.Math.Abs((newsticky - initsticky) / FIX_SIZE);
+				float tilekeo = System.Math.Abs((newsticky - initsticky) / FIX_SIZE);
 				float alpha = 0.6f-tilekeo;
 				if(alpha >= 0)
 				{
@@ -316,7 +316,7 @@ public class OfflineHelpStick : MonoBehaviour {
 			// Power grows in a straight line from 0 at the 0.7 dead zone to MAX_POWER_1 at a full
 			// FIX_SIZE pull. For example, with FIX_SIZE 6 and a pull of 3.35, power is 0.5 × 0.8 =
 			// 0.4.
-			power = (float)((System.Math.Abs(ychange - firstychange)-0.7f) / (FIX_SIZE-0.7f));
+			power = (System.Math.Abs(ychange - firstychange)-0.7f) / (FIX_SIZE-0.7f);
 			power = power * maxpower;
 			if(power <= 0.01f) 
 			{
