@@ -163,8 +163,8 @@ public class OfflineHelpStick : MonoBehaviour {
 		flag = false;
 
 		if (OfflineHelpClientClickManager.cuestick!=null) {
-			Vector3 posi = new Vector3(OfflineHelpClientClickManager.fixpointforcuestick.x-7.2f*(float)System.Math.Sin(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), 
-			                OfflineHelpClientClickManager.fixpointforcuestick.y+7.2f*(float)System.Math.Cos(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), -1.0f);
+			Vector3 posi = new Vector3(OfflineHelpClientClickManager.fixpointforcuestick.x-OfflineHelpClientClickManager.DICHGAY*(float)System.Math.Sin(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), 
+			                OfflineHelpClientClickManager.fixpointforcuestick.y+OfflineHelpClientClickManager.DICHGAY*(float)System.Math.Cos(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), -1.0f);
 			OfflineHelpClientClickManager.cuestick.transform.position = posi;
 		}
 	}
@@ -291,7 +291,7 @@ public class OfflineHelpStick : MonoBehaviour {
 				{
 					StickBgShadow.GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0.6f-tilekeo);
 				}
-				float dichgay = tilekeo*3.0f+7.2f;
+				float dichgay = tilekeo*3.0f+OfflineHelpClientClickManager.DICHGAY;
 				Vector3 posi = new Vector3(OfflineHelpClientClickManager.fixpointforcuestick.x-dichgay*(float)System.Math.Sin(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), 
 				                OfflineHelpClientClickManager.fixpointforcuestick.y+dichgay*(float)System.Math.Cos(OfflineHelpClientClickManager.alphaforcuestick+OfflineHelpAssemblyCSharp.vmath.M_PI), -1.0f);
 				OfflineHelpClientClickManager.cuestick.transform.position = posi;

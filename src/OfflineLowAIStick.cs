@@ -161,8 +161,8 @@ public class OfflineLowAIStick : MonoBehaviour
 				{
 					// Puts the cue 7.2 units from fixpointforcuestick, opposite the aim angle.
 					// With alpha 0 it lands at (fx, fy - 7.2), at z -1.
-					Vector3 cuepos = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - 7.2f * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
-					                            OfflineLowAIClientClickManager.fixpointforcuestick.y + 7.2f * (float)(Math.Cos(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)), -1f);
+					Vector3 cuepos = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - OfflineLowAIClientClickManager.DICHGAY * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
+					                            OfflineLowAIClientClickManager.fixpointforcuestick.y + OfflineLowAIClientClickManager.DICHGAY * (float)(Math.Cos(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)), -1f);
 					OfflineLowAIClientClickManager.cuestick.transform.position = cuepos;
 				}
 		}
@@ -303,7 +303,7 @@ public class OfflineLowAIStick : MonoBehaviour
 						StickBgShadow.GetComponent<SpriteRenderer>().color=new Color(0.0f,0.0f,0.0f,0.6f-tilekeo);
 					}
 					// The cue backs off from 7.2 to 10.2 units as the pull goes from none to full.
-					float dichgay=tilekeo*3.0f+7.2f;
+					float dichgay=tilekeo*3.0f+OfflineLowAIClientClickManager.DICHGAY;
 					Vector3 cuepos = new Vector3 (OfflineLowAIClientClickManager.fixpointforcuestick.x - dichgay * (float)(Math.Sin(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)),
                             OfflineLowAIClientClickManager.fixpointforcuestick.y + dichgay * (float)(Math.Cos(OfflineLowAIClientClickManager.alphaforcuestick + OfflineLowAIAssemblyCSharp.vmath.M_PI)), -1f);
 					OfflineLowAIClientClickManager.cuestick.transform.position = cuepos;
